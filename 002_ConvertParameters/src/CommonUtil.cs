@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CommonUtil
+{
+    public CommonUtil()
+    {
+    }
+
+    /// <summary>
+    /// Truncates toward zero at iDigits decimals: 1.239 with 2 gives 1.23, and -1.239 gives -1.23.
+    /// </summary>
+    public static float ToRoundDown(float val, int iDigits)
+    {
+        float iRoundV = Mathf.Pow(10.0f, (float)iDigits);
+        return (val > 0) ? Mathf.Floor(val * iRoundV) / iRoundV :
+            Mathf.Ceil(val * iRoundV) / iRoundV;
+    }
+}
