@@ -148,6 +148,11 @@ public class AppDataManager {
 	private bool _isStackPayCan;
 	// どのエリアで遊んでいるか  1: エリア1  2: エリア2
 	private int _isArea;
+	// IsArea()の値
+	public static class Area {
+		public const int Before = 1;
+		public const int After = 2;
+	}
 
 	// ハッピーポイント（2週目）
 	private int _happyPoint2nd;
@@ -849,6 +854,16 @@ public class AppDataManager {
 	// 描画ページ数が次のページに切り替わったかをセットする
 	public static void SetUnlockNextPageFusumaList(bool isUnlock) {
 		Instance._isUnlockNextPageFusumaList = isUnlock;
+	}
+
+	// 描画ページ数が次のページに切り替わったかを取得する（2週目）
+	public static bool GetUnlockNextPageFusumaList2nd() {
+		return Instance._isUnlockNextPageFusumaList2nd;
+	}
+
+	// 描画ページ数が次のページに切り替わったかをセットする（2週目）
+	public static void SetUnlockNextPageFusumaList2nd(bool isUnlock) {
+		Instance._isUnlockNextPageFusumaList2nd = isUnlock;
 	}
 
 	// 描画ページ数がプレミアムページに切り替わったかを取得する

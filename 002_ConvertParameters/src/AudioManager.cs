@@ -144,7 +144,12 @@ public class AudioManager : MonoBehaviour
 		vc_book51,
 		vc_book52,
 		vc_book53,
-		vc_book54
+		vc_book54,
+		setsuzoku_Lv2,
+		setsuzoku_Lv3,
+		setsuzoku_Lv4,
+		setsuzoku_Lv5,
+		setsuzoku_Lv6
 	}
 
 	[SerializeField]

@@ -1,5 +1,5 @@
 using UnityEngine;
-using RoomData;
+using RoomID = RoomData.RoomID;
 
 /// <summary>
 /// Debug buttons on a grid. Column n sits at x 45 + 79n and row m at y 215 + 45m, where 79 is width

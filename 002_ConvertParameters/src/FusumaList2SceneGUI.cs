@@ -628,7 +628,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
         }
 
         // This door also requires the next-page condition, and does nothing if it is not met.
-        if (RoomData.IsUnlockNextPageFusumaList()) {
+        if (RoomData.IsUnlockNextPageFusumaList2nd()) {
             AudioManager.PlaySe (AudioManager.SE.SelectRoomClappers);
             this.ChangeSceneRoom (targetRoomID);
             GoogleAnalytics.TrackPageView ("/fusuma/open/open_fusuma" + (int)targetRoomID, false);
@@ -804,7 +804,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
                 AppDataManager.Save();
                 // Unlocking can meet the premium-page condition, so page2 is restored to the grid
                 // at once.
-                if (RoomData.IsUnlockNextPageFusumaList()) {
+                if (RoomData.IsUnlockNextPageFusumaList2nd()) {
                     this.SetPremiumPageEnabled(true);
                 }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
-using RoomData;
-using OjisanBehaviour;
+using RoomID = RoomData.RoomID;
+using OjisanEffect = OjisanBehaviour.OjisanEffect;
 
 /// <summary>
 /// Builds swf paths and symbol names, joined into URIs, for looking up animation symbols.
@@ -13,6 +13,9 @@ public class MovieClipBehaviourUtil
         Blue,
         Yellow,
         White,
+        LightFireflyType1,
+        LightFireflyType2,
+        LightFireflyType3,
     }
     public enum Shaku
     {

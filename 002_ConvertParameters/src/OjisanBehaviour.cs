@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using pumpkin.swf;
 using pumpkin.display;
-using pumpkin.geom;
-using fastJSON;
-using pumpkin.data;
 
 public class OjisanBehaviour : MonoBehaviour
 {

@@ -86,3 +86,77 @@ public class RoomParameters
     public int unlockHappyPoint2nd;
     public int unlockCatchPoint2nd;
 }
+
+/// <summary>
+/// Food parameters of one room, written by OutputFood.
+/// </summary>
+[System.Serializable]
+public class FoodParameters
+{
+    public RoomData.RoomID roomID;
+    public FoodData.FoodID foodID;
+    public FoodData.FoodType foodType;
+    public int cost;
+    // 効果時間(秒)
+    public int duration;
+    // おじさんの出現間隔(秒)
+    public float ojisanInterval;
+    // おばさんの出現間隔(秒)
+    public int obasanInterval;
+    public int maxOjisan;
+    public int rareOddsUp;
+    public int rareGuarantee;
+    public string intervalCaption;
+}
+
+/// <summary>
+/// Ojisan parameters, written by OutputOjisan.
+/// </summary>
+[System.Serializable]
+public class OjisanParameters
+{
+    public enum SpeedType
+    {
+        Slow,
+        Normal,
+        Fast,
+        VeryFast,
+        MaxSpeed,
+    }
+
+    public int id;
+    public RoomData.RoomID roomID;
+    public string name;
+    public int unlockLevel;
+    public bool isRare;
+    public int oddsCloseMorning;
+    public int oddsOpenMorning;
+    public int oddsCloseDaytime;
+    public int oddsOpenDaytime;
+    public int oddsCloseNight;
+    public int oddsOpenNight;
+    public int happyPoint;
+    public int catchPoint;
+    public string caption;
+    public string report;
+    public int omikujiPoint;
+    public string omikujiMessage;
+    public string nameText;
+    public string vcExit;
+    public string vcBook;
+    public string snsLink;
+    public string voicePitch;
+    public string ojisanSize;
+    public SpeedType speedType;
+    public bool isEffectAngry;
+    public bool isEffectShock;
+    public bool isEffectHeart;
+    public bool isEffectSweat;
+    public bool isEffectJoy;
+    public bool isCharacterPeep;
+    public bool isCharacterHungry;
+    public bool isCharacterMob;
+    public bool isCharacterFollow;
+    public bool isCharacterHidden;
+    public bool isCharacterStandOut;
+}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Uniject;
 
 public class UIPermanent : MonoBehaviour
 {

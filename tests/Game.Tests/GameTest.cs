@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Each test starts from an empty world, no save data and nothing recorded by the Android bridge.
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        static GameTest()
+        {
+            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH",
+                Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs"));
+        }
+
+        protected GameTest()
+        {
+            PlayerLoop.Reset();
+            AndroidBridge.Reset();
+            AppDataManager.DeleteAllSaveData();
+            UnityEngine.Random.seed = 1;
+        }
+
+        public virtual void Dispose()
+        {
+            PlayerLoop.Reset();
+        }
+
+        /// <summary>Drops AppDataManager's instance and PlayerPrefs' copy, as a restart of the app does.</summary>
+        protected static void Restart()
+        {
+            typeof(AppDataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PlayerPrefs.Reload();
+        }
+
+        /// <summary>Creates the objects of a path such as "Panel/Dialog/BtnOK" that don't exist yet under parent.</summary>
+        protected static GameObject Make(string path, Transform parent = null)
+        {
+            Transform t = parent;
+            foreach (string name in path.Split('/'))
+            {
+                Transform child = t == null ? null : t.Find(name);
+                if (child == null)
+                {
+                    child = new GameObject(name).transform;
+                    child.parent = t;
+                }
+                t = child;
+            }
+            return t.gameObject;
+        }
+
+        /// <summary>Gets or adds a component on the object of a path.</summary>
+        protected static T Add<T>(string path, Transform parent = null) where T : Component
+        {
+            GameObject go = Make(path, parent);
+            T c = go.GetComponent<T>();
+            return c != null ? c : go.AddComponent<T>();
+        }
+    }
+}
