@@ -119,11 +119,6 @@ public class SpringPanel : MonoBehaviour
 
     void Update()
     {
-        if (!enabled)
-        {
-            return;
-        }
-
         Transform t = transform;
         // The share of the remaining distance covered this frame; a stronger spring covers more.
         float step = 1f - (float)System.Math.Exp(-mStrength * Time.deltaTime);

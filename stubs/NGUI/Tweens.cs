@@ -24,11 +24,6 @@ public class UITweener : MonoBehaviour
 
     void Update()
     {
-        if (!enabled)
-        {
-            return;
-        }
-
         float factor = 1f;
         if (duration > 0f)
         {
