@@ -70,6 +70,7 @@ public class TicketPurchase : MonoBehaviour
         {
             progress = PurchaseProgress.None;
             onError();
+            yield break;
         }
 
         StartCoroutine( PurchasePolling() );

@@ -87,7 +87,13 @@ namespace UnityEngine
         {
             loadedLevel = "";
             openedURLs.Clear();
+            // A load cut off by a reset counts as done, so no one waits for it forever.
+            foreach (KeyValuePair<string, AsyncOperation> load in pendingLoads)
+            {
+                load.Value.isDone = true;
+            }
             pendingLoads.Clear();
+            levelLoaded = null;
         }
     }
 

@@ -40,6 +40,30 @@ namespace Game.Tests
             PlayerPrefs.Reload();
         }
 
+        /// <summary>The AudioManager of the first scene, with one blank clip a sound as the inspector sets them.</summary>
+        protected static void AddAudioManager()
+        {
+            GameObject audio = Make("AudioManager");
+            audio.active = false;
+            AudioClip[] clips = new AudioClip[Enum.GetValues(typeof(AudioManager.SE)).Length];
+            for (int i = 0; i < clips.Length; i++)
+            {
+                clips[i] = new AudioClip();
+            }
+            typeof(AudioManager).GetField("_clips", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(audio.AddComponent<AudioManager>(), clips);
+            audio.active = true;
+        }
+
+        /// <summary>The ScreenFader with the two sprites its Awake looks up.</summary>
+        protected static void AddScreenFader()
+        {
+            Transform fader = Make("ScreenFader").transform;
+            Add<UISprite>("ImageScreen", fader);
+            Add<UISprite>("ImageLoading", fader);
+            fader.gameObject.AddComponent<ScreenFader>();
+        }
+
         /// <summary>Creates the objects of a path such as "Panel/Dialog/BtnOK" that don't exist yet under parent.</summary>
         protected static GameObject Make(string path, Transform parent = null)
         {

@@ -1,0 +1,191 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FusumaListTests : GameTest
+    {
+        [Fact]
+        public void UnlockingADoorSpendsItsHappyPointsSavesItAndThenTheDoorOpensItsRoom()
+        {
+            int cost = Param.room[RoomData.RoomID.Health].unlockHappyPoint;
+            int catches = Param.room[RoomData.RoomID.Health].unlockCatchPoint;
+            AppDataManager.AddHappyPoint(cost + 30, false);
+            AppDataManager.AddCatchPoint(catches, false);
+            FusumaListSceneGUI gui = OpenDoorList(1, 2);
+
+            Transform plant = GameObject.Find("Fusuma1").transform;
+            Transform health = GameObject.Find("Fusuma2").transform;
+            Assert.True(plant.Find("ProgressFood1").Find("ImageEmpty").GetComponent<UISprite>().enabled);
+            Assert.Null(plant.Find("MCBUnlock1"));
+            MovieClipBehaviour lockMovie = health.Find("MCBUnlock2").GetComponent<MovieClipBehaviour>();
+            Assert.Equal("lock", lockMovie.movieClip.currentLabel);
+            Assert.Null(health.Find("ProgressFood2"));
+
+            Tap("Fusuma2/Button");
+            Transform window = GameObject.Find("FusumaOpenDialog/DialogWindow").transform;
+            Assert.True(window.Find("BtnDialogYes").gameObject.active);
+            Assert.False(window.Find("BtnDialogOK").gameObject.active);
+            Assert.Equal(FusumaListSceneGUI.DialogType.ConfirmUnlockFusuma, gui.nowDialogType);
+
+            Tap("DialogWindow/BtnDialogYes");
+            Assert.Equal(30, AppDataManager.GetHappyPoint());
+            Assert.Equal(catches, AppDataManager.GetCatchPoint());
+            Assert.True(AppDataManager.IsUnlock(RoomData.RoomID.Health));
+            Assert.NotEqual("lock", lockMovie.movieClip.currentLabel);
+            Assert.Contains("/event/unlock_fusuma2", AndroidBridge.PageViews);
+            PlayerLoop.RunSeconds(5.5f);
+            Assert.True(lockMovie == null);
+            Assert.False(window.parent.gameObject.active);
+
+            Restart();
+            Assert.True(AppDataManager.IsUnlock(RoomData.RoomID.Health));
+            Assert.Equal(30, AppDataManager.GetHappyPoint());
+
+            Tap("Fusuma2/Button");
+            Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "Room", 3f));
+            Assert.Equal(RoomData.RoomID.Health, AppDataManager.GetLastRoomID());
+            Assert.Empty(PlayerLoop.exceptions);
+        }
+
+        [Fact]
+        public void ADoorStaysLockedWithoutBothPointsOrWhenThePointsDropBeforeYes()
+        {
+            RoomParameters health = Param.room[RoomData.RoomID.Health];
+            AppDataManager.AddHappyPoint(health.unlockHappyPoint, false);
+            AppDataManager.AddCatchPoint(health.unlockCatchPoint - 1, false);
+            FusumaListSceneGUI gui = OpenDoorList(2);
+
+            // One catch short: only the condition dialog with its OK button.
+            Tap("Fusuma2/Button");
+            Transform window = GameObject.Find("FusumaOpenDialog/DialogWindow").transform;
+            Assert.Equal(FusumaListSceneGUI.DialogType.ConditionUnlockFusuma, gui.nowDialogType);
+            Assert.True(window.Find("BtnDialogOK").gameObject.active);
+            Assert.False(window.Find("BtnDialogYes").gameObject.active);
+            Tap("DialogWindow/BtnDialogOK");
+            PlayerLoop.RunSeconds(0.5f);
+            Assert.False(window.parent.gameObject.active);
+
+            // Enough catches but one happy point short.
+            AppDataManager.AddCatchPoint(1, false);
+            AppDataManager.ExpendHappyPoint(1);
+            Tap("Fusuma2/Button");
+            Assert.Equal(FusumaListSceneGUI.DialogType.ConditionUnlockFusuma, gui.nowDialogType);
+            Tap("DialogWindow/BtnDialogOK");
+            PlayerLoop.RunSeconds(0.5f);
+
+            // Both met when the dialog opens, but a point is gone when Yes is tapped.
+            AppDataManager.AddHappyPoint(1, false);
+            Tap("Fusuma2/Button");
+            Assert.Equal(FusumaListSceneGUI.DialogType.ConfirmUnlockFusuma, gui.nowDialogType);
+            AppDataManager.ExpendHappyPoint(1);
+            Tap("DialogWindow/BtnDialogYes");
+
+            Assert.False(AppDataManager.IsUnlock(RoomData.RoomID.Health));
+            Assert.Equal(health.unlockHappyPoint - 1, AppDataManager.GetHappyPoint());
+            Assert.Equal("lock", GameObject.Find("MCBUnlock2").GetComponent<MovieClipBehaviour>().movieClip.currentLabel);
+            PlayerLoop.RunSeconds(1f);
+            Assert.Equal("", Application.loadedLevelName);
+            Assert.Empty(PlayerLoop.exceptions);
+        }
+
+        [Fact]
+        public void ThePremiumPageJoinsThePagingOnlyOnceTheLastDoorBeforeItIsUnlocked()
+        {
+            for (RoomData.RoomID room = RoomData.RoomID.Health; room < RoomData.RoomID.Safety; room++)
+            {
+                AppDataManager.SetIsUnlock(room, true);
+            }
+            AppDataManager.AddHappyPoint(Param.room[RoomData.RoomID.Safety].unlockHappyPoint, false);
+            AppDataManager.AddCatchPoint(Param.room[RoomData.RoomID.Safety].unlockCatchPoint, false);
+            FusumaListSceneGUI gui = OpenDoorList(8);
+            Transform page2 = GameObject.Find("Scroll/ScrollPage/GridDummy").transform.Find("Page2");
+            Assert.NotNull(page2);
+            Assert.False(page2.gameObject.active);
+
+            // Without the premium page the list has two pages: on page 2 the Next arrow hides.
+            Tap("Scroll/BtnNextPage");
+            PlayerLoop.RunSeconds(1.2f);
+            Assert.Equal(2, gui.GetDisplayPage());
+            Assert.Equal(2, AppDataManager.GetLastPageFusumaList());
+            Assert.False(GameObject.Find("Scroll").transform.Find("BtnNextPage").gameObject.active);
+            Assert.True(GameObject.Find("Scroll/BtnPreviousPage").active);
+
+            Tap("Fusuma8/Button");
+            Tap("DialogWindow/BtnDialogYes");
+            Assert.True(AppDataManager.IsUnlock(RoomData.RoomID.Safety));
+            Assert.True(page2.gameObject.active);
+            Assert.Equal("Grid", page2.parent.name);
+            Assert.True(page2.GetComponent<BoxCollider>().enabled);
+            Assert.True(GameObject.Find("Scroll").transform.Find("BtnNextPage").gameObject.active);
+
+            Tap("Scroll/BtnNextPage");
+            PlayerLoop.RunSeconds(1.2f);
+            Assert.Equal(3, gui.GetDisplayPage());
+            Assert.Equal(3, AppDataManager.GetLastPageFusumaList());
+            Assert.Empty(PlayerLoop.exceptions);
+        }
+
+        private static void Tap(string path)
+        {
+            GameObject.Find(path).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        private static void Button(string path, Transform parent, GameObject target, string functionName)
+        {
+            UIButtonMessage button = Add<UIButtonMessage>(path, parent);
+            button.target = target;
+            button.functionName = functionName;
+        }
+
+        // The door list scene: the objects FusumaListSceneGUI.Start looks up, with a door for each given room.
+        private static FusumaListSceneGUI OpenDoorList(params int[] doors)
+        {
+            AppDataManager.SetIsCompleteTutorial(true);
+            new GameObject("AppManager").AddComponent<AppManager>();
+            AddAudioManager();
+            AddScreenFader();
+
+            GameObject gui = new GameObject("FusumaListSceneGUI");
+            Transform scroll = new GameObject("Scroll").transform;
+            Add<UIDraggablePanel>("ScrollPage", scroll);
+            Add<UIGrid>("ScrollPage/Grid", scroll);
+            Add<UICenterOnChild>("ScrollPage/Grid", scroll);
+            Make("ScrollPage/GridDummy", scroll);
+            Make("ScrollPage/Grid/Page0", scroll);
+            Make("ScrollPage/Grid/Page1", scroll);
+            Add<UIDragPanelContents>("ScrollPage/Grid/Page2", scroll);
+            Add<BoxCollider>("ScrollPage/Grid/Page2", scroll);
+            Button("BtnPreviousPage", scroll, gui, "OnClickBtnPreviousPage");
+            Button("BtnNextPage", scroll, gui, "OnClickBtnNextPage");
+            Add<UISlider>("ScrollPage/ProgressFood", scroll);
+            Add<UISprite>("ScrollPage/ProgressFood/ImageEmpty", scroll);
+            Add<MovieClipBehaviour>("ScrollPage/MCBUnlock", scroll);
+            Make("Background", Add<UIButtonMessage>("area2nd").transform);
+            foreach (int door in doors)
+            {
+                string button = "ScrollPage/Grid/Page" + ((door - 1) / 4) + "/Fusuma" + door + "/Button";
+                Button(button, scroll, gui, "OnClickFusuma" + door);
+                Add<BoxCollider>(button, scroll);
+                Add<UIButtonOffset>(button, scroll);
+                Add<UISprite>(button + "/BGOjisan", scroll);
+                Add<UIFilledSprite>(button + "/BGLeft", scroll);
+                Add<UIFilledSprite>(button + "/BGRight", scroll);
+            }
+            Transform window = Make("FusumaOpenDialog/DialogWindow").transform;
+            Button("BtnDialogOK", window, gui, "OnClickBtnDialogOK");
+            Button("BtnDialogYes", window, gui, "OnClickBtnDialogYes");
+            Button("BtnDialogNo", window, gui, "OnClickBtnDialogNo");
+            Add<UILabel>("InfoUnlock/LabelUnlock1", window);
+            Add<UILabel>("InfoUnlock/LabelUnlock2", window);
+            Add<UILabel>("InfoUnlock/UnlockHappyPoint/LabelUnlockHappyPoint", window);
+            Add<UILabel>("InfoUnlock/UnlockCatchPoint/LabelUnlockCatchPoint", window);
+
+            FusumaListSceneGUI sceneGUI = gui.AddComponent<FusumaListSceneGUI>();
+            PlayerLoop.RunSeconds(0.5f);
+            return sceneGUI;
+        }
+    }
+}
