@@ -50,7 +50,7 @@ namespace Game.Tests
             Assert.Equal(10 + points, AppDataManager.GetHappyPoint());
             GameObject.Find("PanelOmikuji/BtnNext").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameFusumaList, 3f));
-            Assert.Equal(1, loads.FindAll(name => name == AppConst.SceneNameOmikuji).Count);
+            Assert.Single(loads.FindAll(name => name == AppConst.SceneNameOmikuji));
             Assert.Empty(PlayerLoop.exceptions);
         }
 
