@@ -128,6 +128,54 @@ namespace Game.Tests
             Assert.Empty(PlayerLoop.exceptions);
         }
 
+        [Fact]
+        public void InTheSecondAreaThePremiumPageWaitsForEverySecondRoundDoorNotTheFirstRoundOnes()
+        {
+            // Every first-round door is open, so the first-round check would already pass.
+            for (RoomData.RoomID room = RoomData.RoomID.Plant; room <= RoomData.RoomID.Safety; room++)
+            {
+                AppDataManager.SetIsUnlock(room, true);
+            }
+            for (RoomData.RoomID room = RoomData.RoomID.Learning2; room <= RoomData.RoomID.Safety2; room++)
+            {
+                AppDataManager.SetIsUnlock(room, true);
+            }
+            AppDataManager.SetIsUnlock(RoomData.RoomID.Premiere2, true);
+            RoomParameters health = Param.room[RoomData.RoomID.Health2];
+            RoomParameters love = Param.room[RoomData.RoomID.Love2];
+            AppDataManager.AddHappyPoint2nd(health.unlockHappyPoint2nd + love.unlockHappyPoint2nd, false);
+            AppDataManager.AddCatchPoint2nd(Math.Max(health.unlockCatchPoint2nd, love.unlockCatchPoint2nd), false);
+            FusumaList2SceneGUI gui = OpenDoorList2(RoomData.RoomID.Health2, RoomData.RoomID.Love2);
+            Transform page2 = GameObject.Find("Scroll/ScrollPage/GridDummy").transform.Find("Page2");
+            Assert.NotNull(page2);
+            Assert.Equal(2, gui.fusumaListPageNum);
+
+            // Health2 unlocked through the dialog while Love2 is still locked: the page stays out.
+            Tap("Fusuma11/Button");
+            Assert.Equal(FusumaList2SceneGUI.DialogType.ConfirmUnlockFusuma, gui.nowDialogType);
+            Tap("DialogWindow/BtnDialogYes");
+            Assert.True(AppDataManager.IsUnlock(RoomData.RoomID.Health2));
+            Assert.False(page2.gameObject.active);
+            Assert.Equal("GridDummy", page2.parent.name);
+            Assert.Equal(2, gui.fusumaListPageNum);
+
+            // Nor does the premium door open its room while the page is closed.
+            gui.SendMessage("OnClickFusuma9", SendMessageOptions.RequireReceiver);
+            Assert.NotEqual(RoomData.RoomID.Premiere2, AppDataManager.GetLastRoomID());
+            Assert.DoesNotContain("/fusuma/open/open_fusuma18", AndroidBridge.PageViews);
+            PlayerLoop.RunSeconds(0.5f);
+
+            // The last missing second-round door brings it into the grid.
+            Tap("Fusuma12/Button");
+            Tap("DialogWindow/BtnDialogYes");
+            Assert.True(AppDataManager.IsUnlock(RoomData.RoomID.Love2));
+            Assert.True(page2.gameObject.active);
+            Assert.Equal("Grid", page2.parent.name);
+            Assert.True(page2.GetComponent<BoxCollider>().enabled);
+            Assert.Equal(3, gui.fusumaListPageNum);
+            Assert.Empty(PlayerLoop.exceptions);
+        }
+
         private static void Tap(string path)
         {
             GameObject.Find(path).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -142,6 +190,25 @@ namespace Game.Tests
 
         // The door list scene: the objects FusumaListSceneGUI.Start looks up, with a door for each given room.
         private static FusumaListSceneGUI OpenDoorList(params int[] doors)
+        {
+            FusumaListSceneGUI sceneGUI = DoorListScene(0, doors).AddComponent<FusumaListSceneGUI>();
+            PlayerLoop.RunSeconds(0.5f);
+            return sceneGUI;
+        }
+
+        // The second area's list (FusumaList2SceneGUI.Start looks up the same objects): door objects are
+        // named by room ID (Fusuma10..18), their buttons call OnClickFusuma1..9.
+        private static FusumaList2SceneGUI OpenDoorList2(params RoomData.RoomID[] rooms)
+        {
+            AppDataManager.SetIsArea(2);
+            AppDataManager.SetIsCompleteTutorial2nd(true);
+            int[] doors = Array.ConvertAll(rooms, room => (int)room);
+            FusumaList2SceneGUI sceneGUI = DoorListScene(9, doors).AddComponent<FusumaList2SceneGUI>();
+            PlayerLoop.RunSeconds(0.5f);
+            return sceneGUI;
+        }
+
+        private static GameObject DoorListScene(int firstDoor, int[] doors)
         {
             AppDataManager.SetIsCompleteTutorial(true);
             new GameObject("AppManager").AddComponent<AppManager>();
@@ -166,8 +233,8 @@ namespace Game.Tests
             Make("Background", Add<UIButtonMessage>("area2nd").transform);
             foreach (int door in doors)
             {
-                string button = "ScrollPage/Grid/Page" + ((door - 1) / 4) + "/Fusuma" + door + "/Button";
-                Button(button, scroll, gui, "OnClickFusuma" + door);
+                string button = "ScrollPage/Grid/Page" + ((door - firstDoor - 1) / 4) + "/Fusuma" + door + "/Button";
+                Button(button, scroll, gui, "OnClickFusuma" + (door - firstDoor));
                 Add<BoxCollider>(button, scroll);
                 Add<UIButtonOffset>(button, scroll);
                 Add<UISprite>(button + "/BGOjisan", scroll);
@@ -182,10 +249,7 @@ namespace Game.Tests
             Add<UILabel>("InfoUnlock/LabelUnlock2", window);
             Add<UILabel>("InfoUnlock/UnlockHappyPoint/LabelUnlockHappyPoint", window);
             Add<UILabel>("InfoUnlock/UnlockCatchPoint/LabelUnlockCatchPoint", window);
-
-            FusumaListSceneGUI sceneGUI = gui.AddComponent<FusumaListSceneGUI>();
-            PlayerLoop.RunSeconds(0.5f);
-            return sceneGUI;
+            return gui;
         }
     }
 }
