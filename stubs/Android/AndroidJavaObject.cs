@@ -15,11 +15,6 @@ namespace UnityEngine
             mClassName = className;
         }
 
-        internal string ClassName
-        {
-            get { return mClassName; }
-        }
-
         public T GetStatic<T>(string fieldName)
         {
             return Cast<T>(fieldName, AndroidBridge.GetStatic(mClassName, fieldName));

@@ -29,7 +29,6 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         private Vector3 sizeValue = Vector3.one;
-        private Vector3 centerValue = Vector3.zero;
 
         public Vector3 size
         {
@@ -37,16 +36,10 @@ namespace UnityEngine
             set { sizeValue = value; }
         }
 
-        public Vector3 center
-        {
-            get { return centerValue; }
-            set { centerValue = value; }
-        }
-
         internal override bool GetBox(out Vector3 centre, out Vector3 half)
         {
             Vector3 scale = transform.lossyScale;
-            centre = transform.position + Vector3.Scale(centerValue, scale);
+            centre = transform.position;
             Vector3 s = Vector3.Scale(sizeValue, scale);
             half = new Vector3(Math.Abs(s.x) / 2f, Math.Abs(s.y) / 2f, Math.Abs(s.z) / 2f);
             return true;

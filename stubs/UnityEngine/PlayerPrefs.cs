@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): plain, no rendering.
 // PlayerPrefs kept in a text file so saved data outlives the process. The file is
 // $PLAYERPREFS_PATH, or PlayerPrefs.prefs in the working directory. It is read on first access
-// and written by Save(). One key a line: type (i, f or s), tab, key, tab, value; \ tab and line
+// and written by Save(). One key a line: type (i or s), tab, key, tab, value; \ tab and line
 // breaks escaped with a backslash.
 using System;
 using System.Collections;
@@ -79,16 +79,6 @@ namespace UnityEngine
             File.Move(temp, path, true);
         }
 
-        public static bool HasKey(string key)
-        {
-            return Data().ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Data().Remove(key);
-        }
-
         public static void DeleteAll()
         {
             Data().Clear();
@@ -97,11 +87,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Data()[key] = new Entry('i', value.ToString(CultureInfo.InvariantCulture));
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
         }
 
         public static int GetInt(string key, int defaultValue)
@@ -115,35 +100,9 @@ namespace UnityEngine
             return defaultValue;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Data()[key] = new Entry('f', value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            Entry e;
-            float result;
-            if (Data().TryGetValue(key, out e) && e.type == 'f' && float.TryParse(e.value, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
-            {
-                return result;
-            }
-            return defaultValue;
-        }
-
         public static void SetString(string key, string value)
         {
             Data()[key] = new Entry('s', value == null ? "" : value);
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
         }
 
         public static string GetString(string key, string defaultValue)
