@@ -59,5 +59,9 @@ public class AppDriverLaunch : MonoBehaviour
 
 	public static void Stop()
 	{
+		if (_instance != null)
+		{
+			_instance.StopAllCoroutines();
+		}
 	}
 }

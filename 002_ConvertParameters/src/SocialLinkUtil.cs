@@ -54,7 +54,7 @@ public class SocialLinkUtil
     public static void SendLINE(string message, string imageLink)
     {
         // LINE のメッセージは改行無し、リンクの前に全角空け
-        string text = WWW.EscapeURL(message.Replace("\n", "")+"　"+imageLink+"　"+"http://www.facebook.com/examplegamepage");
+        string text = WWW.EscapeURL(message.Replace("\r", "").Replace("\n", "")+"　"+imageLink+"　"+"http://www.facebook.com/examplegamepage");
         // The text goes in as a path segment, not a query parameter.
         string url = LINEUrl+text;
         AppManager.OpenURL( url );

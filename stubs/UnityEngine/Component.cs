@@ -129,6 +129,12 @@ namespace UnityEngine
             PlayerLoop.StopCoroutines(this, methodName);
         }
 
+        // Stops every coroutine of this behaviour, a Start that is a coroutine too.
+        public void StopAllCoroutines()
+        {
+            PlayerLoop.StopCoroutines(this, null);
+        }
+
         internal void CallAwake()
         {
             if (awakeCalled)

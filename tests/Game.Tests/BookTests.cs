@@ -81,6 +81,9 @@ namespace Game.Tests
             Assert.False(DialogManager.IsOpen());
             Assert.Equal(2, Application.openedURLs.Count);
             Assert.StartsWith(SocialLinkUtil.LINEUrl, Application.openedURLs[1]);
+            // LINE's message has no line breaks.
+            Assert.DoesNotContain("%0D", Application.openedURLs[1], StringComparison.OrdinalIgnoreCase);
+            Assert.DoesNotContain("%0A", Application.openedURLs[1], StringComparison.OrdinalIgnoreCase);
 
             // Another day after the ending: both areas get the bonus.
             AppDataManager.SetLastSNSPointDay("20000101");

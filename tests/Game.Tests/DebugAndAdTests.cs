@@ -23,7 +23,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheAppDriverTrackerIsRequestedThreeSecondsAfterLaunch()
+        public void TheAppDriverTrackerIsRequestedThreeSecondsAfterANewPlayersLaunchOnly()
         {
             AppDriverTracker.Calls.Clear();
             Add<AppDriverLaunch>("AppDriverLaunch");
@@ -32,6 +32,18 @@ namespace Game.Tests
             PlayerLoop.RunSeconds(0.2f);
             Assert.Equal(2, AppDriverTracker.Calls.Count);
             Assert.StartsWith("requestAppDriver", AppDriverTracker.Calls[1]);
+
+            // A returning player: the permanent UI, initialized before the 3 s are out, stops the launch call.
+            PlayerLoop.Reset();
+            AppDriverTracker.Calls.Clear();
+            AppDataManager.SetIsCompleteTutorial(true);
+            Add<AdBannerObserver>("AdBannerObserver");
+            Add<AppDriverLaunch>("AppDriverLaunch");
+            PlayerLoop.RunSeconds(1f);
+            TitleTests.BuildUIPermanent();
+            PlayerLoop.RunSeconds(3f);
+            Assert.Empty(PlayerLoop.exceptions);
+            Assert.Empty(AppDriverTracker.Calls);
         }
     }
 }

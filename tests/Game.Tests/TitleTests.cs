@@ -195,7 +195,7 @@ namespace Game.Tests
         }
 
         // UIPermanent's prefab: header, footer and the shared dialog, as their Awake and Initialize look them up.
-        private static void BuildUIPermanent()
+        internal static void BuildUIPermanent()
         {
             var root = Make("UIPermanent").transform;
             Add<UILabel>("Head/Header/LabelHappyPoint", root);
