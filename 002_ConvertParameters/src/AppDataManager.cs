@@ -150,7 +150,6 @@ public class AppDataManager {
 	private int _isArea;
 	// IsArea()の値
 	public static class Area {
-		public const int Before = 1;
 		public const int After = 2;
 	}
 

@@ -19,7 +19,6 @@ public static class OjisanData
 	//! エリア (AppDataManager.IsArea() と (int) で比較する)
 	public enum Area
 	{
-		Area1st = 1,
 		Area2nd = 2,
 	}
 

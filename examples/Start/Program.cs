@@ -51,6 +51,7 @@ public static class Program
         Report();
 
         string line;
+        float seconds;
         while ((line = Console.ReadLine()) != null)
         {
             string[] words = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -74,9 +75,10 @@ public static class Program
                     button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 }
             }
-            else if (words[0] == "wait" && words.Length == 2)
+            else if (words[0] == "wait" && words.Length == 2
+                && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
             {
-                PlayerLoop.RunSeconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                PlayerLoop.RunSeconds(seconds);
             }
             else
             {

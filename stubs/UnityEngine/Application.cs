@@ -53,7 +53,6 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             openedURLs.Add(url);
-            Console.WriteLine("OpenURL: " + url);
         }
 
         private static void DoLoad(string name)

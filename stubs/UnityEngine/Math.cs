@@ -42,11 +42,6 @@ namespace UnityEngine
             get { return new Vector3(1f, 1f, 1f); }
         }
 
-        public static Vector3 forward
-        {
-            get { return new Vector3(0f, 0f, 1f); }
-        }
-
         // t is clamped to [0, 1].
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {

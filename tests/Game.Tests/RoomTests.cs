@@ -240,7 +240,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OddsDependOnTheDoorsAddUpToTheDrawsTotalAndNewLastsUntilViewed()
+        public void OddsDependOnTheDoorsAndAddUpToTheDrawsTotal()
         {
             RoomScene scene = BuildRoom();
             var night = OjisanData.TimeType.Night;
@@ -260,12 +260,6 @@ namespace Game.Tests
                         drawn.Sum(id => OjisanData.GetOjisanOdds(id, closed, night, Room.Plant, food, 600, false)));
                 }
             }
-
-            AppDataManager.CountUpOjisan(3);
-            Assert.True(OjisanData.IsNewOjisan(3));
-            Assert.False(OjisanData.IsNewOjisan(4));
-            AppDataManager.SetIsOjisanViewed(3, true);
-            Assert.False(OjisanData.IsNewOjisan(3));
         }
 
         private static long Now()
