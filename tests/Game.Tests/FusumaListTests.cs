@@ -1,5 +1,9 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -186,6 +190,73 @@ namespace Game.Tests
             UIButtonMessage button = Add<UIButtonMessage>(path, parent);
             button.target = target;
             button.functionName = functionName;
+        }
+
+        [Fact]
+        public void TheHouseBannerShowsThePictureAndOpensTheLinkFromTheServerAndStaysOffWithoutALink()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "banner-server-" + Environment.ProcessId);
+            Directory.CreateDirectory(folder);
+            foreach (string file in new[] { "config.txt", "banner_button.png" })
+            {
+                File.Copy(Path.Combine(BannerServer.DefaultFolder, file), Path.Combine(folder, file), true);
+            }
+            using (var server = new BannerServer(folder))
+            {
+                // The game's requests reach the stand-in as a proxy; set before the first request.
+                HttpClient.DefaultProxy = new WebProxy(server.Address);
+                var picture = new Texture2D();
+                BannerButton banner = OpenBanner(picture);
+                Assert.True(RunRealTimeUntil(() => banner.IsEnable, 10f));
+                Assert.True(banner.GetComponent<BoxCollider>().enabled);
+                Assert.NotSame(picture, GameObject.Find("BtnBanner/Texture").GetComponent<UITexture>().mainTexture);
+                Tap("BtnBanner");
+                Assert.Equal(new[] { "http://www.example.com/ojisan/" }, Application.openedURLs);
+                Assert.Contains("/button/husuma_select/banner", AndroidBridge.PageViews);
+
+                // A config.txt without its bannerlink= line: the default picture stays and the button stays off.
+                File.WriteAllText(Path.Combine(folder, "config.txt"), "# no link\n");
+                PlayerLoop.Reset();
+                banner = OpenBanner(picture);
+                Assert.True(RunRealTimeUntil(() => AppServerManager.IsFinish, 10f));
+                PlayerLoop.RunFrames(2);
+                Assert.False(banner.IsEnable);
+                Assert.False(banner.GetComponent<BoxCollider>().enabled);
+                Assert.Same(picture, GameObject.Find("BtnBanner/Texture").GetComponent<UITexture>().mainTexture);
+                Tap("BtnBanner");
+                Assert.Empty(Application.openedURLs);
+                Assert.Empty(PlayerLoop.exceptions);
+            }
+            Directory.Delete(folder, true);
+        }
+
+        // The door list's house banner (tutorial done): the server's manager and the button with its texture.
+        private static BannerButton OpenBanner(Texture2D defaultPicture)
+        {
+            AppDataManager.SetIsCompleteTutorial(true);
+            Application.LoadLevel("FusumaList");
+            CompleteTests.AddAppObjects();
+            Add<AppServerManager>("AppServerManager");
+            GameObject button = Make("BtnBanner");
+            button.active = false;
+            button.AddComponent<BoxCollider>();
+            CompleteTests.Button(button, button, "OnClickBtnBanner");
+            BannerButton banner = button.AddComponent<BannerButton>();
+            typeof(BannerButton).GetField("_defaultTex2D", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(banner, defaultPicture);
+            typeof(BannerButton).GetField("_texture", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(banner, Add<UITexture>("Texture", button.transform));
+            button.active = true;
+            PlayerLoop.RunFrame();
+            return banner;
+        }
+
+        // Runs frames at the engine's real pace, so the server's answer comes within the game's time-out.
+        private static bool RunRealTimeUntil(Func<bool> condition, float seconds)
+        {
+            return PlayerLoop.RunUntil(() =>
+            {
+                Thread.Sleep((int)(PlayerLoop.FrameTime * 1000));
+                return condition();
+            }, seconds);
         }
 
         // The door list scene: the objects FusumaListSceneGUI.Start looks up, with a door for each given room.
