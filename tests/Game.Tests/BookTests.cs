@@ -16,7 +16,7 @@ namespace Game.Tests
             Assert.True(newMark.enabled);
             Assert.True(InstallationHeader.imageNew.enabled);
 
-            Tap(Button(0, 0));
+            Tap(Button(0, 0).gameObject);
             Assert.False(newMark.enabled);
             Assert.True(AppDataManager.IsOjisanViewed(1));
             Assert.False(OjisanData.IsNewOjisan(1));
@@ -41,14 +41,14 @@ namespace Game.Tests
             Assert.Equal("???", uncaught.Find("LabelName").GetComponent<UILabel>().text);
             Assert.Equal(Color.black, uncaught.Find("SpriteImage").GetComponent<UISlicedSprite>().color);
             Assert.False(uncaught.Find("ImageNewOjisan").GetComponent<UISprite>().enabled);
-            Tap(uncaught);
+            Tap(uncaught.gameObject);
             Assert.False(gui.ojisanDetail.gameObject.active);
 
             Transform mini = Button(0, 1);
             Assert.Equal(Param.ojisan[2].nameText, mini.Find("LabelName").GetComponent<UILabel>().text);
             Assert.True(mini.Find("ImageMini").GetComponent<UISprite>().enabled);
             Assert.True(mini.Find("ImageNewOjisan").GetComponent<UISprite>().enabled);
-            Tap(mini);
+            Tap(mini.gameObject);
             Assert.False(mini.Find("ImageNewOjisan").GetComponent<UISprite>().enabled);
             Assert.True(AppDataManager.IsOjisanViewed(2));
             Assert.True(AppDataManager.IsOjisanViewed(2 + 54));
@@ -62,7 +62,7 @@ namespace Game.Tests
         {
             AppDataManager.CountUpOjisan(1);
             BookSceneGUI gui = OpenBook();
-            Tap(Button(0, 0));
+            Tap(Button(0, 0).gameObject);
 
             gui.SendMessage("OnClickButtonSNSTwitter", SendMessageOptions.DontRequireReceiver);
             Assert.Equal(50, AppDataManager.GetHappyPoint());
@@ -72,7 +72,7 @@ namespace Game.Tests
             Assert.Single(Application.openedURLs);
             Assert.StartsWith(SocialLinkUtil.TwitterUrl, Application.openedURLs[0]);
             Assert.Contains(Uri.EscapeDataString(Param.ojisan[1].snsLink), Application.openedURLs[0], StringComparison.OrdinalIgnoreCase);
-            GameObject.Find("Dialog/DialogWindow/BtnDialogOK").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            Tap("Dialog/DialogWindow/BtnDialogOK");
             Assert.False(DialogManager.IsOpen());
 
             // The same day: the page opens again, with no points and no dialog.
@@ -97,11 +97,6 @@ namespace Game.Tests
         private static Transform Button(int page, int button)
         {
             return GameObject.Find("Page" + page).transform.Find("Button" + button);
-        }
-
-        private static void Tap(Transform button)
-        {
-            button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }
 
         // The book scene with the objects BookScene, BookSceneGUI, the shared dialog and the header look up.

@@ -185,18 +185,5 @@ namespace Game.Tests
 
             Add<AdBannerObserver>("AdBannerObserver");
         }
-
-        internal static void Button(GameObject gameObject, GameObject target, string functionName)
-        {
-            var button = gameObject.AddComponent<UIButtonMessage>();
-            button.target = target;
-            button.functionName = functionName;
-        }
-
-        // A tap as NGUI delivers it.
-        internal static void Tap(GameObject button)
-        {
-            button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        }
     }
 }

@@ -180,18 +180,6 @@ namespace Game.Tests
             Assert.Empty(PlayerLoop.exceptions);
         }
 
-        private static void Tap(string path)
-        {
-            GameObject.Find(path).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        }
-
-        private static void Button(string path, Transform parent, GameObject target, string functionName)
-        {
-            UIButtonMessage button = Add<UIButtonMessage>(path, parent);
-            button.target = target;
-            button.functionName = functionName;
-        }
-
         [Fact]
         public void TheHouseBannerShowsThePictureAndOpensTheLinkFromTheServerAndStaysOffWithoutALink()
         {
@@ -240,7 +228,7 @@ namespace Game.Tests
             GameObject button = Make("BtnBanner");
             button.active = false;
             button.AddComponent<BoxCollider>();
-            CompleteTests.Button(button, button, "OnClickBtnBanner");
+            Button(button, button, "OnClickBtnBanner");
             BannerButton banner = button.AddComponent<BannerButton>();
             typeof(BannerButton).GetField("_defaultTex2D", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(banner, defaultPicture);
             typeof(BannerButton).GetField("_texture", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(banner, Add<UITexture>("Texture", button.transform));

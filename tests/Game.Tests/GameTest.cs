@@ -81,6 +81,36 @@ namespace Game.Tests
             return t.gameObject;
         }
 
+        /// <summary>Wires an object's UIButtonMessage (got or added) to a target's function, as the inspector does.</summary>
+        protected static void Button(GameObject gameObject, GameObject target, string functionName)
+        {
+            UIButtonMessage button = gameObject.GetComponent<UIButtonMessage>();
+            if (button == null)
+            {
+                button = gameObject.AddComponent<UIButtonMessage>();
+            }
+            button.target = target;
+            button.functionName = functionName;
+        }
+
+        protected static GameObject Button(string path, Transform parent, GameObject target, string functionName)
+        {
+            GameObject gameObject = Make(path, parent);
+            Button(gameObject, target, functionName);
+            return gameObject;
+        }
+
+        /// <summary>A tap as NGUI delivers it.</summary>
+        protected static void Tap(GameObject button)
+        {
+            button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        protected static void Tap(string path)
+        {
+            Tap(GameObject.Find(path));
+        }
+
         /// <summary>Gets or adds a component on the object of a path.</summary>
         protected static T Add<T>(string path, Transform parent = null) where T : Component
         {

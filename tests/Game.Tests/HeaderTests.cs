@@ -18,7 +18,7 @@ namespace Game.Tests
             GUIHeaderManager.SetClickableUI(false);
             foreach (var button in new[] { "BtnBook", "BtnStage", "BtnHelp" })
             {
-                CompleteTests.Tap(GameObject.Find(button));
+                Tap(GameObject.Find(button));
             }
             PlayerLoop.RunSeconds(2f);
             Assert.Equal(AppConst.SceneNameRoom, Application.loadedLevelName);
@@ -27,15 +27,15 @@ namespace Game.Tests
             // Leaving the Room through the header saves.
             GUIHeaderManager.SetClickableUI(true);
             AppDataManager.AddHappyPoint(30, false);
-            CompleteTests.Tap(GameObject.Find("BtnBook"));
+            Tap(GameObject.Find("BtnBook"));
             Assert.True(Arrives(AppConst.SceneNameBook));
             Restart();
             Assert.Equal(30, AppDataManager.GetHappyPoint());
 
-            CompleteTests.Tap(GameObject.Find("BtnHelp"));
+            Tap(GameObject.Find("BtnHelp"));
             Assert.True(Arrives(AppConst.SceneNameHelp));
             Assert.Equal("help_btn_on", GameObject.Find("BtnHelp").GetComponent<UIImageButton>().normalSprite);
-            CompleteTests.Tap(GameObject.Find("BtnStage"));
+            Tap(GameObject.Find("BtnStage"));
             Assert.True(Arrives(AppConst.SceneNameFusumaList));
             Assert.Equal(new[] { "/button/header/book", "/button/header/help", "/button/header/stage" },
                 AndroidBridge.PageViews.FindAll(v => v.StartsWith("/button/header/")).ToArray());
@@ -95,7 +95,7 @@ namespace Game.Tests
                 Add<BoxCollider>("Header/Btn" + button, t);
                 Add<UIImageButton>("Header/Btn" + button, t);
                 Add<UISprite>("Header/Btn" + button + "/Background", t);
-                CompleteTests.Button(Make("Header/Btn" + button, t), root, "OnClickBtn" + button);
+                Button(Make("Header/Btn" + button, t), root, "OnClickBtn" + button);
             }
             root.AddComponent<GUIHeaderManager>();
             return root.AddComponent<InstallationHeader>();

@@ -48,7 +48,7 @@ namespace Game.Tests
 
             Assert.True(PlayerLoop.RunUntil(() => scene.boxBtnNext.enabled, 5f));
             Assert.Equal(10 + points, AppDataManager.GetHappyPoint());
-            GameObject.Find("PanelOmikuji/BtnNext").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            Tap("PanelOmikuji/BtnNext");
             Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameFusumaList, 3f));
             Assert.Single(loads.FindAll(name => name == AppConst.SceneNameOmikuji));
             Assert.Empty(PlayerLoop.exceptions);
@@ -78,7 +78,7 @@ namespace Game.Tests
             Application.LoadLevel(AppConst.SceneNameOmikuji);
             Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("OmikujiScene").GetComponent<OmikujiScene>().boxBtnNext.enabled, 5f));
 
-            GameObject.Find("PanelOmikuji/BtnNext").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            Tap("PanelOmikuji/BtnNext");
             PlayerLoop.RunSeconds(3f);
             Assert.Equal(new[] { AppConst.SceneNameOmikuji, AppConst.SceneNameSceneSpace, AppConst.SceneNameFusumaList2 }, loads);
             Assert.Empty(PlayerLoop.exceptions);

@@ -138,10 +138,10 @@ namespace Game.Tests
             AppDataManager.AddHappyPoint(100, false);
             RoomScene scene = BuildRoom();
             OpenDoors();
-            Click("BtnFood");
-            Click("BtnFoodFreeS");
+            Tap("BtnFood");
+            Tap("BtnFoodFreeS");
             Assert.True(DialogManager.IsOpen());
-            Click("BtnDialogYes");
+            Tap("BtnDialogYes");
             long placed = Now();
             Assert.False(DialogManager.IsOpen());
             Assert.Equal(70, AppDataManager.GetHappyPoint());
@@ -171,17 +171,17 @@ namespace Game.Tests
             AppDataManager.AddHappyPoint2nd(20, false);
             BuildRoom();
             OpenDoors();
-            Click("BtnFood");
-            Click("BtnFoodFreeS");
+            Tap("BtnFood");
+            Tap("BtnFoodFreeS");
             Assert.Equal("ハッピーポイントが足りません。", GameObject.Find("LabelDialog").GetComponent<UILabel>().text);
             Assert.Null(GameObject.Find("BtnDialogYes"));
-            Click("BtnDialogOK");
+            Tap("BtnDialogOK");
             Assert.False(DialogManager.IsOpen());
             Assert.Equal(Food.None, AppDataManager.GetLastFood(Room.Plant2));
 
             AppDataManager.AddHappyPoint2nd(80, false);
-            Click("BtnFoodFreeS");
-            Click("BtnDialogYes");
+            Tap("BtnFoodFreeS");
+            Tap("BtnDialogYes");
             Assert.Equal(Food.FreeS, AppDataManager.GetLastFood(Room.Plant2));
             Assert.Equal(70, AppDataManager.GetHappyPoint2nd());
             Assert.Equal(1000, AppDataManager.GetHappyPoint());
@@ -193,9 +193,9 @@ namespace Game.Tests
         {
             BuildRoom();
             OpenDoors();
-            Click("BtnFood");
-            Click("BtnFoodPay");
-            Click("BtnDialogYes");
+            Tap("BtnFood");
+            Tap("BtnFoodPay");
+            Tap("BtnDialogYes");
             PlayerLoop.RunSeconds(0.5f);
             Assert.True(DialogManager.IsOpen());
             Assert.Equal("アイテムの購入が\r\nできませんでした。", GameObject.Find("LabelDialog").GetComponent<UILabel>().text);
@@ -203,7 +203,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("DisableAll"));
             Assert.Contains("/fusuma/can_buy/buy_premium_fusuma1", AndroidBridge.PageViews);
             // The error is reported once: after OK the dialog stays closed.
-            Click("BtnDialogOK");
+            Tap("BtnDialogOK");
             PlayerLoop.RunSeconds(2f);
             Assert.False(DialogManager.IsOpen());
             Assert.Empty(PlayerLoop.exceptions);
@@ -283,11 +283,6 @@ namespace Game.Tests
             return drawn.ToArray();
         }
 
-        private static void Click(string name)
-        {
-            GameObject.Find(name).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        }
-
         /// <summary>One touch on the screen point over a world position, for one frame.</summary>
         private static void Tap(Vector3 world)
         {
@@ -303,14 +298,6 @@ namespace Game.Tests
             GameObject.Find("PanelFusumaRight").transform.localPosition = new Vector3(5.7f, 0f, 0f);
             GameObject.Find("FusumaRight").SendMessage("OnDrag", new Vector2(1f, 0f), SendMessageOptions.DontRequireReceiver);
             PlayerLoop.RunSeconds(0.5f);
-        }
-
-        private static GameObject Button(string path, Transform parent, GameObject target, string function)
-        {
-            UIButtonMessage button = Add<UIButtonMessage>(path, parent);
-            button.target = target;
-            button.functionName = function;
-            return button.gameObject;
         }
 
         /// <summary>

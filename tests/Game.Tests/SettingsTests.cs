@@ -16,14 +16,14 @@ namespace Game.Tests
             Assert.Equal("config_on", Sprite("BtnConfigBGM"));
 
             // Each tap saves: a restart keeps it.
-            CompleteTests.Tap(GameObject.Find("BtnConfigSE"));
+            Tap(GameObject.Find("BtnConfigSE"));
             Restart();
             Assert.False(AppDataManager.IsSeEnabled());
             Assert.False(AudioField("_seEnabled"));
             Assert.Equal("config_off", Sprite("BtnConfigSE"));
             Assert.Equal("config_on", Sprite("BtnConfigBGM"));
 
-            CompleteTests.Tap(GameObject.Find("BtnConfigBGM"));
+            Tap(GameObject.Find("BtnConfigBGM"));
             Restart();
             Assert.False(AppDataManager.IsBgmEnabled());
             Assert.False(AudioField("_bgmEnabled"));
@@ -36,7 +36,7 @@ namespace Game.Tests
             Assert.Equal("config_off", Sprite("BtnConfigSE"));
             Assert.Equal("config_off", Sprite("BtnConfigBGM"));
 
-            CompleteTests.Tap(GameObject.Find("BtnConfigSE"));
+            Tap(GameObject.Find("BtnConfigSE"));
             Assert.True(AppDataManager.IsSeEnabled());
             Assert.True(AudioField("_seEnabled"));
             Assert.Equal("config_on", Sprite("BtnConfigSE"));
@@ -55,18 +55,18 @@ namespace Game.Tests
             CompleteTests.AddAppObjects();
             var gui = Add<HowToPlaySceneGUI>("HowToPlaySceneGUI");
             var window = Add<UISprite>("BtnHowToWindow");
-            CompleteTests.Button(window.gameObject, gui.gameObject, "OnClickBtnHowToWindow");
+            Button(window.gameObject, gui.gameObject, "OnClickBtnHowToWindow");
             var step = Make("Step").transform;
             for (int i = 1; i <= HowToPlaySceneGUI.MaxStep; i++)
             {
                 Add<UISprite>("BtnStep" + i, step);
-                CompleteTests.Button(Make("BtnStep" + i, step), gui.gameObject, "OnClickBtnStep" + i);
+                Button(Make("BtnStep" + i, step), gui.gameObject, "OnClickBtnStep" + i);
             }
             PlayerLoop.RunFrame();
             Assert.Equal("howto_1", window.spriteName);
             Assert.Equal("step1btn_on", GameObject.Find("BtnStep1").GetComponent<UISprite>().spriteName);
 
-            CompleteTests.Tap(window.gameObject);
+            Tap(window.gameObject);
             PlayerLoop.RunSeconds(1f);
             Assert.Equal(2, gui.nowStep);
             Assert.Equal("howto_2", window.spriteName);
@@ -74,12 +74,12 @@ namespace Game.Tests
             Assert.Equal("step1btn_off", GameObject.Find("BtnStep1").GetComponent<UISprite>().spriteName);
             Assert.Equal("step2btn_on", GameObject.Find("BtnStep2").GetComponent<UISprite>().spriteName);
 
-            CompleteTests.Tap(GameObject.Find("BtnStep6"));
+            Tap(GameObject.Find("BtnStep6"));
             PlayerLoop.RunSeconds(1f);
             Assert.Equal("howto_6", window.spriteName);
             Assert.Equal(AppConst.SceneNameHowToPlay, Application.loadedLevelName);
 
-            CompleteTests.Tap(window.gameObject);
+            Tap(window.gameObject);
             Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameHelp, 5f));
             Assert.Empty(PlayerLoop.exceptions);
         }
@@ -93,8 +93,8 @@ namespace Game.Tests
             // The sprite sits on a child of each button, as in NGUI's button prefab.
             Add<UISprite>("SE/BtnConfigSE/Background", config);
             Add<UISprite>("BGM/BtnConfigBGM/Background", config);
-            CompleteTests.Button(Make("SE/BtnConfigSE", config), gui.gameObject, "OnClickBtnConfigSE");
-            CompleteTests.Button(Make("BGM/BtnConfigBGM", config), gui.gameObject, "OnClickBtnConfigBGM");
+            Button(Make("SE/BtnConfigSE", config), gui.gameObject, "OnClickBtnConfigSE");
+            Button(Make("BGM/BtnConfigBGM", config), gui.gameObject, "OnClickBtnConfigBGM");
         }
 
         private static string Sprite(string button)

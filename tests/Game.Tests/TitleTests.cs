@@ -232,11 +232,6 @@ namespace Game.Tests
             root.gameObject.AddComponent<UIPermanent>();
         }
 
-        private static void Tap(string button)
-        {
-            GameObject.Find(button).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        }
-
         // Changes scene through AppManager and waits out the fades and loads; returns the scene landed on.
         private static string Go(string scene)
         {

@@ -156,18 +156,6 @@ namespace Game.Tests
             Tap(GameObject.Find("MessageWindow/ButtonMessage"));
         }
 
-        private static void Tap(GameObject button)
-        {
-            button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        }
-
-        private static void Button(string path, Transform parent, GameObject target, string functionName)
-        {
-            var button = Add<UIButtonMessage>(path, parent);
-            button.target = target;
-            button.functionName = functionName;
-        }
-
         // The app's lasting objects of the first scene, then that scene. Each scene load builds the
         // scene's objects and its AppManager copy, whose prefab marker re-initializes UIPermanent (made
         // here, as its prefab, when the scene has none left).
