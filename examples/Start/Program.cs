@@ -3,8 +3,8 @@
 // needs), runs the engine stand-in's player loop and reads typed commands, one a line:
 //   tap     taps the start button        site    taps the fan-site button
 //   wait N  runs N seconds of game time  quit    ends (so does the end of input)
-// After each command it prints what changed: the loaded scene, the URLs opened and the analytics
-// page views recorded by the Android bridge stand-in.
+// After each command it prints what changed: the loaded scene, the URLs opened, the analytics
+// page views recorded by the Android bridge stand-in and the calls recorded by the AppDriver stand-in.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +13,7 @@ public static class Program
 {
     private static int shownURLs;
     private static int shownPageViews;
+    private static int shownAppDriverCalls;
 
     public static void Main()
     {
@@ -41,6 +42,7 @@ public static class Program
         fader.active = true;
 
         new GameObject("AdBannerObserver").AddComponent<AdBannerObserver>();
+        new GameObject("AppDriverLaunch").AddComponent<AppDriverLaunch>();
 
         GameObject title = new GameObject("TitleSceneGUI");
         title.AddComponent<TitleSceneGUI>();
@@ -116,6 +118,10 @@ public static class Program
         for (; shownPageViews < AndroidBridge.PageViews.Count; shownPageViews++)
         {
             Console.WriteLine("page view: " + AndroidBridge.PageViews[shownPageViews]);
+        }
+        for (; shownAppDriverCalls < AppDriver.Android.AppDriverTracker.Calls.Count; shownAppDriverCalls++)
+        {
+            Console.WriteLine("appdriver: " + AppDriver.Android.AppDriverTracker.Calls[shownAppDriverCalls]);
         }
         Console.WriteLine("[" + Time.time.ToString("0.0") + " s] scene " + Application.loadedLevelName);
     }
