@@ -6,6 +6,7 @@
 // After each command it prints what changed: the loaded scene, the URLs opened, the analytics
 // page views recorded by the Android bridge stand-in and the calls recorded by the AppDriver stand-in.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -111,18 +112,18 @@ public static class Program
 
     private static void Report()
     {
-        for (; shownURLs < Application.openedURLs.Count; shownURLs++)
-        {
-            Console.WriteLine("url opened: " + Application.openedURLs[shownURLs]);
-        }
-        for (; shownPageViews < AndroidBridge.PageViews.Count; shownPageViews++)
-        {
-            Console.WriteLine("page view: " + AndroidBridge.PageViews[shownPageViews]);
-        }
-        for (; shownAppDriverCalls < AppDriver.Android.AppDriverTracker.Calls.Count; shownAppDriverCalls++)
-        {
-            Console.WriteLine("appdriver: " + AppDriver.Android.AppDriverTracker.Calls[shownAppDriverCalls]);
-        }
+        PrintNew("url opened: ", Application.openedURLs, ref shownURLs);
+        PrintNew("page view: ", AndroidBridge.PageViews, ref shownPageViews);
+        PrintNew("appdriver: ", AppDriver.Android.AppDriverTracker.Calls, ref shownAppDriverCalls);
         Console.WriteLine("[" + Time.time.ToString("0.0") + " s] scene " + Application.loadedLevelName);
+    }
+
+    // Prints the entries added since the last report, each once.
+    private static void PrintNew(string label, List<string> entries, ref int shown)
+    {
+        for (; shown < entries.Count; shown++)
+        {
+            Console.WriteLine(label + entries[shown]);
+        }
     }
 }
