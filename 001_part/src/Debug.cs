@@ -47,14 +47,14 @@ public class Debug
 		public static void LogError (object message)
 		{
 				if (DebugManager.IsLogOutput ()) {
-						UnityEngine.Debug.Log (message);
+						UnityEngine.Debug.LogError (message);
 				}
 		}
 
 		public static void LogError (object message, UnityEngine.Object context)
 		{
 				if (DebugManager.IsLogOutput ()) {
-						UnityEngine.Debug.Log (message, context);
+						UnityEngine.Debug.LogError (message, context);
 				}
 		}
 

@@ -259,7 +259,6 @@ public class AudioManager : MonoBehaviour
 
 	public static void StopSe(SE se)
 	{
-		if(!_instance._seEnabled) return;
 		SeSource[(int)se].Stop();
 	}
 

@@ -207,12 +207,6 @@ public class CompleteSceneGUI : MonoBehaviour {
 			return;
 		}
 		
-		// Once the area 2 ending has been seen, the tap does nothing more and isChanged stays set.
-		if(AppDataManager.IsFinishedEnding2nd())
-		{
-			return;
-		}
-		
 		if(!AppDataManager.IsFinishedComplete(completeScene.roomID))
 		{
 			GoogleAnalytics.TrackPageView("/complete/book_comp" + (int)completeScene.roomID, false);

@@ -54,17 +54,14 @@ public class DataIOUtil
 
     /// <summary>
     /// Writes exactly length bytes of UTF-16 text with zero padding: "ab" with length 8 writes 4
-    /// text bytes and 4 zeros. A string whose bytes exceed length writes nothing.
+    /// text bytes and 4 zeros. A string whose bytes exceed length is cut to length.
     /// </summary>
     public static void WriteByteString(BinaryWriter writer, string str, int length)
     {
         byte[] buf1 = Encoding.Unicode.GetBytes(str);
-        if( buf1.Length <= length )
-        {
-            byte[] buf2 = new byte[ length ];
-            Array.Copy(buf1, buf2, buf1.Length);
-            writer.Write(buf2, 0, length);
-        }
+        byte[] buf2 = new byte[ length ];
+        Array.Copy(buf1, buf2, Math.Min(buf1.Length, length));
+        writer.Write(buf2, 0, length);
     }
     /// <summary>
     /// Reads one fixed-size field as written by WriteByteString and strips the zero padding.

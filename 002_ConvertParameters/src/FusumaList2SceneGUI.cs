@@ -402,7 +402,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
         var fromPosi = fusumaButton.localPosition;
         var fromScale = fusumaButton.localScale;
         var zoomPosi = new Vector3(posiX, posiY, fusumaButton.localPosition.z);
-        var zoomScale = new Vector3(scaleWidth, scaleHeight, fusumaButton.localScale.y);
+        var zoomScale = new Vector3(scaleWidth, scaleHeight, fusumaButton.localScale.z);
 
         float waitOpen = 0.01f;
         float duration = 0.4f;

@@ -83,13 +83,11 @@ public class HelpSceneGUI : MonoBehaviour {
 		GoogleAnalytics.TrackPageView("/button/help/fan_help", false);
 	}
 	
-	/// <summary>
-	/// Terms is reached by a scene change but does not set isChanged, so a later tap here or on
-	/// another button can still start a second transition.
-	/// </summary>
 	public void OnClickBtnTermsPage() {
 		if (isChanged) {
 			return;
+		} else {
+			isChanged = true;
 		}
 		
 		

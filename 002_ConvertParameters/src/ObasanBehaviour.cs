@@ -197,7 +197,7 @@ public class ObasanBehaviour : MonoBehaviour {
 			}
 
 			// 振れ幅を計算
-			float x = Mathf.Sin (Time.time * shakeFrequencyRate) / shakeXRate;
+			float x = Mathf.Sin (Time.time * shakeFrequencyRate) / shakeXRate + defLocalX;
 
 			// おばさんでシェイク
 			CSTransform.SetLocalX (this.transform, x);

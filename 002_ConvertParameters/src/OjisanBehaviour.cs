@@ -973,7 +973,7 @@ public class OjisanBehaviour : MonoBehaviour
             AudioManager.PlaySePitch((AudioManager.SE)System.Enum.Parse(typeof(AudioManager.SE), Param.ojisan[ojisanID].vcExit), voicePitch);
             roomScene.AttackNotice(ojisanID, ojisanRoot.position);
 			ChangeAction(OjisanAction.Damage);
-            ChangeEffectByCase(effectsRun);
+            ChangeEffectByCase(effectsCaught);
             StopCoroutine(CoroutineShakeLoop);
             StartCoroutine(CoroutineShakeLoop);
         }

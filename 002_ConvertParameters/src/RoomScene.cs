@@ -2712,9 +2712,11 @@ public class RoomScene : MonoBehaviour
 		
 		if (ojisanDatas.ContainsKey (roomOjisanID)) {
 			StartCoroutine (LoopUtil.DelayLoop (WaitOffObasan, () => {
-				// Dropping the rival from its character is delayed by WaitOffObasan. It is checked
-				// before the delay, but the entry is read again when the delay ends.
-				ojisanDatas [roomOjisanID].OffObasan ();
+				// Dropping the rival from its character is delayed by WaitOffObasan; the character
+				// may have been caught or deleted meanwhile.
+				if (ojisanDatas.ContainsKey (roomOjisanID)) {
+					ojisanDatas [roomOjisanID].OffObasan ();
+				}
 			}));
 		}
 	}

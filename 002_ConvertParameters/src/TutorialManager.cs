@@ -1489,8 +1489,7 @@ public class TutorialManager : MonoBehaviour
 			return;
 		}
 		var script = bookScene.GetComponent<BookSceneGUI>();
-		// The method also returns when ojisanDetail's gameObject exists.
-		if( script == null || script.ojisanDetail == null || script.ojisanDetail.gameObject ) {	// 初期状態でオブジェクトをOFFにして読んでいる
+		if( script == null || script.ojisanDetail == null || script.ojisanDetail.gameObject == null ) {	// 初期状態でオブジェクトをOFFにして読んでいる
 			return;
 		}
 		// The detail view is shown only long enough for DisableAllUI to reach its colliders, and

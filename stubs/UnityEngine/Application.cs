@@ -184,7 +184,12 @@ namespace UnityEngine
         {
         }
 
-        internal static void LogError(object message)
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine("Error: " + Text(message));
+        }
+
+        public static void LogError(object message, Object context)
         {
             Console.Error.WriteLine("Error: " + Text(message));
         }

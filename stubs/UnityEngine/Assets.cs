@@ -11,25 +11,28 @@ namespace UnityEngine
     {
     }
 
-    // Plays nothing; isPlaying stays false.
+    // Plays nothing; a clip ends at once, so isPlaying is true only for a looping play until Stop.
     public class AudioSource : Behaviour
     {
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public AudioClip clip { get; set; }
+        private bool playing;
 
         public bool isPlaying
         {
-            get { return false; }
+            get { return playing; }
         }
 
         public void Play()
         {
+            playing = loop;
         }
 
         public void Stop()
         {
+            playing = false;
         }
     }
 

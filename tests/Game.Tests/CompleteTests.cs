@@ -108,6 +108,28 @@ namespace Game.Tests
             Assert.Empty(PlayerLoop.exceptions);
         }
 
+        // After the area 2 ending was seen, a further area 2 room is still marked finished and goes back to the Room.
+        [Fact]
+        public void InArea2ARoomFinishedAfterTheEndingWasSeenIsMarkedAndGoesBackToTheRoom()
+        {
+            AppDataManager.SetIsArea(2);
+            AppDataManager.SetIsCompleteTutorial(true);
+            AppDataManager.SetIsFinishedEnding(true);
+            AppDataManager.SetIsCompleteTutorial2nd(true);
+            AppDataManager.SetTutorialProgress2nd(TutorialManager.Tutorial2nd.Title4);
+            AppDataManager.SetIsFinishedEnding2nd(true);
+            AppDataManager.SetLastRoomID(RoomData.RoomID.Love2);
+            var scene = MakeCompleteScene();
+            PlayerLoop.RunFrame();
+            Tap(GameObject.Find("BtnDialogOK"));
+            Assert.True(PlayerLoop.RunUntil(() => scene.boxBtnBigHand.enabled, 5f));
+
+            Tap(scene.btnBigHand.gameObject);
+            Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameRoom, 5f));
+            Assert.True(AppDataManager.IsFinishedComplete(RoomData.RoomID.Love2));
+            Assert.Empty(PlayerLoop.exceptions);
+        }
+
         // EndingLoop shows the panel and locks the touch button at its start, and unlocks it last.
         private static bool EndingLoopEnded(CompleteScene scene)
         {

@@ -218,6 +218,27 @@ namespace Game.Tests
             Directory.Delete(folder, true);
         }
 
+        // The banner's workers: one started at once still waits on the wait its first step yields.
+        [Fact]
+        public void AWorkerStartedAtOnceWaitsOnTheWaitItsFirstStepYields()
+        {
+            bool go = false, done = false;
+            var workers = new WorkerManager();
+            workers.AddWorker(Steps(() => go, () => done = true), true);
+            workers.Update();
+            Assert.False(done);
+            go = true;
+            workers.Update();
+            Assert.True(done);
+            Assert.True(workers.isEmpty);
+        }
+
+        private static System.Collections.IEnumerator Steps(Func<bool> wait, Action then)
+        {
+            yield return Worker.WaitForTrue(wait);
+            then();
+        }
+
         // The door list's house banner (tutorial done): the server's manager and the button with its texture.
         private static BannerButton OpenBanner(Texture2D defaultPicture)
         {

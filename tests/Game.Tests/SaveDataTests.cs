@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,20 @@ namespace Game.Tests
             Assert.Equal(FoodData.FoodID.None, AppDataManager.GetLastFood(RoomData.RoomID.Love));
             Assert.Equal(0L, AppDataManager.GetLastFoodTimestamp(RoomData.RoomID.Love));
             Assert.Equal("", AppDataManager.GetLastOmikujiDay());
+        }
+
+        // A fixed-length text field always takes its length: a longer text is cut, so the next field reads back.
+        [Fact]
+        public void ATextLongerThanItsFixedFieldIsCutAndTheNextFieldStillReadsBack()
+        {
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            DataIOUtil.WriteByteString(writer, "abcdef", 8);
+            writer.Write(7);
+            stream.Position = 0;
+            var reader = new BinaryReader(stream);
+            Assert.Equal("abcd", DataIOUtil.ReadByteString(reader, 8));
+            Assert.Equal(7, reader.ReadInt32());
         }
     }
 }

@@ -42,6 +42,13 @@ namespace Game.Tests
             Assert.Equal("config_on", Sprite("BtnConfigSE"));
             Assert.Equal(new[] { "/button/help/settings_se", "/button/help/settings_bgm", "/button/help/settings_se" },
                 AndroidBridge.PageViews.FindAll(v => v.StartsWith("/button/help/")).ToArray());
+
+            // A looping sound still stops once sound is switched off.
+            AudioManager.PlaySeWithLoop(AudioManager.SE.Decide);
+            Tap(GameObject.Find("BtnConfigSE"));
+            AudioManager.StopSe(AudioManager.SE.Decide);
+            var sources = (AudioSource[])typeof(AudioManager).GetField("_seSource", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AudioManager.Instance);
+            Assert.False(sources[(int)AudioManager.SE.Decide].isPlaying);
             Assert.Empty(PlayerLoop.exceptions);
         }
 

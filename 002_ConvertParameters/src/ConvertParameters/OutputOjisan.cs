@@ -2742,7 +2742,7 @@ namespace ConvertParameters
 			param.caption = "妖精おじさん";
 			param.report = "キザでごめん。\n心に火を灯すよ。\n泣かないでマイスイートハート。";
 			param.omikujiPoint = 30;
-			param.omikujiMessage = "運命的な出材があるかもしれません。\nそれに酔いしれるのもあなた次第です。";
+			param.omikujiMessage = "運命的な出会いがあるかもしれません。\nそれに酔いしれるのもあなた次第です。";
 			param.nameText = "ドラマ\nチック";
 			param.vcExit = "vc227";
 			param.vcBook = "vc_book15";
