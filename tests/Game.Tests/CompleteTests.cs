@@ -19,9 +19,7 @@ namespace Game.Tests
             Assert.True(DialogManager.IsOpen());
             Assert.Contains(RoomData.GetName(RoomData.RoomID.Plant), GameObject.Find("LabelDialog").GetComponent<UILabel>().text);
 
-            Tap(GameObject.Find("BtnDialogOK"));
-            Assert.True(PlayerLoop.RunUntil(() => scene.boxBtnBigHand.enabled, 5f));
-            Tap(scene.btnBigHand.gameObject);
+            TapOKThenTheBigHand(scene);
 
             Assert.True(PlayerLoop.RunUntil(() => scene.ending.gameObject.active, 5f));
             Assert.True(AppDataManager.IsFinishedComplete(RoomData.RoomID.Plant));
@@ -67,10 +65,7 @@ namespace Game.Tests
             AppDataManager.SetLastRoomID(RoomData.RoomID.Plant);
             var scene = MakeCompleteScene();
             PlayerLoop.RunFrame();
-            Tap(GameObject.Find("BtnDialogOK"));
-            Assert.True(PlayerLoop.RunUntil(() => scene.boxBtnBigHand.enabled, 5f));
-
-            Tap(scene.btnBigHand.gameObject);
+            TapOKThenTheBigHand(scene);
             Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameRoom, 5f));
             Assert.True(AppDataManager.IsFinishedComplete(RoomData.RoomID.Plant));
             Assert.False(AppDataManager.IsAllComplete());
@@ -91,10 +86,7 @@ namespace Game.Tests
             AppDataManager.SetLastRoomID(RoomData.RoomID.Plant2);
             var scene = MakeCompleteScene();
             PlayerLoop.RunFrame();
-            Tap(GameObject.Find("BtnDialogOK"));
-            Assert.True(PlayerLoop.RunUntil(() => scene.boxBtnBigHand.enabled, 5f));
-
-            Tap(scene.btnBigHand.gameObject);
+            TapOKThenTheBigHand(scene);
             Assert.True(PlayerLoop.RunUntil(() => EndingLoopEnded(scene), 20f));
             Assert.True(AppDataManager.IsAllComplete2nd());
             Assert.False(AppDataManager.IsAllComplete());
@@ -121,13 +113,18 @@ namespace Game.Tests
             AppDataManager.SetLastRoomID(RoomData.RoomID.Love2);
             var scene = MakeCompleteScene();
             PlayerLoop.RunFrame();
-            Tap(GameObject.Find("BtnDialogOK"));
-            Assert.True(PlayerLoop.RunUntil(() => scene.boxBtnBigHand.enabled, 5f));
-
-            Tap(scene.btnBigHand.gameObject);
+            TapOKThenTheBigHand(scene);
             Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameRoom, 5f));
             Assert.True(AppDataManager.IsFinishedComplete(RoomData.RoomID.Love2));
             Assert.Empty(PlayerLoop.exceptions);
+        }
+
+        // The result dialog's OK, then the big hand once its grow animation has unlocked it.
+        private static void TapOKThenTheBigHand(CompleteScene scene)
+        {
+            Tap(GameObject.Find("BtnDialogOK"));
+            Assert.True(PlayerLoop.RunUntil(() => scene.boxBtnBigHand.enabled, 5f));
+            Tap(scene.btnBigHand.gameObject);
         }
 
         // EndingLoop shows the panel and locks the touch button at its start, and unlocks it last.
