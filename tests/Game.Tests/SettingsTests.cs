@@ -19,14 +19,14 @@ namespace Game.Tests
             Tap(GameObject.Find("BtnConfigSE"));
             Restart();
             Assert.False(AppDataManager.IsSeEnabled());
-            Assert.False(AudioField("_seEnabled"));
+            Assert.False(AudioField<bool>("_seEnabled"));
             Assert.Equal("config_off", Sprite("BtnConfigSE"));
             Assert.Equal("config_on", Sprite("BtnConfigBGM"));
 
             Tap(GameObject.Find("BtnConfigBGM"));
             Restart();
             Assert.False(AppDataManager.IsBgmEnabled());
-            Assert.False(AudioField("_bgmEnabled"));
+            Assert.False(AudioField<bool>("_bgmEnabled"));
             Assert.Equal("config_off", Sprite("BtnConfigBGM"));
 
             // A new Settings scene shows the saved state.
@@ -38,7 +38,7 @@ namespace Game.Tests
 
             Tap(GameObject.Find("BtnConfigSE"));
             Assert.True(AppDataManager.IsSeEnabled());
-            Assert.True(AudioField("_seEnabled"));
+            Assert.True(AudioField<bool>("_seEnabled"));
             Assert.Equal("config_on", Sprite("BtnConfigSE"));
             Assert.Equal(new[] { "/button/help/settings_se", "/button/help/settings_bgm", "/button/help/settings_se" },
                 AndroidBridge.PageViews.FindAll(v => v.StartsWith("/button/help/")).ToArray());
@@ -47,8 +47,7 @@ namespace Game.Tests
             AudioManager.PlaySeWithLoop(AudioManager.SE.Decide);
             Tap(GameObject.Find("BtnConfigSE"));
             AudioManager.StopSe(AudioManager.SE.Decide);
-            var sources = (AudioSource[])typeof(AudioManager).GetField("_seSource", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AudioManager.Instance);
-            Assert.False(sources[(int)AudioManager.SE.Decide].isPlaying);
+            Assert.False(AudioField<AudioSource[]>("_seSource")[(int)AudioManager.SE.Decide].isPlaying);
             Assert.Empty(PlayerLoop.exceptions);
         }
 
@@ -109,10 +108,10 @@ namespace Game.Tests
             return GameObject.Find(button).GetComponentInChildren<UISprite>().spriteName;
         }
 
-        // What the AudioManager plays by: its own copy of each setting.
-        private static bool AudioField(string name)
+        // What the AudioManager plays by: its own copy of each setting, and its sources.
+        private static T AudioField<T>(string name)
         {
-            return (bool)typeof(AudioManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AudioManager.Instance);
+            return (T)typeof(AudioManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AudioManager.Instance);
         }
     }
 }
