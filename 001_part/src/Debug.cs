@@ -61,10 +61,10 @@ public class Debug
 		/// <summary>
 		/// Drawing is gated by the same switch as logging, so lines vanish whenever logs do.
 		/// </summary>
-		public static void DrawLine (Vector3 vector3, Vector3 vector3_2, Color color)
+		public static void DrawLine (Vector3 start, Vector3 end, Color color)
 		{
 				if (DebugManager.IsLogOutput ()) {
-						UnityEngine.Debug.DrawLine (vector3, vector3_2, color);
+						UnityEngine.Debug.DrawLine (start, end, color);
 				}
 		}
 }
