@@ -30,7 +30,7 @@ public class AppDriverLaunch : MonoBehaviour
 	private IEnumerator Start()
 	{
 		// The tracker is requested 3 seconds after Start and only then marked as started.
-		yield return new WaitForSeconds(3f);
+		yield return new WaitForSeconds(TimeWaitStart);
 		AppDriver.Android.AppDriverTracker.setRefresh(0, "youseiojisan:");
 		AppDriver.Android.AppDriverTracker.requestAppDriver(0, "YOUR_APPDRIVER_MEDIA_KEY");
 		AppDriverLaunch.isStart = true;
