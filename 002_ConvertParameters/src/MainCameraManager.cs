@@ -45,17 +45,17 @@ public class MainCameraManager : MonoBehaviour
 		MainCamera = Camera.mainCamera.camera;
 		
 		// 画面情報
-		DeviceWidth = 640f;
-		DeviceHeight = 960f;
+		DeviceWidth = AppConst.GameWidth;
+		DeviceHeight = AppConst.GameHeight;
 		DeviceWidth = Screen.width;
 		DeviceHeight = Screen.height;
 		DeviceAspectRatio = DeviceWidth / DeviceHeight;
-		// 0.6666667 is 640/960. Narrower screens zoom out, e.g. 640x1136 gives aspect 0.563 and
+		// GameAspectRatio is 640/960. Narrower screens zoom out, e.g. 640x1136 gives aspect 0.563 and
 		// ZoomRate 1.18.
-		if (DeviceAspectRatio >= 0.6666667f) {
+		if (DeviceAspectRatio >= AppConst.GameAspectRatio) {
 			ZoomRate = 1f;
 		} else {
-			ZoomRate = 0.6666667f / DeviceAspectRatio;
+			ZoomRate = AppConst.GameAspectRatio / DeviceAspectRatio;
 		}
 		//	カメラ有効視野の調整
 		MainCamera.orthographicSize = (480f * ZoomRate) / 100f;
