@@ -101,7 +101,7 @@ public class DebugRoomScene : MonoBehaviour
 				foreach(RoomData.RoomID roomID in System.Enum.GetValues(typeof(RoomData.RoomID))){
 
 					// Room ID 0 is skipped and never simulated.
-					if((int)roomID == 0){
+					if(roomID == RoomData.RoomID.None){
 						continue;
 					}
 
@@ -169,7 +169,7 @@ public class DebugRoomScene : MonoBehaviour
 			str += string.Format("{6}\t{5}%\t{0}\t{1}\t{2}\t{3} / {4}"
 					, roomID.ToString()
 					, isClose ? "閉" : "開"
-					, (int)timeType == 0 ? "朝" : timeType == OjisanData.TimeType.Daytime ? "昼" : "夜"
+					, timeType == OjisanData.TimeType.Morning ? "朝" : timeType == OjisanData.TimeType.Daytime ? "昼" : "夜"
 					, ojisanId.Value
 					, lotCount
 					, ((float)ojisanId.Value / (float)lotCount) * 100.0f
