@@ -172,7 +172,7 @@ public class DebugRoomScene : MonoBehaviour
 					, timeType == OjisanData.TimeType.Morning ? "朝" : timeType == OjisanData.TimeType.Daytime ? "昼" : "夜"
 					, ojisanId.Value
 					, lotCount
-					, ((float)ojisanId.Value / (float)lotCount) * 100.0f
+					, ((float)ojisanId.Value / lotCount) * 100.0f
 					, ojisanId.Key
 				);
 		}
@@ -248,7 +248,7 @@ public class DebugRoomScene : MonoBehaviour
 				rateStr	+= "\n";
 			}
 
-			rateStr	+= string.Format("rareTime : {0}, rareCount : {1}, rareRate : {2}%", rareCount.Key, rareCount.Value, ((float)rareCount.Value / (float)rareCountSum) * 100.0f);
+			rateStr	+= string.Format("rareTime : {0}, rareCount : {1}, rareRate : {2}%", rareCount.Key, rareCount.Value, ((float)rareCount.Value / rareCountSum) * 100.0f);
 		}
 
 		// The rate table is printed before the accumulated body.
