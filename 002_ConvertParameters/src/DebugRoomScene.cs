@@ -64,9 +64,9 @@ public class DebugRoomScene : MonoBehaviour
 		}
 
 		// ふきだしのサイズ調整
-		OjisanBehaviour[] ojisans	= GameObject.Find("Room").GetComponentsInChildren<OjisanBehaviour>();
+		OjisanBehaviour[] ojisanBehaviours	= GameObject.Find("Room").GetComponentsInChildren<OjisanBehaviour>();
 
-		foreach(var ojisan in ojisans){
+		foreach(var ojisan in ojisanBehaviours){
 
 			// Switching to Shock and back to None forces each speech bubble to be rebuilt at the
 			// new scale.
@@ -160,7 +160,7 @@ public class DebugRoomScene : MonoBehaviour
 			ojisanCounts[lotOjisanId]++;
 		}
 
-		foreach(var ojisanId in ojisanCounts){
+		foreach(var ojisanCount in ojisanCounts){
 
 			if(str != string.Empty){
 				str += "\n";
@@ -170,10 +170,10 @@ public class DebugRoomScene : MonoBehaviour
 					, roomID.ToString()
 					, isClose ? "閉" : "開"
 					, timeType == OjisanData.TimeType.Morning ? "朝" : timeType == OjisanData.TimeType.Daytime ? "昼" : "夜"
-					, ojisanId.Value
+					, ojisanCount.Value
 					, lotCount
-					, ((float)ojisanId.Value / lotCount) * 100.0f
-					, ojisanId.Key
+					, ((float)ojisanCount.Value / lotCount) * 100.0f
+					, ojisanCount.Key
 				);
 		}
 
@@ -189,7 +189,7 @@ public class DebugRoomScene : MonoBehaviour
 		int lotCount	= 10000;
 		int lotNormalCount	= 18;
 		int lotRareCount	= 3;
-		int denominaterRare	= 0;
+		int drawnRareCount	= 0;
 
 		string str	= string.Empty;
 		string lineTail	= string.Empty;
@@ -207,12 +207,12 @@ public class DebugRoomScene : MonoBehaviour
 		for(int j = 0 ; j < lotCount ; j++){
 			// The rare counter resets per run because IsRareGarantee depends on how many rares
 			// were already given.
-			denominaterRare	= 0;
+			drawnRareCount	= 0;
 
 			for(int i = 0 ; i < lotNormalCount ; i++){
 
-				if(RoomScene.IsRareGarantee(lotNormalCount, lotRareCount, i, denominaterRare)){
-					denominaterRare++;
+				if(RoomScene.IsRareGarantee(lotNormalCount, lotRareCount, i, drawnRareCount)){
+					drawnRareCount++;
 
 					int rareTime = i + 1;
 
@@ -264,7 +264,7 @@ public class DebugRoomScene : MonoBehaviour
 	{
 		int lotStartCount	= 4;
 		int lotEndCount	= 50;
-		int denominaterRare	= 0;
+		int drawnRareCount	= 0;
 		int lotRareCount	= 4;
 
 		string str	= string.Empty;
@@ -272,24 +272,24 @@ public class DebugRoomScene : MonoBehaviour
 
 		for(int lotNormalCount = lotStartCount ; lotNormalCount <= lotEndCount ; lotNormalCount++){
 
-			denominaterRare = 0;
+			drawnRareCount = 0;
 			lineTail	= string.Empty;
 
 			for(int i = 0 ; i < lotNormalCount ; i++){
 
-				if(RoomScene.IsRareGarantee(lotNormalCount, lotRareCount, i, denominaterRare)){
+				if(RoomScene.IsRareGarantee(lotNormalCount, lotRareCount, i, drawnRareCount)){
 					// Increment after a hit so the next IsRareGarantee call sees the updated
 					// count.
-					denominaterRare++;
+					drawnRareCount++;
 					lineTail	+= "\n  ";
-					lineTail	+= string.Format("planOjisan : {0}, rareCount : {1}, now : {2}", lotNormalCount, denominaterRare, i + 1);
+					lineTail	+= string.Format("planOjisan : {0}, rareCount : {1}, now : {2}", lotNormalCount, drawnRareCount, i + 1);
 				}
 			}
 
 			if(str != string.Empty){
 				str	+= "\n";
 			}
-			str	+= string.Format("planOjisan : {0}, rareCount : {1}", lotNormalCount, denominaterRare);
+			str	+= string.Format("planOjisan : {0}, rareCount : {1}", lotNormalCount, drawnRareCount);
 			str	+= lineTail;
 		}
 
