@@ -32,12 +32,12 @@ public class SocialLinkUtil
     /// </summary>
     public static void FeedFaceBook(string message, string imageLink)
     {
-        string s = "http://www.facebook.com/examplegamepage"+
+        string pageParams = "http://www.facebook.com/examplegamepage"+
                 "&link=http://www.facebook.com/examplegamepage"+
                 "&caption="+WWW.EscapeURL("http://www.facebook.com/examplegamepage")+
                               "&name="+WWW.EscapeURL(message)+
                                 "&display=touch";
-        string url = FacebookUrl+s;
+        string url = FacebookUrl+pageParams;
 
         url += "&picture="+WWW.EscapeURL (imageLink);
 
