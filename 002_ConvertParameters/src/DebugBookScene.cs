@@ -45,12 +45,12 @@ public class DebugBookScene : MonoBehaviour {
 		{
 			AudioManager.PlaySe(AudioManager.SE.Kabuki);
 
-			foreach (OjisanParameters rRow in Param.ojisan.Values)
+			foreach (OjisanParameters ojisanParam in Param.ojisan.Values)
 			{
 				// This check keeps already caught entries from being counted again.
-				if ( AppDataManager.IsCaughtOjisan(rRow.id) == false )
+				if ( AppDataManager.IsCaughtOjisan(ojisanParam.id) == false )
 				{
-					AppDataManager.CountUpOjisan(rRow.id);
+					AppDataManager.CountUpOjisan(ojisanParam.id);
 				}
 			}
 

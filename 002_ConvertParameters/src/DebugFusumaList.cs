@@ -90,14 +90,14 @@ public class DebugFusumaList : MonoBehaviour {
 				RoomID roomID = (RoomID)roomNum;
 				
 				// おじさん全部撮影済み、ビデオクリア
-				foreach (OjisanParameters rRow in Param.ojisan.Values)
+				foreach (OjisanParameters ojisanParam in Param.ojisan.Values)
 				{
 					// 出現するおじさんのみ
-					if (rRow.id > 54)continue;
+					if (ojisanParam.id > 54)continue;
 
-					if ( AppDataManager.IsCaughtOjisan(rRow.id) == false )
+					if ( AppDataManager.IsCaughtOjisan(ojisanParam.id) == false )
 					{
-						AppDataManager.CountUpOjisan(rRow.id);
+						AppDataManager.CountUpOjisan(ojisanParam.id);
 					}
 				}
 				
