@@ -218,9 +218,8 @@ public class AudioManager : MonoBehaviour
 		// Static calls need an instance from Awake; before that _instance is null and this throws.
 		if(!_instance._seEnabled) return;
 
-		float Pitch = 1.0f;
 		SeSource[(int)se].loop   = false;
-		SeSource[(int)se].pitch  = Pitch;
+		SeSource[(int)se].pitch  = 1.0f;
 		SeSource[(int)se].Play();
 	}
 
