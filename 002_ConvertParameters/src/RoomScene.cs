@@ -501,10 +501,10 @@ public class RoomScene : MonoBehaviour
 		}
 
 
-		var obj = Resources.Load ("Atlases/Room/Room/_Room" + ((int)roomID - idAdjust).ToString () + "Atlas") as GameObject;
-		if (obj != null) 
+		var atlasObject = Resources.Load ("Atlases/Room/Room/_Room" + ((int)roomID - idAdjust).ToString () + "Atlas") as GameObject;
+		if (atlasObject != null) 
 		{
-			var atlas = obj.GetComponent<UIAtlas>();
+			var atlas = atlasObject.GetComponent<UIAtlas>();
 			roomBG.atlas = atlas;
 			fusumaLeftBG.atlas = atlas;
 			fusumaRightBG.atlas = atlas;
@@ -729,7 +729,7 @@ public class RoomScene : MonoBehaviour
 	public void InitializeGridNums() 
 	{
 		float distance = 0.0f;
-		float gdistance = 0.0f;
+		float hiddenDistance = 0.0f;
 
 		for (int i = 0; i < grids.Length; i++)
 		{
@@ -761,8 +761,8 @@ public class RoomScene : MonoBehaviour
 					continue;
 				}
 				
-				gdistance = Vector3.Distance(mcbHidden.transform.position, new Vector3(x, y, mcbHidden.transform.position.z));
-				if (gdistance <= DistanceHiddenGrid)
+				hiddenDistance = Vector3.Distance(mcbHidden.transform.position, new Vector3(x, y, mcbHidden.transform.position.z));
+				if (hiddenDistance <= DistanceHiddenGrid)
 				{
 					hiddenGridNums.Add(i);
 				}
@@ -1328,15 +1328,15 @@ public class RoomScene : MonoBehaviour
 	public int GetGridNum(Vector3 posi) 
 	{
 		float x = posi.x;
-		float z = posi.y;
-		if (x < MinX || MaxX < x || z < MinY || MaxY < z)
+		float y = posi.y;
+		if (x < MinX || MaxX < x || y < MinY || MaxY < y)
 		{
 			return -1;
 		}
 		
 		for (int i = 0; i < grids.Length; i++)
 		{
-			if (GetGridEdgeMinX(i) <= x && x <= GetGridEdgeMaxX(i) && GetGridEdgeMinY(i) <= z && z <= GetGridEdgeMaxY(i))
+			if (GetGridEdgeMinX(i) <= x && x <= GetGridEdgeMaxX(i) && GetGridEdgeMinY(i) <= y && y <= GetGridEdgeMaxY(i))
 			{
 				return i;
 			}
@@ -1414,14 +1414,14 @@ public class RoomScene : MonoBehaviour
 		}
 	}
 	
-	public void CheckAndAttackObasan(ObasanBehaviour caughtObasanBehaviour) 
+	public void CheckAndAttackObasan(ObasanBehaviour obasanBehaviour) 
 	{
-		if (caughtObasanBehaviour == null || caughtObasanBehaviour.isCaught)
+		if (obasanBehaviour == null || obasanBehaviour.isCaught)
 		{
 			return;
 		}
 		
-		caughtObasanBehaviour.Attack(1);		
+		obasanBehaviour.Attack(1);		
 	}
 
 
@@ -1610,9 +1610,9 @@ public class RoomScene : MonoBehaviour
 		AllNoticeCaught(attackPosition);
 	}
 
-	public bool isEnableAttackNotice(OjisanBehaviour ojisan)
+	public bool isEnableAttackNotice(OjisanBehaviour ojisanBehaviour)
 	{
-		if (ojisan == null || ojisan.isCaught || ojisan.ojisanAction == OjisanBehaviour.OjisanAction.Damage || ojisan.ojisanAction == OjisanBehaviour.OjisanAction.Shock || ojisan.ojisanAction == OjisanBehaviour.OjisanAction.Run) 
+		if (ojisanBehaviour == null || ojisanBehaviour.isCaught || ojisanBehaviour.ojisanAction == OjisanBehaviour.OjisanAction.Damage || ojisanBehaviour.ojisanAction == OjisanBehaviour.OjisanAction.Shock || ojisanBehaviour.ojisanAction == OjisanBehaviour.OjisanAction.Run) 
 		{
 			return false;
 		}
@@ -1625,22 +1625,22 @@ public class RoomScene : MonoBehaviour
 		lastAttackOjisanTime = Time.time;
 
 		var distance = 0F;
-		foreach(OjisanBehaviour ojisan in ojisanDatas.Values)
+		foreach(OjisanBehaviour ojisanBehaviour in ojisanDatas.Values)
 		{
-			if (!isEnableAttackNotice(ojisan)) {
+			if (!isEnableAttackNotice(ojisanBehaviour)) {
 				continue;
 			}
 			
 			// Every eligible character gets a new jitter. Only those within attackNoticeDistance
 			// are alerted. A distance of exactly 0 counts as the caught one itself.
-			ojisan.cooldownCaughtTimeRandom = Random.Range(-RandomTimeCooldownCaught, RandomTimeCooldownCaught);
+			ojisanBehaviour.cooldownCaughtTimeRandom = Random.Range(-RandomTimeCooldownCaught, RandomTimeCooldownCaught);
 			
-			distance = Vector3.Distance(attackPosition, ojisan.ojisanRoot.position);
+			distance = Vector3.Distance(attackPosition, ojisanBehaviour.ojisanRoot.position);
 			if (distance > attackNoticeDistance || distance == 0) {
 				continue;
 			}
 			
-			ojisan.CaughtOtherNotice();
+			ojisanBehaviour.CaughtOtherNotice();
 		}
 	}
 
@@ -2299,9 +2299,9 @@ public class RoomScene : MonoBehaviour
 
 		// During that tutorial step the collider is turned on so the character can be tapped.
 		if (AppDataManager.IsCompleteTutorial() == false && AppDataManager.GetTutorialProgress() == TutorialManager.Tutorial.AttackObasanRoom2) {
-			var collider = behaviour.gameObject.GetComponent<BoxCollider>();
-			if (collider != null) {
-				collider.enabled = true;
+			var boxCollider = behaviour.gameObject.GetComponent<BoxCollider>();
+			if (boxCollider != null) {
+				boxCollider.enabled = true;
 			}
 		}
 	}
@@ -2647,7 +2647,7 @@ public class RoomScene : MonoBehaviour
 			totalOdds = OjisanData.GetOjisanTotalOddsByRoomIDOnlyRare(roomID, isClose, timeType, foodID, roomOjisanCatchCount);
 		}
 		
-		var ojisanIDss = ojisanIDs.Count;
+		var ojisanIDCount = ojisanIDs.Count;
 		// A return of 0 means no valid draw. GenerateOjisan indexes Param.ojisan with the result.
 		if (totalOdds <= 0) {
 			Debug.LogWarning("おじさんの情報が未設定です");
@@ -2660,7 +2660,7 @@ public class RoomScene : MonoBehaviour
 			++count;
 			
 			// The last id is taken unconditionally, so its own odds are never read.
-			if (count >= ojisanIDss)
+			if (count >= ojisanIDCount)
 			{
 				return ojisanID;
 			}
