@@ -577,7 +577,7 @@ public class RoomScene : MonoBehaviour
 		MovieClipBehaviour mcbOjisan = ojisan.GetComponent<MovieClipBehaviour>();
 		// Each room seems to own six character symbols, and this picks the first of them. Example:
 		// room 2 gives 7.
-		mcbOjisan.setUri(MovieClipBehaviourUtil.GetUri(roomID, MovieClipBehaviourUtil.GetSymbolNameOjisan((((int)roomID - 1) * 6 + 1))));
+		mcbOjisan.setUri(MovieClipBehaviourUtil.GetUri(roomID, MovieClipBehaviourUtil.GetSymbolNameOjisan(((int)roomID - 1) * 6 + 1)));
 		
 		// ----------------------------------------
 		// おじさんのエフェクトのMCB
@@ -2185,7 +2185,7 @@ public class RoomScene : MonoBehaviour
 		}
 		
 		// A rareGarantee of 0 already returned above, so this division never divides by zero.
-		float oneUnitMaxFromFood = (float)maxFoodOjisan / (float)rareGarantee;
+		float oneUnitMaxFromFood = (float)maxFoodOjisan / rareGarantee;
 		int unitCount = Mathf.FloorToInt(expectationGenerateCount / oneUnitMaxFromFood);
 		if (nowGenerateRare >= unitCount)
 		{
@@ -2359,7 +2359,7 @@ public class RoomScene : MonoBehaviour
 			return 1.0f;
 		}
 		
-		return 1.0F - ((float)pastTimestamp / (float)FoodData.GetDuration(targetRoomID, AppDataManager.GetLastFood(targetRoomID)));
+		return 1.0F - ((float)pastTimestamp / FoodData.GetDuration(targetRoomID, AppDataManager.GetLastFood(targetRoomID)));
 	}
 
 	// 食料ゲージを現時点に設定
