@@ -400,7 +400,7 @@ public class RoomScene : MonoBehaviour
 		laycastDistance = 100;
 		comboCounter = 0;
 		lastCatchTime = 0;
-		comboWaitDisplayTime = 5.0f;
+		comboWaitDisplayTime = AppConst.ComboDurationTime;
 		waitStartChangePointLoop = 1.0f;
 		waitChangePointLoop = 0.01f;
 		timeChangePointLoop = 0.2f;
@@ -1582,17 +1582,17 @@ public class RoomScene : MonoBehaviour
 		CountCombo();
 		
 		int combo = 1;
-		if (comboCounter < 6)
+		if (comboCounter < AppConst.PointUpComboCountLevel2)
 		{
 			combo = 1;
 		}
-		else if (comboCounter < 11)
+		else if (comboCounter < AppConst.PointUpComboCountLevel3)
 		{
-			combo = 2;
+			combo = AppConst.PointUpComboLevel2;
 		}
 		else
 		{
-			combo = 3;
+			combo = AppConst.PointUpComboLevel3;
 		}
 		
 		int happyPoint = Param.ojisan[ojisanID].happyPoint * combo;
@@ -1939,12 +1939,12 @@ public class RoomScene : MonoBehaviour
 		System.DateTime tomorrowDateTime = todayDateTime.AddDays(1);
 		
 		// 実行日の00～08
-		System.DateTime todayObasanNotGenerateStartDateTime = new System.DateTime(todayDateTime.Year, todayDateTime.Month, todayDateTime.Day, 0, todayDateTime.Minute, todayDateTime.Second);
-		System.DateTime todayObasanNotGenerateEndDateTime = new System.DateTime(todayDateTime.Year, todayDateTime.Month, todayDateTime.Day, 8, todayDateTime.Minute, todayDateTime.Second);
+		System.DateTime todayObasanNotGenerateStartDateTime = new System.DateTime(todayDateTime.Year, todayDateTime.Month, todayDateTime.Day, AppConst.ObasanNotGenerateStartHour, todayDateTime.Minute, todayDateTime.Second);
+		System.DateTime todayObasanNotGenerateEndDateTime = new System.DateTime(todayDateTime.Year, todayDateTime.Month, todayDateTime.Day, AppConst.ObasanNotGenerateEndHour, todayDateTime.Minute, todayDateTime.Second);
 		
 		// 実行日の翌日の00～08
-		System.DateTime tomorrowObasanNotGenerateStartDateTime = new System.DateTime(tomorrowDateTime.Year, tomorrowDateTime.Month, tomorrowDateTime.Day, 0, tomorrowDateTime.Minute, tomorrowDateTime.Second);
-		System.DateTime tomorrowObasanNotGenerateEndDateTime = new System.DateTime(tomorrowDateTime.Year, tomorrowDateTime.Month, tomorrowDateTime.Day, 8, tomorrowDateTime.Minute, tomorrowDateTime.Second);
+		System.DateTime tomorrowObasanNotGenerateStartDateTime = new System.DateTime(tomorrowDateTime.Year, tomorrowDateTime.Month, tomorrowDateTime.Day, AppConst.ObasanNotGenerateStartHour, tomorrowDateTime.Minute, tomorrowDateTime.Second);
+		System.DateTime tomorrowObasanNotGenerateEndDateTime = new System.DateTime(tomorrowDateTime.Year, tomorrowDateTime.Month, tomorrowDateTime.Day, AppConst.ObasanNotGenerateEndHour, tomorrowDateTime.Minute, tomorrowDateTime.Second);
 		
 		// おばさん出現しなくなる時間
 		todayObasanNotGenerateStartTime = TimeManager.GetTimestamp(todayObasanNotGenerateStartDateTime);
