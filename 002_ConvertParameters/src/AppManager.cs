@@ -101,10 +101,10 @@ public class AppManager : MonoBehaviour
             Destroy(prefabMarker);
 
             // シーン内に同じもの(もしくはその名前でデータを保持しているもの)があったら初期化通知を送る
-            GameObject obj = GameObject.Find(prefabName);
-            if (obj != null)
+            GameObject existingObj = GameObject.Find(prefabName);
+            if (existingObj != null)
             {
-                obj.SendMessage(AppConst.MethodNameInitialize, SendMessageOptions.DontRequireReceiver);
+                existingObj.SendMessage(AppConst.MethodNameInitialize, SendMessageOptions.DontRequireReceiver);
             }
             else
             {
