@@ -1374,22 +1374,22 @@ public class TutorialManager : MonoBehaviour
 	 */
 	public static void SetEnableUIPanelFood( string objName = "" )
 	{
-		var roomScene = GameObject.Find( "RoomSceneGUI" );
-		if( roomScene == null ) {
+		var roomSceneGUIObj = GameObject.Find( "RoomSceneGUI" );
+		if( roomSceneGUIObj == null ) {
 			return;
 		}
 
-		var script = roomScene.GetComponent<RoomSceneGUI>();
-		if( script == null ) {
+		var roomSceneGUI = roomSceneGUIObj.GetComponent<RoomSceneGUI>();
+		if( roomSceneGUI == null ) {
 			return;
 		}
 		
 		// もともと表示されているか
-		var activeOriginal = script.IsOpenPanelFood();
+		var activeOriginal = roomSceneGUI.IsOpenPanelFood();
 		
 		// 不可視かつクリック可能なものを消す
 		if( !activeOriginal ) {
-			script.OpenPanelFood( false );
+			roomSceneGUI.OpenPanelFood( false );
 		}
 		{
 			DisableAllUI();
@@ -1399,7 +1399,7 @@ public class TutorialManager : MonoBehaviour
 		}
 		// 表通し状態にしていたら戻しておく
 		if( !activeOriginal ) {
-			script.ClosePanelFood( false );
+			roomSceneGUI.ClosePanelFood( false );
 		}
 	}
 	
@@ -1440,11 +1440,11 @@ public class TutorialManager : MonoBehaviour
 	public static RoomScene GetRoomScene()
 	{
 		// 襖を取得
-		var room = GameObject.Find( "RoomScene" );
-		if( room == null ) {
+		var roomSceneObj = GameObject.Find( "RoomScene" );
+		if( roomSceneObj == null ) {
 			return null;
 		}
-		var roomScene = room.GetComponent<RoomScene>();
+		var roomScene = roomSceneObj.GetComponent<RoomScene>();
 		return roomScene;
 	}
 	
@@ -1484,24 +1484,24 @@ public class TutorialManager : MonoBehaviour
 	 */
 	public static void DisableAllOjisanDetail()
 	{
-		var bookScene = GameObject.Find( "BookSceneGUI" );
-		if( bookScene == null ) {
+		var bookSceneGUIObj = GameObject.Find( "BookSceneGUI" );
+		if( bookSceneGUIObj == null ) {
 			return;
 		}
-		var script = bookScene.GetComponent<BookSceneGUI>();
-		if( script == null || script.ojisanDetail == null || script.ojisanDetail.gameObject == null ) {	// 初期状態でオブジェクトをOFFにして読んでいる
+		var bookSceneGUI = bookSceneGUIObj.GetComponent<BookSceneGUI>();
+		if( bookSceneGUI == null || bookSceneGUI.ojisanDetail == null || bookSceneGUI.ojisanDetail.gameObject == null ) {	// 初期状態でオブジェクトをOFFにして読んでいる
 			return;
 		}
 		// The detail view is shown only long enough for DisableAllUI to reach its colliders, and
 		// then its original visibility is restored.
-		var activeOriginal = script.ojisanDetail.transform.gameObject.active;
+		var activeOriginal = bookSceneGUI.ojisanDetail.transform.gameObject.active;
 		// 表示してなければ表示してクリック可能にさせる
 		if( !activeOriginal ) {
-			script.ojisanDetail.transform.gameObject.SetActiveRecursively( true );
+			bookSceneGUI.ojisanDetail.transform.gameObject.SetActiveRecursively( true );
 		}
 		DisableAllUI();
 		if( !activeOriginal ) {
-			script.ojisanDetail.transform.gameObject.SetActiveRecursively( false );	
+			bookSceneGUI.ojisanDetail.transform.gameObject.SetActiveRecursively( false );	
 		}
 	}
 	
@@ -1532,15 +1532,15 @@ public class TutorialManager : MonoBehaviour
 	public static void ClickableRoomFusuma()
 	{
 		// 襖を取得
-		var room = GetRoomScene();
-		if( room == null ) {
+		var roomScene = GetRoomScene();
+		if( roomScene == null ) {
 			return;
 		}
 		
 		// 秘密の襖もOK
-		if( room.boxFusumaLeft != null && room.boxFusumaRight != null ) {
-			room.boxFusumaLeft.enabled = true;
-			room.boxFusumaRight.enabled = true;
+		if( roomScene.boxFusumaLeft != null && roomScene.boxFusumaRight != null ) {
+			roomScene.boxFusumaLeft.enabled = true;
+			roomScene.boxFusumaRight.enabled = true;
 		}
 	}
 #endregion
