@@ -1444,8 +1444,7 @@ public class TutorialManager : MonoBehaviour
 		if( roomSceneObj == null ) {
 			return null;
 		}
-		var roomScene = roomSceneObj.GetComponent<RoomScene>();
-		return roomScene;
+		return roomSceneObj.GetComponent<RoomScene>();
 	}
 	
 	/**
