@@ -1726,7 +1726,7 @@ public class TutorialManager : MonoBehaviour
 			return;
 		}
 
-		float rate = 0f;
+		float arrowY = 0f;
 		var progress = AppDataManager.GetTutorialProgress();
 		switch( progress ) {
 			case Tutorial.Room1Start:
@@ -1780,20 +1780,20 @@ public class TutorialManager : MonoBehaviour
 				break;
 			case Tutorial.CatchRoom4:
 				// 気分アップチュートリアル1
-				rate = 270f * GUIHeaderManager.GetHeaderPositionRateY();
-				SetArrow( Arrow.Top, 250, rate, ArrowNum.Arrow1, 3f );
+				arrowY = 270f * GUIHeaderManager.GetHeaderPositionRateY();
+				SetArrow( Arrow.Top, 250, arrowY, ArrowNum.Arrow1, 3f );
 				SetEnableMessage( true );
 				break;
 			case Tutorial.CatchRoom5:
 				// 気分アップチュートリアル2
-				rate = 270f * GUIHeaderManager.GetHeaderPositionRateY();
-				SetArrow( Arrow.Top, 250, rate, ArrowNum.Arrow1, 3f );
+				arrowY = 270f * GUIHeaderManager.GetHeaderPositionRateY();
+				SetArrow( Arrow.Top, 250, arrowY, ArrowNum.Arrow1, 3f );
 				SetEnableMessage( true );
 				break;
 			case Tutorial.CatchRoom6:
 				// ボタンを押す
-				rate = 315f * GUIHeaderManager.GetHeaderPositionRateY();
-				SetArrow( Arrow.Top, -143, rate, ArrowNum.Finger1, 0f );
+				arrowY = 315f * GUIHeaderManager.GetHeaderPositionRateY();
+				SetArrow( Arrow.Top, -143, arrowY, ArrowNum.Finger1, 0f );
 				SetEnableUI( GameObject.Find( "Header/BtnBook" ) );							
 				break;
 		}
@@ -1858,7 +1858,7 @@ public class TutorialManager : MonoBehaviour
 	 */
 	public void ShowTutorialBook1()
 	{
-		float rate = 0f;
+		float arrowY = 0f;
 		var progress = AppDataManager.GetTutorialProgress();
 		switch( progress ) {
 			case Tutorial.Book1Start:
@@ -1873,8 +1873,8 @@ public class TutorialManager : MonoBehaviour
 				break;
 			case Tutorial.DetailBook2:
 				// 戻るボタン
-				rate = 315f * GUIHeaderManager.GetHeaderPositionRateY();
-				SetArrow( Arrow.Top, -260f, rate, ArrowNum.Finger1, 0f );
+				arrowY = 315f * GUIHeaderManager.GetHeaderPositionRateY();
+				SetArrow( Arrow.Top, -260f, arrowY, ArrowNum.Finger1, 0f );
 				SetEnableUI( GameObject.Find( "Header/BtnStage" ) );
 				break;
 		}
