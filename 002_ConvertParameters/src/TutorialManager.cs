@@ -359,19 +359,19 @@ public class TutorialManager : MonoBehaviour
 	public static TutorialType GetTutorialType()
 	{
 		var type = TutorialType.None;
-		var progress = (int)AppDataManager.GetTutorialProgress();
+		var progress = AppDataManager.GetTutorialProgress();
 		
-		// These thresholds follow the integer values of Tutorial. Values below 5 run up to
-		// SelectRoomFusumaList3, values below 17 up to CatchRoom6, values below 20 up to
-		// DetailBook2, and 20 is FusumaList2Start. Reordering or adding enum members shifts these
-		// ranges.
-		if( progress < 5 ) {
+		// These thresholds follow the order of Tutorial. Values before Room1Start run up to
+		// SelectRoomFusumaList3, values before Book1Start up to CatchRoom6, values before
+		// FusumaList2Start up to DetailBook2, and then FusumaList2Start alone. Reordering or adding
+		// enum members shifts these ranges.
+		if( progress < Tutorial.Room1Start ) {
 			type = TutorialType.FusumaList1;
-		} else if( progress < 17 ) {
+		} else if( progress < Tutorial.Book1Start ) {
 			type = TutorialType.Room1;
-		} else if( progress < 20 ) {
+		} else if( progress < Tutorial.FusumaList2Start ) {
 			type = TutorialType.Book1;
-		} else if( progress < 21 ) {
+		} else if( progress < Tutorial.Room2Start ) {
 			type = TutorialType.FusumaList2;
 		} else {
 			type = TutorialType.Room2;
@@ -387,11 +387,11 @@ public class TutorialManager : MonoBehaviour
 	public static TutorialType2nd GetTutorialType2nd()
 	{
 		var type = TutorialType2nd.None;
-		var progress = (int)AppDataManager.GetTutorialProgress2nd();
+		var progress = AppDataManager.GetTutorialProgress2nd();
 
-		// A value of 4 or less covers None through Title4. Only FusumaList1Start, which is 5, maps
-		// to the FusumaList1 stage.
-		if( progress <= 4 ) {
+		// None through Title4 is the title stage. Only FusumaList1Start maps to the FusumaList1
+		// stage.
+		if( progress <= Tutorial2nd.Title4 ) {
 			type = TutorialType2nd.Title;
 		} else {
 			type = TutorialType2nd.FusumaList1;
