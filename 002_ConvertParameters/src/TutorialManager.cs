@@ -1781,13 +1781,13 @@ public class TutorialManager : MonoBehaviour
 			case Tutorial.CatchRoom4:
 				// 気分アップチュートリアル1
 				arrowY = 270f * GUIHeaderManager.GetHeaderPositionRateY();
-				SetArrow( Arrow.Top, 250, arrowY, ArrowNum.Arrow1, 3f );
+				SetArrow( Arrow.Top, 250, arrowY, ArrowNum.Arrow1, WaitHighlight );
 				SetEnableMessage( true );
 				break;
 			case Tutorial.CatchRoom5:
 				// 気分アップチュートリアル2
 				arrowY = 270f * GUIHeaderManager.GetHeaderPositionRateY();
-				SetArrow( Arrow.Top, 250, arrowY, ArrowNum.Arrow1, 3f );
+				SetArrow( Arrow.Top, 250, arrowY, ArrowNum.Arrow1, WaitHighlight );
 				SetEnableMessage( true );
 				break;
 			case Tutorial.CatchRoom6:
