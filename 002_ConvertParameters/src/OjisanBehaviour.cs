@@ -224,29 +224,29 @@ public class OjisanBehaviour : MonoBehaviour
             ojisanRoot = transform.parent;
         }
 
-        float sizeR = OjisanSize;
+        float ojisanSize = OjisanSize;
         // おじさんの派閥が2になったら、サイズを小さくする
         if (55 <= ojisanID && ojisanID <= 108)
         {
-            sizeR = OjisanSize2nd;
+            ojisanSize = OjisanSize2nd;
         }
 
         // おじさんをクローン生成する前に、おじさんの大きさを決める
         GameObject goOjisans = GameObject.Find("Ojisans");
         goOjisans.SetActiveRecursively(true);
-        MovieClipBehaviour[] mcbCRoot = GameObject.Find("Room").GetComponentsInChildren<MovieClipBehaviour>();
-        foreach (MovieClipBehaviour mcbC in mcbCRoot)
+        MovieClipBehaviour[] roomClips = GameObject.Find("Room").GetComponentsInChildren<MovieClipBehaviour>();
+        foreach (MovieClipBehaviour roomClip in roomClips)
         {
-            CSTransform.SetLocalScaleX(mcbC.transform, sizeR);
-            CSTransform.SetLocalScaleY(mcbC.transform, sizeR);
+            CSTransform.SetLocalScaleX(roomClip.transform, ojisanSize);
+            CSTransform.SetLocalScaleY(roomClip.transform, ojisanSize);
         }
-        foreach (OjisanBehaviour ojisanC in GameObject.Find("Room").GetComponentsInChildren<OjisanBehaviour>())
+        foreach (OjisanBehaviour roomOjisan in GameObject.Find("Room").GetComponentsInChildren<OjisanBehaviour>())
         {
             // Setting Shock and then None forces each existing character's effect back to None
             // even if it was already None, because ChangeEffect ignores a repeat of the current
             // effect.
-            ojisanC.ChangeEffect(OjisanEffect.Shock);
-            ojisanC.ChangeEffect(OjisanEffect.None);
+            roomOjisan.ChangeEffect(OjisanEffect.Shock);
+            roomOjisan.ChangeEffect(OjisanEffect.None);
         }
 
         mcbEff = ojisanRoot.Find("OjisanEffect").GetComponent<MovieClipBehaviour>();
@@ -507,32 +507,32 @@ public class OjisanBehaviour : MonoBehaviour
     // 自分以外のおじさんのIDを取得する
     public int GetOtherRoomOjisanID()
     {
-        int ojisanID = 0;
+        int otherRoomOjisanID = 0;
 
         // With one or no characters in the room, this returns 0, meaning no partner to follow.
         if (roomScene.ojisanDatas.Count <= 1)
         {
             // おじさんが一匹しかいなければ
-            return ojisanID;
+            return otherRoomOjisanID;
         }
 
         // 全おじさんから自分を除いた候補から取得する
         int[] roomOjisanIDs = new int[roomScene.ojisanDatas.Count];
         roomScene.ojisanDatas.Keys.CopyTo(roomOjisanIDs, 0);
-        int randomCnt = UnityEngine.Random.Range(0, roomOjisanIDs.Length);
+        int randomIndex = UnityEngine.Random.Range(0, roomOjisanIDs.Length);
         // If the random pick is this character, the next key is taken instead, wrapping around.
         // Keys are unique and there are at least two, so the result is never this character.
-        if (this.roomOjisanID == roomOjisanIDs[randomCnt])
+        if (this.roomOjisanID == roomOjisanIDs[randomIndex])
         {
-            randomCnt++;
-            if (randomCnt >= roomOjisanIDs.Length)
+            randomIndex++;
+            if (randomIndex >= roomOjisanIDs.Length)
             {
-                randomCnt = 0;
+                randomIndex = 0;
             }
         }
-        ojisanID = roomOjisanIDs[randomCnt];
+        otherRoomOjisanID = roomOjisanIDs[randomIndex];
 
-        return ojisanID;
+        return otherRoomOjisanID;
     }
 
     public void ChangeAction(OjisanAction nextAction)
@@ -612,8 +612,8 @@ public class OjisanBehaviour : MonoBehaviour
         {
             return;
         }
-        int randomCnt = UnityEngine.Random.Range(0, actions.Count);
-        ChangeAction(actions[randomCnt]);
+        int randomIndex = UnityEngine.Random.Range(0, actions.Count);
+        ChangeAction(actions[randomIndex]);
     }
 
     public IEnumerator OjisanActionLoop()
@@ -688,27 +688,27 @@ public class OjisanBehaviour : MonoBehaviour
             }
 
             Collider[] hitColliders = Physics.OverlapSphere(this.transform.position, runAttackNoticeRadius);
-            foreach (Collider collider in hitColliders)
+            foreach (Collider hitCollider in hitColliders)
             {
                 // 何かおかしいものがある場合は処理しない
-                if(collider == null || collider.gameObject == null)
+                if(hitCollider == null || hitCollider.gameObject == null)
                 {
                     continue;
                 }
 
                 // おじさんタグ以外の物は処理しない
-                if (collider.tag != "Ojisan")
+                if (hitCollider.tag != "Ojisan")
                 {
                     continue;
                 }
 
                 // おじさん自身だったら処理しない
-                if (collider.gameObject.GetInstanceID() == this.gameObject.GetInstanceID())
+                if (hitCollider.gameObject.GetInstanceID() == this.gameObject.GetInstanceID())
                 {
                     continue;
                 }
 
-                OjisanBehaviour ojisan = collider.gameObject.GetComponent<OjisanBehaviour>();
+                OjisanBehaviour ojisan = hitCollider.gameObject.GetComponent<OjisanBehaviour>();
 
                 // 通知対象ではなかったら処理しない
                 if (roomScene.isEnableAttackNotice(ojisan) == false)
@@ -796,7 +796,7 @@ public class OjisanBehaviour : MonoBehaviour
     {
         // A cell counts as used when any character's target lies in it, including this character's
         // own target.
-        bool[] gridBool = new bool[roomScene.maxGrid];
+        bool[] isGridUsed = new bool[roomScene.maxGrid];
         foreach (OjisanBehaviour ojisanRef in roomScene.ojisanDatas.Values)
         {
             if (ojisanRef == null)
@@ -810,14 +810,14 @@ public class OjisanBehaviour : MonoBehaviour
             {
                 continue;
             }
-            gridBool[gridNum] = true;
+            isGridUsed[gridNum] = true;
         }
 
         List<int> nextGridNums = new List<int>();
-        for (int i = 0; i < gridBool.Length; i++)
+        for (int i = 0; i < isGridUsed.Length; i++)
         {
             // 使われているインデックスは省く
-            if (gridBool[i])
+            if (isGridUsed[i])
             {
                 continue;
             }
@@ -928,11 +928,11 @@ public class OjisanBehaviour : MonoBehaviour
         Vector3 posiTarget = roomScene.ojisanDatas[followRoomOjisanID].transform.position;
         // LookAt is used only to get the direction, and the rotation is restored. The same pattern
         // appears in FixedUpdate and in the push-away methods.
-        Quaternion qTran = ojisanRoot.rotation;
+        Quaternion rotSave = ojisanRoot.rotation;
         // 対象の座標を向く
         ojisanRoot.LookAt(posiTarget);
         posiTarget -= ojisanRoot.forward * followDistance;
-        ojisanRoot.rotation = qTran;
+        ojisanRoot.rotation = rotSave;
 
         return posiTarget;
     }
@@ -1094,7 +1094,7 @@ public class OjisanBehaviour : MonoBehaviour
             posiFromMove.z);
         Vector3 scaleFrom = base.transform.localScale;
         Vector3 scaleTo = new Vector3(OjisanSize2nd, OjisanSize2nd, base.transform.localScale.z);
-        float addScaleRate = WaitOjisanCatchTweenAddSpeed;
+        float addMoveRate = WaitOjisanCatchTweenAddSpeed;
         float addAlpha = OjisanSize2nd;
         float toAlpha = OjisanSize2nd;
         Transform ojisanR = new GameObject().transform;
@@ -1138,12 +1138,12 @@ public class OjisanBehaviour : MonoBehaviour
             // Position runs 0.1 ahead of the other tweens and is capped at 1, so the body reaches
             // the exit point slightly before the scale and fade finish. At progress 0.6 the
             // position lerp is already at 0.7.
-            float scaleRate = exitLerpRate + addScaleRate;
-            if (scaleRate > 1.0f)
+            float moveRate = exitLerpRate + addMoveRate;
+            if (moveRate > 1.0f)
             {
-                scaleRate = 1.0f;
+                moveRate = 1.0f;
             }
-            Vector3 movePosi = Vector3.Lerp(posiFromMove, posiToMove, scaleRate);
+            Vector3 movePosi = Vector3.Lerp(posiFromMove, posiToMove, moveRate);
 
             // The sideways sway starts at ±0.25 (addXRate). It is scaled by the remaining
             // progress, so at 0.6 it is at most ±0.1 and it dies out near the exit.
@@ -1367,18 +1367,18 @@ public class OjisanBehaviour : MonoBehaviour
     public void AwayFromHiddenItemsByDistance(out bool isTop)
     {
         isTop = true;
-        foreach (MovieClipBehaviour mcbS in roomScene.mcbHiddenItems)
+        foreach (MovieClipBehaviour mcbHiddenItem in roomScene.mcbHiddenItems)
         {
-            Transform tTarget = mcbS.transform;
-            float sizeOut = mcbS.movieClip.width * tTarget.lossyScale.x / 100.0f;
+            Transform tTarget = mcbHiddenItem.transform;
+            float sizeOut = mcbHiddenItem.movieClip.width * tTarget.lossyScale.x / 100.0f;
             float sizeIn = OjisanSize2nd;
-            float roteIn = 0.5f;
-            Vector3 taPosi = tTarget.position;
-            float distance = Vector3.Distance(taPosi, ojisanRoot.position);
+            float rateMin = 0.5f;
+            Vector3 itemPosi = tTarget.position;
+            float distance = Vector3.Distance(itemPosi, ojisanRoot.position);
             float subSize = sizeOut - sizeIn;
             float away = 0.0f;
-            float distX = ojisanRoot.position.x - taPosi.x;
-            float distY = ojisanRoot.position.y - taPosi.y;
+            float distX = ojisanRoot.position.x - itemPosi.x;
+            float distY = ojisanRoot.position.y - itemPosi.y;
             distY = Mathf.Abs(distY);
             // An item only pushes when the character is within 0.2 (sizeIn) of it vertically. It
             // is also skipped when the character is more than the item's width to its right. The
@@ -1391,17 +1391,17 @@ public class OjisanBehaviour : MonoBehaviour
             // The ratio is floored at 0.5. Example: width 1.0, gap 0.05 gives ratio 0.5 and radius
             // 1.0 - 0.8 × 0.5 = 0.6.
             float rate = distY / sizeIn;
-            if (rate < roteIn)
+            if (rate < rateMin)
             {
-                rate = roteIn;
+                rate = rateMin;
             }
             away = sizeOut - (subSize * rate);
             if (distance < away)
             {
                 away -= distance;
-                ojisanRoot.LookAt(taPosi);
+                ojisanRoot.LookAt(itemPosi);
                 ojisanRoot.position -= ojisanRoot.forward * away;
-                if (ojisanRoot.position.y >= taPosi.y)
+                if (ojisanRoot.position.y >= itemPosi.y)
                 {
                     isTop = true;
                 }
@@ -1439,15 +1439,15 @@ public class OjisanBehaviour : MonoBehaviour
                     {
                         // Inside the food box, the character is snapped to whichever of the four
                         // edges is closest.
-                        float aM = Mathf.Abs(ojisanRoot.position.x - awayFoodXMin);
-                        float bM = Mathf.Abs(ojisanRoot.position.x - awayFoodXMax);
-                        float cM = Mathf.Abs(ojisanRoot.position.y - awayFoodYMin);
-                        float dM = Mathf.Abs(ojisanRoot.position.y - awayFoodYMax);
-                        float pM = aM < bM ? aM : bM;
-                        float qM = cM < dM ? cM : dM;
-                        if (qM < pM)
+                        float distXMin = Mathf.Abs(ojisanRoot.position.x - awayFoodXMin);
+                        float distXMax = Mathf.Abs(ojisanRoot.position.x - awayFoodXMax);
+                        float distYMin = Mathf.Abs(ojisanRoot.position.y - awayFoodYMin);
+                        float distYMax = Mathf.Abs(ojisanRoot.position.y - awayFoodYMax);
+                        float distXNearest = distXMin < distXMax ? distXMin : distXMax;
+                        float distYNearest = distYMin < distYMax ? distYMin : distYMax;
+                        if (distYNearest < distXNearest)
                         {
-                            if (cM < dM)
+                            if (distYMin < distYMax)
                             {
                                 CSTransform.SetY(ojisanRoot, awayFoodYMin);
                             }
@@ -1456,7 +1456,8 @@ public class OjisanBehaviour : MonoBehaviour
                                 CSTransform.SetY(ojisanRoot, awayFoodYMax);
                             }
                         }
-                        else if (aM < bM)
+                        else if (distXMin < distXMax)
+
                         {
                             CSTransform.SetX(ojisanRoot, awayFoodXMin);
                         }
@@ -1512,8 +1513,8 @@ public class OjisanBehaviour : MonoBehaviour
         {
             return;
         }
-        int randomCnt = UnityEngine.Random.Range(0, effectsCount);
-        ChangeEffect(effects[randomCnt]);
+        int randomIndex = UnityEngine.Random.Range(0, effectsCount);
+        ChangeEffect(effects[randomIndex]);
     }
 
 
