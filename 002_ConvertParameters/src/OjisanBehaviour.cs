@@ -373,7 +373,7 @@ public class OjisanBehaviour : MonoBehaviour
                     // offset is ±0.1 (peepDistanceRandom).
                     if (roomScene.IsFusumaOpen() == false)
                     {
-                        bool isRight = (ojisanRoot.position.x >= 0.0f) ? true : false;
+                        bool isRight = ojisanRoot.position.x >= 0.0f;
                         if (isRight)
                         {
                             targetVec = new Vector3(roomScene.panelFusumaRight.transform.position.x + peepDistanceRandom, targetVec.y, targetVec.z);
@@ -904,10 +904,9 @@ public class OjisanBehaviour : MonoBehaviour
 
     public Vector3 GetFoodPosi()
     {
-        Vector3 posiTo = new Vector3(btnFoodImage.position.x,
+        return new Vector3(btnFoodImage.position.x,
                         btnFoodImage.position.y,
                         ojisanRoot.position.z);
-        return posiTo;
     }
 
     public void SetTargetPosiFood()
@@ -1120,7 +1119,7 @@ public class OjisanBehaviour : MonoBehaviour
         int countLight = 0;
         // Lights are spaced every 1/6 of the flight and jittered by up to ±1/12. With isLight set,
         // roughly MaxLight (6) trails spawn over one catch.
-        float makeLightRate = 1.0f / (float)MaxLight;
+        float makeLightRate = 1.0f / MaxLight;
         float randomMakeRate = makeLightRate * 0.5f;
         float nextMakeRate = 0.0f;
 
