@@ -160,13 +160,13 @@ public class OjisanBehaviour : MonoBehaviour
         followDistance = 0.5f;
         // Follow distance, peep offset and both peep stop times each get their own fixed jitter in
         // [-0.1, 0.1], so characters sharing a target spread out.
-        followDistanceRandom = UnityEngine.Random.Range(-0.1f, WaitOjisanCatchTweenAddSpeed);
+        followDistanceRandom = UnityEngine.Random.Range(-0.1f, 0.1f);
         followDistance += followDistanceRandom;
-        peepDistanceRandom = UnityEngine.Random.Range(-0.1f, WaitOjisanCatchTweenAddSpeed);
+        peepDistanceRandom = UnityEngine.Random.Range(-0.1f, 0.1f);
         peepStopTime = 0.0f;
-        peepStopTimeRandom = UnityEngine.Random.Range(-0.1f, WaitOjisanCatchTweenAddSpeed);
+        peepStopTimeRandom = UnityEngine.Random.Range(-0.1f, 0.1f);
         peepStopShockTime = 0.0f;
-        peepStopShockTimeRandom = UnityEngine.Random.Range(-0.1f, WaitOjisanCatchTweenAddSpeed);
+        peepStopShockTimeRandom = UnityEngine.Random.Range(-0.1f, 0.1f);
     }
 
     // Use this for initialization
@@ -488,11 +488,11 @@ public class OjisanBehaviour : MonoBehaviour
                         ojisanRoot.position = posiSave;
                         if (isTop)
                         {
-                            this.targetVec = new Vector3(this.targetVec.x, this.targetVec.y + WaitOjisanCatchTweenAddSpeed, this.targetVec.z);
+                            this.targetVec = new Vector3(this.targetVec.x, this.targetVec.y + 0.1f, this.targetVec.z);
                         }
                         else
                         {
-                            this.targetVec = new Vector3(this.targetVec.x, this.targetVec.y - WaitOjisanCatchTweenAddSpeed, this.targetVec.z);
+                            this.targetVec = new Vector3(this.targetVec.x, this.targetVec.y - 0.1f, this.targetVec.z);
                         }
                     }
                 }
@@ -674,7 +674,7 @@ public class OjisanBehaviour : MonoBehaviour
     public IEnumerator OjisanRunLoop()
     {
         // おじさんを攻撃する時間
-        float waitRun = WaitOjisanCatchTweenAddSpeed;
+        float waitRun = 0.1f;
         // While running, every 0.1 s any other tagged character within 0.3 units that the room
         // allows to be notified is startled too. The startle can spread through a crowd this way.
         float runAttackNoticeRadius = 0.3f;
@@ -1094,8 +1094,8 @@ public class OjisanBehaviour : MonoBehaviour
         Vector3 scaleFrom = base.transform.localScale;
         Vector3 scaleTo = new Vector3(OjisanSize2nd, OjisanSize2nd, base.transform.localScale.z);
         float addMoveRate = WaitOjisanCatchTweenAddSpeed;
-        float addAlpha = OjisanSize2nd;
-        float toAlpha = OjisanSize2nd;
+        float addAlpha = 0.2f;
+        float toAlpha = 0.2f;
         Transform ojisanR = new GameObject().transform;
         ojisanR.name = "ojisanR";
         ojisanR.parent = ojisanRoot;
@@ -1277,7 +1277,7 @@ public class OjisanBehaviour : MonoBehaviour
     {
         Transform tRoot = ojisanRoot.transform;
         float defLocalX = tRoot.localPosition.x;
-        float timeShake = MoveSpeedSlow;
+        float timeShake = 0.4f;
 		float shakeXRate = 37.5f;
 		float shakeXMoveRate = 77.5f;
 		float waitShake = 0.03f;
