@@ -44,7 +44,7 @@ public class ObasanBehaviour : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		health = 3;
+		health = AppConst.ObasanHealth;
 		if (roomScene == null)
 			roomScene = GameObject.Find ("RoomScene").GetComponent<RoomScene> ();
 

@@ -144,7 +144,7 @@ public class OjisanBehaviour : MonoBehaviour
     {
         isCaught = false;
         isObasan = false;
-        health = 1;
+        health = AppConst.OjisanHealth;
         moveSpeed = MoveSpeedNormal;
         moveFixRangeBase = 0.035f;
         moveFixRangePeep = 0.035f;
@@ -259,11 +259,11 @@ public class OjisanBehaviour : MonoBehaviour
         // パラメータによって、レアかどうか決める
         if (Param.ojisan[ojisanID].isRare)
         {
-            this.health = 3;
+            this.health = AppConst.OjisanRareHealth;
         }
         else
         {
-            this.health = 1;
+            this.health = AppConst.OjisanHealth;
         }
         // パラメータによって、移動速度を決める
         switch (Param.ojisan[ojisanID].speedType)
@@ -1014,16 +1014,16 @@ public class OjisanBehaviour : MonoBehaviour
         // character's own voice.
         switch (roomScene.comboCounter)
         {
-            case 5:
+            case AppConst.ComboVCCountLevel1:
                 se = AudioManager.SE.vc242;
                 break;
-            case 10:
+            case AppConst.ComboVCCountLevel2:
                 se = AudioManager.SE.vc243;
                 break;
-            case 15:
+            case AppConst.ComboVCCountLevel3:
                 se = AudioManager.SE.vc244;
                 break;
-            case 20:
+            case AppConst.ComboVCCountLevel4:
                 if (roomScene.roomID != RoomData.RoomID.Premiere)
                 {
                     se = AudioManager.SE.vc245;
@@ -1045,7 +1045,7 @@ public class OjisanBehaviour : MonoBehaviour
         AudioManager.PlaySePitch(se, voicePitch);
         StopCoroutine(CoroutineShakeLoop);
         // Light trails appear from a combo of 2 upward.
-        if (roomScene.comboCounter >= 2)
+        if (roomScene.comboCounter >= AppConst.LightComboCountLevel1)
         {
             isLight = true;
         }
@@ -1064,11 +1064,11 @@ public class OjisanBehaviour : MonoBehaviour
         MovieClipBehaviourUtil.Light light = MovieClipBehaviourUtil.Light.Blue;
         // Light colour depends on the combo: below 6 is blue, 6 to 10 is yellow, 11 or more is
         // white.
-        if (this.roomScene.comboCounter < 6)
+        if (this.roomScene.comboCounter < AppConst.LightComboCountLevel2)
         {
             light = MovieClipBehaviourUtil.Light.Blue;
         }
-        else if (this.roomScene.comboCounter < 11)
+        else if (this.roomScene.comboCounter < AppConst.LightComboCountLevel3)
         {
             light = MovieClipBehaviourUtil.Light.Yellow;
         }
