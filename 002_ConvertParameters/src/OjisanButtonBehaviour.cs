@@ -29,10 +29,10 @@ public class OjisanButtonBehaviour : MonoBehaviour {
 	/**
 	 * 表示妖精の設定
 	 */
-	public void	SetButtonOjisan( int ojisan ) 
+	public void	SetButtonOjisan( int ojisanID ) 
 	{
 		// 妖精番号を格納
-		this.buttonOjisan = ojisan;
+		this.buttonOjisan = ojisanID;
 	}
 	
 	/**
@@ -64,8 +64,8 @@ public class OjisanButtonBehaviour : MonoBehaviour {
 
 			// 見ていない妖精ミニならば、「NEW」表示をやめ、見たことにする
 			if (OjisanData.IsNewOjisan ( this.buttonOjisan + 54 )) {
-				UISprite ImageNewOjisan = transform.Find ("ImageNewOjisan").GetComponent<UISprite> ();
-				ImageNewOjisan.enabled = false;
+				UISprite imageNewOjisan = transform.Find ("ImageNewOjisan").GetComponent<UISprite> ();
+				imageNewOjisan.enabled = false;
 			}
 
 			// 本物妖精なら
@@ -73,8 +73,8 @@ public class OjisanButtonBehaviour : MonoBehaviour {
 
 			// 見ていない妖精ならば、「NEW」表示をやめ、見たことにする
 			if (OjisanData.IsNewOjisan (this.buttonOjisan)) {
-				UISprite ImageNewOjisan = transform.Find ("ImageNewOjisan").GetComponent<UISprite> ();
-				ImageNewOjisan.enabled = false;
+				UISprite imageNewOjisan = transform.Find ("ImageNewOjisan").GetComponent<UISprite> ();
+				imageNewOjisan.enabled = false;
 			}
 		}
 		
