@@ -150,27 +150,27 @@ public class MovieClipBehaviourUtil
     /// </summary>
     public static string GetSymbolNameEffect(OjisanEffect effect)
     {
-        string str = string.Empty;
+        string symbolName = string.Empty;
         switch (effect)
         {
-            case OjisanEffect.Shock: str = "eff_shock"; break;
-            case OjisanEffect.Angry: str = "eff_angry"; break;
-            case OjisanEffect.Heart: str = "eff_heart"; break;
-            case OjisanEffect.Sweat: str = "eff_sweat"; break;
+            case OjisanEffect.Shock: symbolName = "eff_shock"; break;
+            case OjisanEffect.Angry: symbolName = "eff_angry"; break;
+            case OjisanEffect.Heart: symbolName = "eff_heart"; break;
+            case OjisanEffect.Sweat: symbolName = "eff_sweat"; break;
         }
-        return str;
+        return symbolName;
     }
     public static string GetSymbolNameFood(FoodData.FoodID foodID)
     {
-        string str = string.Empty;
+        string symbolName = string.Empty;
         switch (foodID)
         {
-            case FoodData.FoodID.FreeS: str = "item_s"; break;
-            case FoodData.FoodID.FreeM: str = "item_m"; break;
-            case FoodData.FoodID.FreeL: str = "item_l"; break;
-            case FoodData.FoodID.Pay:   str = "item_g"; break;
+            case FoodData.FoodID.FreeS: symbolName = "item_s"; break;
+            case FoodData.FoodID.FreeM: symbolName = "item_m"; break;
+            case FoodData.FoodID.FreeL: symbolName = "item_l"; break;
+            case FoodData.FoodID.Pay:   symbolName = "item_g"; break;
         }
-        return str;
+        return symbolName;
     }
     public static string GetSymbolNameItem(int itemNum)
     {
@@ -178,25 +178,25 @@ public class MovieClipBehaviourUtil
     }
     public static string GetSymbolNameLight(Light light)
     {
-        string str = string.Empty;
+        string symbolName = string.Empty;
         switch (light)
         {
-            case Light.Blue  : str = "light_b"; break;
-            case Light.Yellow: str = "light_y"; break;
-            case Light.White : str = "light_w"; break;
+            case Light.Blue  : symbolName = "light_b"; break;
+            case Light.Yellow: symbolName = "light_y"; break;
+            case Light.White : symbolName = "light_w"; break;
         }
-        return str;
+        return symbolName;
     }
     public static string GetSymbolNameShaku(Shaku shaku)
     {
-        string str = string.Empty;
+        string symbolName = string.Empty;
         switch (shaku)
         {
-            case Shaku.Default   : str = "shaku_def";  break;
-            case Shaku.Speak     : str = "shaku_speak";  break;
-            case Shaku.Wink      : str = "shaku_wink";  break;
-            case Shaku.WinkSpeak : str = "shaku_wink_speak";  break;
+            case Shaku.Default   : symbolName = "shaku_def";  break;
+            case Shaku.Speak     : symbolName = "shaku_speak";  break;
+            case Shaku.Wink      : symbolName = "shaku_wink";  break;
+            case Shaku.WinkSpeak : symbolName = "shaku_wink_speak";  break;
         }
-        return str;
+        return symbolName;
     }
 }
