@@ -11,8 +11,7 @@ namespace ConvertParameters
 		/// </summary>
 		public Dictionary<RoomData.RoomID, RoomParameters> GetData()
 		{
-			// The name says ojisan, but this dictionary holds room parameters only.
-			Dictionary<RoomData.RoomID, RoomParameters> newOjisan = new Dictionary<RoomData.RoomID, RoomParameters>();
+			Dictionary<RoomData.RoomID, RoomParameters> newRooms = new Dictionary<RoomData.RoomID, RoomParameters>();
 			
 			// A single variable is reused, but each block assigns a fresh RoomParameters first, so
 			// no stored entry is overwritten by the next block.
@@ -31,7 +30,7 @@ namespace ConvertParameters
 			// The 2nd thresholds stay zero for first-set rooms; only the rooms suffixed 2 use
 			// them.
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 2;
@@ -44,7 +43,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 3;
@@ -55,7 +54,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 4;
@@ -66,7 +65,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 5;
@@ -77,7 +76,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 6;
@@ -88,7 +87,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 7;
@@ -99,7 +98,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 8;
@@ -111,7 +110,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 9;
@@ -123,7 +122,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 10;
@@ -135,7 +134,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 0;
 			newParameters.unlockCatchPoint2nd = 0;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 11;
@@ -149,7 +148,7 @@ namespace ConvertParameters
 			newParameters.unlockHappyPoint2nd = 80;
 			// Health2 needs 80 happy and 80 catch on the 2nd thresholds.
 			newParameters.unlockCatchPoint2nd = 80;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 12;
@@ -160,7 +159,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 200;
 			newParameters.unlockCatchPoint2nd = 250;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 13;
@@ -171,7 +170,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 400;
 			newParameters.unlockCatchPoint2nd = 800;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 14;
@@ -182,7 +181,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 1500;
 			newParameters.unlockCatchPoint2nd = 1500;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 15;
@@ -193,7 +192,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 2000;
 			newParameters.unlockCatchPoint2nd = 2000;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 16;
@@ -205,7 +204,7 @@ namespace ConvertParameters
 			newParameters.unlockHappyPoint2nd = 4000;
 			// Sickness2 needs 4000 happy but only 2500 catch.
 			newParameters.unlockCatchPoint2nd = 2500;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 17;
@@ -216,7 +215,7 @@ namespace ConvertParameters
 			//ページ追加記録で使うポイント
 			newParameters.unlockHappyPoint2nd = 8500;
 			newParameters.unlockCatchPoint2nd = 4000;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
 			newParameters = new RoomParameters();
 			newParameters.id = 18;
@@ -228,9 +227,9 @@ namespace ConvertParameters
 			newParameters.unlockHappyPoint2nd = 15000;
 			// Premiere2 has the largest happy threshold in the table, 15000, against 5000 catch.
 			newParameters.unlockCatchPoint2nd = 5000;
-			newOjisan[newParameters.roomID] = newParameters;
+			newRooms[newParameters.roomID] = newParameters;
 			
-			return newOjisan;
+			return newRooms;
 		}
 	}
 }
