@@ -30,7 +30,7 @@ namespace ConvertParameters
             var roomFoodParameters =
                 new Dictionary<RoomData.RoomID, Dictionary<FoodData.FoodID, FoodParameters>>();
 
-            var roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            var roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // A new FoodParameters is created before every entry, not only here. If FoodParameters
             // is a class, reusing one instance would leave all four slots, and every room,
             // pointing at one object holding whatever was written last. Keep the new before each
@@ -70,7 +70,7 @@ namespace ConvertParameters
             // throw. The key used here has to match the foodID set above, and nothing checks it. A
             // copied block whose key is left unchanged silently overwrites an earlier size, and
             // the room ends up with fewer than four distinct entries.
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Plant;
@@ -86,7 +86,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Plant;
@@ -102,7 +102,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             // The Pay entry is the same in all eighteen rooms except for roomID. It always has
             // cost 0, duration 7200, ojisanInterval 90, obasanInterval 720, maxOjisan 24,
@@ -126,14 +126,14 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
             // The room key here has to agree with the roomID written into each of the four
             // entries, and nothing checks it. As with the inner dictionary, assigning the same
             // RoomID twice keeps only the later inner dictionary.
-            roomFoodParameters[RoomData.RoomID.Plant] = roomData;
+            roomFoodParameters[RoomData.RoomID.Plant] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Health shares its intervals with Learning, Work and their second-tier rooms: FreeS
             // 48 and 180, FreeM 180 and 360, FreeL 360 and 720. Its costs of 30, 0 and 10 match
             // Plant.
@@ -149,7 +149,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Health;
@@ -163,7 +163,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Health;
@@ -177,7 +177,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Health;
@@ -191,11 +191,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Health] = roomData;
+            roomFoodParameters[RoomData.RoomID.Health] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Love shares its intervals with Animal, Safety and their second-tier rooms: FreeS 42
             // and 90, FreeM 90 and 180, FreeL 180 and 360. Love and Learning both cost 50, 0 and
             // 20.
@@ -211,7 +211,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Love;
@@ -225,7 +225,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Love;
@@ -239,7 +239,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Love;
@@ -253,11 +253,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Love] = roomData;
+            roomFoodParameters[RoomData.RoomID.Love] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Learning combines Health's intervals with Love's costs of 50, 0 and 20.
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Learning;
@@ -271,7 +271,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Learning;
@@ -285,7 +285,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Learning;
@@ -299,7 +299,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Learning;
@@ -313,11 +313,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Learning] = roomData;
+            roomFoodParameters[RoomData.RoomID.Learning] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Work keeps Health's intervals. Its costs rise to 70, 0 and 30, the same as Animal.
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Work;
@@ -331,7 +331,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Work;
@@ -345,7 +345,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Work;
@@ -359,7 +359,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Work;
@@ -373,11 +373,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Work] = roomData;
+            roomFoodParameters[RoomData.RoomID.Work] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Animal keeps Love's intervals with Work's costs of 70, 0 and 30.
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal;
@@ -391,7 +391,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal;
@@ -405,7 +405,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal;
@@ -419,7 +419,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal;
@@ -433,11 +433,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Animal] = roomData;
+            roomFoodParameters[RoomData.RoomID.Animal] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Sickness shares its intervals with Premiere and their second-tier rooms: FreeS 54
             // and 234, FreeM 234 and 468, FreeL 468 and 936. These are plain numbers rather than
             // products, yet they still follow the chain: 234 * 2 = 468 and 468 * 2 = 936. Costs
@@ -454,7 +454,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Sickness;
@@ -468,7 +468,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Sickness;
@@ -482,7 +482,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Sickness;
@@ -496,11 +496,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Sickness] = roomData;
+            roomFoodParameters[RoomData.RoomID.Sickness] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Safety combines Love's intervals with Sickness's costs of 100, 0 and 40.
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety;
@@ -514,7 +514,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety;
@@ -528,7 +528,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety;
@@ -542,7 +542,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety;
@@ -556,11 +556,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Safety] = roomData;
+            roomFoodParameters[RoomData.RoomID.Safety] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Premiere keeps Sickness's intervals. Its costs of 200, 0 and 50 are the highest of
             // the first nine rooms.
             parameters = new FoodParameters();
@@ -575,7 +575,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Premiere;
@@ -589,7 +589,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Premiere;
@@ -603,7 +603,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Premiere;
@@ -617,11 +617,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Premiere] = roomData;
+            roomFoodParameters[RoomData.RoomID.Premiere] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Plant2 starts the nine second-tier rooms. Each one repeats the intervals and Pay
             // entry of the room it follows in name, and raises maxOjisan for the free sizes from
             // 16 to 20. Plant2 keeps Plant's costs of 30, 0 and 10.
@@ -637,7 +637,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Plant2;
@@ -651,7 +651,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Plant2;
@@ -665,7 +665,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Plant2;
@@ -679,11 +679,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Plant2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Plant2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Health2, Love2 and Learning2 all cost 30, 0 and 10, the same as Plant2. Health2
             // keeps Health's intervals.
             parameters = new FoodParameters();
@@ -698,7 +698,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Health2;
@@ -712,7 +712,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Health2;
@@ -726,7 +726,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Health2;
@@ -740,11 +740,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Health2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Health2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Love2 keeps Love's intervals. Its costs of 30, 0 and 10 are lower than Love's 50, 0
             // and 20.
             parameters = new FoodParameters();
@@ -759,7 +759,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Love2;
@@ -773,7 +773,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Love2;
@@ -787,7 +787,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Love2;
@@ -801,11 +801,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Love2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Love2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Learning2 keeps Learning's intervals. Its costs of 30, 0 and 10 are lower than
             // Learning's 50, 0 and 20.
             parameters = new FoodParameters();
@@ -820,7 +820,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Learning2;
@@ -834,7 +834,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Learning2;
@@ -848,7 +848,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Learning2;
@@ -862,11 +862,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Learning2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Learning2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // From Work2 through Safety2 the free costs keep a 3 : 1 : 2 ratio for FreeS, FreeM
             // and FreeL. Here that is 150, 50 and 100.
             parameters = new FoodParameters();
@@ -881,7 +881,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Work2;
@@ -895,7 +895,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Work2;
@@ -909,7 +909,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Work2;
@@ -923,11 +923,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Work2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Work2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Animal2 has the same costs as Work2, with the Love-group intervals.
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal2;
@@ -941,7 +941,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal2;
@@ -955,7 +955,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal2;
@@ -969,7 +969,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Animal2;
@@ -983,11 +983,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Animal2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Animal2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Sickness2 and Safety2 both cost 300, 100 and 200. Sickness2 keeps Sickness's
             // intervals.
             parameters = new FoodParameters();
@@ -1002,7 +1002,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Sickness2;
@@ -1016,7 +1016,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Sickness2;
@@ -1030,7 +1030,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Sickness2;
@@ -1044,11 +1044,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Sickness2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Sickness2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Safety2 keeps Safety's intervals, which are the Love-group values.
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety2;
@@ -1062,7 +1062,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety2;
@@ -1076,7 +1076,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety2;
@@ -1090,7 +1090,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Safety2;
@@ -1104,11 +1104,11 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Safety2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Safety2] = roomFoods;
             // ----------------------------------------------------------
-            roomData = new Dictionary<FoodData.FoodID, FoodParameters>();
+            roomFoods = new Dictionary<FoodData.FoodID, FoodParameters>();
             // Premiere2 has the highest costs in the table: 1000, 300 and 600, a 10 : 3 : 6 ratio.
             // It keeps Premiere's intervals.
             parameters = new FoodParameters();
@@ -1123,7 +1123,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.FreeS] = parameters;
+            roomFoods[FoodData.FoodID.FreeS] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Premiere2;
@@ -1137,7 +1137,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "ふつう";
-            roomData[FoodData.FoodID.FreeM] = parameters;
+            roomFoods[FoodData.FoodID.FreeM] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Premiere2;
@@ -1151,7 +1151,7 @@ namespace ConvertParameters
             parameters.rareOddsUp = 0;
             parameters.rareGuarantee = 0;
             parameters.intervalCaption = "遅い";
-            roomData[FoodData.FoodID.FreeL] = parameters;
+            roomFoods[FoodData.FoodID.FreeL] = parameters;
 
             parameters = new FoodParameters();
             parameters.roomID = RoomData.RoomID.Premiere2;
@@ -1165,9 +1165,9 @@ namespace ConvertParameters
             parameters.rareOddsUp = 50;
             parameters.rareGuarantee = 3;
             parameters.intervalCaption = "速い";
-            roomData[FoodData.FoodID.Pay] = parameters;
+            roomFoods[FoodData.FoodID.Pay] = parameters;
 
-            roomFoodParameters[RoomData.RoomID.Premiere2] = roomData;
+            roomFoodParameters[RoomData.RoomID.Premiere2] = roomFoods;
             // ----------------------------------------------------------
 
             return roomFoodParameters;
