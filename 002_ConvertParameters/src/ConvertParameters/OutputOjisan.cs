@@ -30,13 +30,13 @@ namespace ConvertParameters
 			// The dictionary is filled only through the indexer, never through Add. A repeated key
 			// would therefore overwrite the earlier entry without any error, so every new block
 			// needs a key that has not been used yet.
-			Dictionary<int, OjisanParameters> dic = new Dictionary<int, OjisanParameters>();
+			Dictionary<int, OjisanParameters> ojisans = new Dictionary<int, OjisanParameters>();
 
 			// The single local variable is pointed at a new OjisanParameters before each block.
 			// The stored entries never share one object, but each block must begin with "new".
 			// Without it, the block would overwrite the fields of the entry stored just before it.
 			OjisanParameters param = new OjisanParameters();
-			// The id field must equal the key used in the dic assignment at the end of the same
+			// The id field must equal the key used in the ojisans assignment at the end of the same
 			// block, because lookups by key and lookups by the id field are expected to agree.
 			param.id = 1;
 			// In each room the ids run in blocks of six, and the unlockLevel values rise within
@@ -112,7 +112,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 			// The key repeats param.id, 1.
-			dic [1] = param;
+			ojisans [1] = param;
 
 			// From here on, every block follows the same pattern: a new object, all fields set,
 			// and then storage under its own id.
@@ -153,7 +153,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
-			dic [2] = param;
+			ojisans [2] = param;
 
 			param = new OjisanParameters();
 			param.id = 3;
@@ -191,7 +191,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [3] = param;
+			ojisans [3] = param;
 
 			param = new OjisanParameters();
 			param.id = 4;
@@ -229,7 +229,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [4] = param;
+			ojisans [4] = param;
 
 			param = new OjisanParameters();
 			param.id = 5;
@@ -267,7 +267,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [5] = param;
+			ojisans [5] = param;
 
 			param = new OjisanParameters();
 			param.id = 6;
@@ -305,7 +305,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
-			dic [6] = param;
+			ojisans [6] = param;
 
 			// The Health room begins here, with ids 7 to 12. From this room onwards, every
 			// first-stage entry leaves the size as an empty string.
@@ -347,7 +347,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [7] = param;
+			ojisans [7] = param;
 
 			param = new OjisanParameters();
 			param.id = 8;
@@ -385,7 +385,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [8] = param;
+			ojisans [8] = param;
 
 			param = new OjisanParameters();
 			param.id = 9;
@@ -425,7 +425,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [9] = param;
+			ojisans [9] = param;
 
 			param = new OjisanParameters();
 			param.id = 10;
@@ -463,7 +463,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
-			dic [10] = param;
+			ojisans [10] = param;
 
 			param = new OjisanParameters();
 			param.id = 11;
@@ -501,7 +501,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [11] = param;
+			ojisans [11] = param;
 
 			param = new OjisanParameters();
 			param.id = 12;
@@ -540,7 +540,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
-			dic [12] = param;
+			ojisans [12] = param;
 
 			// The Love room begins here, with ids 13 to 18.
 			param = new OjisanParameters();
@@ -579,7 +579,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
-			dic [13] = param;
+			ojisans [13] = param;
 
 			param = new OjisanParameters();
 			param.id = 14;
@@ -619,7 +619,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
-			dic [14] = param;
+			ojisans [14] = param;
 
 			param = new OjisanParameters();
 			param.id = 15;
@@ -657,7 +657,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [15] = param;
+			ojisans [15] = param;
 
 			param = new OjisanParameters();
 			param.id = 16;
@@ -695,7 +695,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [16] = param;
+			ojisans [16] = param;
 
 			param = new OjisanParameters();
 			param.id = 17;
@@ -733,7 +733,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [17] = param;
+			ojisans [17] = param;
 
 			param = new OjisanParameters();
 			param.id = 18;
@@ -771,7 +771,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [18] = param;
+			ojisans [18] = param;
 
 			// The Learning room begins here, with ids 19 to 24.
 			param = new OjisanParameters();
@@ -810,7 +810,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [19] = param;
+			ojisans [19] = param;
 
 			param = new OjisanParameters();
 			param.id = 20;
@@ -848,7 +848,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [20] = param;
+			ojisans [20] = param;
 
 			param = new OjisanParameters();
 			param.id = 21;
@@ -886,7 +886,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
-			dic [21] = param;
+			ojisans [21] = param;
 
 			param = new OjisanParameters();
 			param.id = 22;
@@ -924,7 +924,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [22] = param;
+			ojisans [22] = param;
 
 			param = new OjisanParameters();
 			param.id = 23;
@@ -962,7 +962,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [23] = param;
+			ojisans [23] = param;
 
 			param = new OjisanParameters();
 			param.id = 24;
@@ -1001,7 +1001,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [24] = param;
+			ojisans [24] = param;
 
 			// The Work room begins here, with ids 25 to 30.
 			param = new OjisanParameters();
@@ -1040,7 +1040,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [25] = param;
+			ojisans [25] = param;
 
 			param = new OjisanParameters();
 			param.id = 26;
@@ -1078,7 +1078,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [26] = param;
+			ojisans [26] = param;
 
 			param = new OjisanParameters();
 			param.id = 27;
@@ -1116,7 +1116,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [27] = param;
+			ojisans [27] = param;
 
 			param = new OjisanParameters();
 			param.id = 28;
@@ -1154,7 +1154,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [28] = param;
+			ojisans [28] = param;
 
 			param = new OjisanParameters();
 			param.id = 29;
@@ -1194,7 +1194,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [29] = param;
+			ojisans [29] = param;
 
 			param = new OjisanParameters();
 			param.id = 30;
@@ -1233,7 +1233,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
-			dic [30] = param;
+			ojisans [30] = param;
 
 			// The Animal room begins here, with ids 31 to 36.
 			param = new OjisanParameters();
@@ -1272,7 +1272,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
-			dic [31] = param;
+			ojisans [31] = param;
 
 			param = new OjisanParameters();
 			param.id = 32;
@@ -1310,7 +1310,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [32] = param;
+			ojisans [32] = param;
 
 			param = new OjisanParameters();
 			param.id = 33;
@@ -1348,7 +1348,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [33] = param;
+			ojisans [33] = param;
 
 			param = new OjisanParameters();
 			param.id = 34;
@@ -1386,7 +1386,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [34] = param;
+			ojisans [34] = param;
 
 			param = new OjisanParameters();
 			param.id = 35;
@@ -1424,7 +1424,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
-			dic [35] = param;
+			ojisans [35] = param;
 
 			param = new OjisanParameters();
 			param.id = 36;
@@ -1462,7 +1462,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [36] = param;
+			ojisans [36] = param;
 
 			// The Sickness room begins here, with ids 37 to 42.
 			param = new OjisanParameters();
@@ -1501,7 +1501,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [37] = param;
+			ojisans [37] = param;
 
 			param = new OjisanParameters();
 			param.id = 38;
@@ -1539,7 +1539,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [38] = param;
+			ojisans [38] = param;
 
 			param = new OjisanParameters();
 			param.id = 39;
@@ -1577,7 +1577,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [39] = param;
+			ojisans [39] = param;
 
 			param = new OjisanParameters();
 			param.id = 40;
@@ -1615,7 +1615,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = false;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [40] = param;
+			ojisans [40] = param;
 
 			param = new OjisanParameters();
 			param.id = 41;
@@ -1653,7 +1653,7 @@ namespace ConvertParameters
 			param.isCharacterFollow = true;
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
-			dic [41] = param;
+			ojisans [41] = param;
 
 			param = new OjisanParameters();
 			param.id = 42;
@@ -1692,7 +1692,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [42] = param;
+			ojisans [42] = param;
 
 			// The Safety room begins here, with ids 43 to 48. Its values go above 1000 for the
 			// first time.
@@ -1733,7 +1733,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [43] = param;
+			ojisans [43] = param;
 
 			param = new OjisanParameters();
 			param.id = 44;
@@ -1772,7 +1772,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [44] = param;
+			ojisans [44] = param;
 
 			param = new OjisanParameters();
 			param.id = 45;
@@ -1811,7 +1811,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [45] = param;
+			ojisans [45] = param;
 
 			param = new OjisanParameters();
 			param.id = 46;
@@ -1850,7 +1850,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [46] = param;
+			ojisans [46] = param;
 
 			param = new OjisanParameters();
 			param.id = 47;
@@ -1889,7 +1889,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [47] = param;
+			ojisans [47] = param;
 
 			param = new OjisanParameters();
 			param.id = 48;
@@ -1928,7 +1928,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [48] = param;
+			ojisans [48] = param;
 
 			// The Premiere room begins here, with ids 49 to 54. Every entry in this room and in
 			// Premiere2 uses "-" as its fortune message.
@@ -1970,7 +1970,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [49] = param;
+			ojisans [49] = param;
 
 			param = new OjisanParameters();
 			param.id = 50;
@@ -2009,7 +2009,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [50] = param;
+			ojisans [50] = param;
 
 			param = new OjisanParameters();
 			param.id = 51;
@@ -2048,7 +2048,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [51] = param;
+			ojisans [51] = param;
 
 			param = new OjisanParameters();
 			param.id = 52;
@@ -2088,7 +2088,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [52] = param;
+			ojisans [52] = param;
 
 			param = new OjisanParameters();
 			param.id = 53;
@@ -2127,7 +2127,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [53] = param;
+			ojisans [53] = param;
 
 			param = new OjisanParameters();
 			param.id = 54;
@@ -2166,7 +2166,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [54] = param;
+			ojisans [54] = param;
 
 			// The second stage begins here. Plant2 repeats Plant with ids 55 to 60, which are the
 			// Plant ids plus 54. The texts, voice keys and vcBook keys are the same as in the
@@ -2214,7 +2214,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [55] = param;
+			ojisans [55] = param;
 
 			param = new OjisanParameters();
 			param.id = 56;
@@ -2253,7 +2253,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [56] = param;
+			ojisans [56] = param;
 
 			param = new OjisanParameters();
 			param.id = 57;
@@ -2292,7 +2292,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [57] = param;
+			ojisans [57] = param;
 
 			param = new OjisanParameters();
 			param.id = 58;
@@ -2331,7 +2331,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [58] = param;
+			ojisans [58] = param;
 
 			param = new OjisanParameters();
 			param.id = 59;
@@ -2370,7 +2370,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [59] = param;
+			ojisans [59] = param;
 
 			param = new OjisanParameters();
 			param.id = 60;
@@ -2409,7 +2409,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [60] = param;
+			ojisans [60] = param;
 
 			// Health2 repeats Health with ids 61 to 66.
 			param = new OjisanParameters();
@@ -2449,7 +2449,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [61] = param;
+			ojisans [61] = param;
 
 			param = new OjisanParameters();
 			param.id = 62;
@@ -2488,7 +2488,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [62] = param;
+			ojisans [62] = param;
 
 			param = new OjisanParameters();
 			param.id = 63;
@@ -2527,7 +2527,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [63] = param;
+			ojisans [63] = param;
 
 			param = new OjisanParameters();
 			param.id = 64;
@@ -2566,7 +2566,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [64] = param;
+			ojisans [64] = param;
 
 			param = new OjisanParameters();
 			param.id = 65;
@@ -2605,7 +2605,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [65] = param;
+			ojisans [65] = param;
 
 			param = new OjisanParameters();
 			param.id = 66;
@@ -2644,7 +2644,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [66] = param;
+			ojisans [66] = param;
 
 			// Love2 repeats Love with ids 67 to 72.
 			param = new OjisanParameters();
@@ -2684,7 +2684,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [67] = param;
+			ojisans [67] = param;
 
 			param = new OjisanParameters();
 			param.id = 68;
@@ -2723,7 +2723,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [68] = param;
+			ojisans [68] = param;
 
 			param = new OjisanParameters();
 			param.id = 69;
@@ -2762,7 +2762,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [69] = param;
+			ojisans [69] = param;
 
 			param = new OjisanParameters();
 			param.id = 70;
@@ -2801,7 +2801,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [70] = param;
+			ojisans [70] = param;
 
 			param = new OjisanParameters();
 			param.id = 71;
@@ -2840,7 +2840,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [71] = param;
+			ojisans [71] = param;
 
 			param = new OjisanParameters();
 			param.id = 72;
@@ -2879,7 +2879,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [72] = param;
+			ojisans [72] = param;
 
 			// Learning2 repeats Learning with ids 73 to 78.
 			param = new OjisanParameters();
@@ -2919,7 +2919,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [73] = param;
+			ojisans [73] = param;
 
 			param = new OjisanParameters();
 			param.id = 74;
@@ -2958,7 +2958,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [74] = param;
+			ojisans [74] = param;
 
 			param = new OjisanParameters();
 			param.id = 75;
@@ -2997,7 +2997,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [75] = param;
+			ojisans [75] = param;
 
 			param = new OjisanParameters();
 			param.id = 76;
@@ -3036,7 +3036,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [76] = param;
+			ojisans [76] = param;
 
 			param = new OjisanParameters();
 			param.id = 77;
@@ -3075,7 +3075,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [77] = param;
+			ojisans [77] = param;
 
 			param = new OjisanParameters();
 			param.id = 78;
@@ -3114,7 +3114,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [78] = param;
+			ojisans [78] = param;
 
 			// Work2 repeats Work with ids 79 to 84. In this room the common entries add 100 to the
 			// first-stage odds instead of 50.
@@ -3155,7 +3155,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [79] = param;
+			ojisans [79] = param;
 
 			param = new OjisanParameters();
 			param.id = 80;
@@ -3194,7 +3194,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [80] = param;
+			ojisans [80] = param;
 
 			param = new OjisanParameters();
 			param.id = 81;
@@ -3233,7 +3233,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [81] = param;
+			ojisans [81] = param;
 
 			param = new OjisanParameters();
 			param.id = 82;
@@ -3272,7 +3272,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [82] = param;
+			ojisans [82] = param;
 
 			param = new OjisanParameters();
 			param.id = 83;
@@ -3311,7 +3311,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [83] = param;
+			ojisans [83] = param;
 
 			param = new OjisanParameters();
 			param.id = 84;
@@ -3350,7 +3350,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [84] = param;
+			ojisans [84] = param;
 
 			// Animal2 repeats Animal with ids 85 to 90, adding 100 to the common odds.
 			param = new OjisanParameters();
@@ -3390,7 +3390,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [85] = param;
+			ojisans [85] = param;
 
 			param = new OjisanParameters();
 			param.id = 86;
@@ -3429,7 +3429,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [86] = param;
+			ojisans [86] = param;
 
 			param = new OjisanParameters();
 			param.id = 87;
@@ -3468,7 +3468,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [87] = param;
+			ojisans [87] = param;
 
 			param = new OjisanParameters();
 			param.id = 88;
@@ -3507,7 +3507,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [88] = param;
+			ojisans [88] = param;
 
 			param = new OjisanParameters();
 			param.id = 89;
@@ -3546,7 +3546,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [89] = param;
+			ojisans [89] = param;
 
 			param = new OjisanParameters();
 			param.id = 90;
@@ -3585,7 +3585,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [90] = param;
+			ojisans [90] = param;
 
 			// Sickness2 repeats Sickness with ids 91 to 96.
 			param = new OjisanParameters();
@@ -3625,7 +3625,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [91] = param;
+			ojisans [91] = param;
 
 			param = new OjisanParameters();
 			param.id = 92;
@@ -3664,7 +3664,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [92] = param;
+			ojisans [92] = param;
 
 			param = new OjisanParameters();
 			param.id = 93;
@@ -3703,7 +3703,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [93] = param;
+			ojisans [93] = param;
 
 			param = new OjisanParameters();
 			param.id = 94;
@@ -3742,7 +3742,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [94] = param;
+			ojisans [94] = param;
 
 			param = new OjisanParameters();
 			param.id = 95;
@@ -3781,7 +3781,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [95] = param;
+			ojisans [95] = param;
 
 			param = new OjisanParameters();
 			param.id = 96;
@@ -3820,7 +3820,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = true;
 			param.isCharacterStandOut = false;
 
-			dic [96] = param;
+			ojisans [96] = param;
 
 			// Safety2 repeats Safety with ids 97 to 102.
 			param = new OjisanParameters();
@@ -3860,7 +3860,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [97] = param;
+			ojisans [97] = param;
 
 			param = new OjisanParameters();
 			param.id = 98;
@@ -3899,7 +3899,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [98] = param;
+			ojisans [98] = param;
 
 			param = new OjisanParameters();
 			param.id = 99;
@@ -3938,7 +3938,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [99] = param;
+			ojisans [99] = param;
 
 			param = new OjisanParameters();
 			param.id = 100;
@@ -3977,7 +3977,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [100] = param;
+			ojisans [100] = param;
 
 			param = new OjisanParameters();
 			param.id = 101;
@@ -4016,7 +4016,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [101] = param;
+			ojisans [101] = param;
 
 			param = new OjisanParameters();
 			param.id = 102;
@@ -4055,7 +4055,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [102] = param;
+			ojisans [102] = param;
 
 			// Premiere2 repeats Premiere with ids 103 to 108. Its common odds are raised by 200,
 			// for example 1200 becomes 1400.
@@ -4096,7 +4096,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [103] = param;
+			ojisans [103] = param;
 
 			param = new OjisanParameters();
 			param.id = 104;
@@ -4135,7 +4135,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = true;
 
-			dic [104] = param;
+			ojisans [104] = param;
 
 			param = new OjisanParameters();
 			param.id = 105;
@@ -4174,7 +4174,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [105] = param;
+			ojisans [105] = param;
 
 			param = new OjisanParameters();
 			param.id = 106;
@@ -4213,7 +4213,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [106] = param;
+			ojisans [106] = param;
 
 			param = new OjisanParameters();
 			param.id = 107;
@@ -4252,7 +4252,7 @@ namespace ConvertParameters
 			param.isCharacterHidden = false;
 			param.isCharacterStandOut = false;
 
-			dic [107] = param;
+			ojisans [107] = param;
 
 			param = new OjisanParameters();
 			param.id = 108;
@@ -4293,9 +4293,9 @@ namespace ConvertParameters
 
 			// The highest key is 108. Adding a character means choosing the next unused id and
 			// matching it in both the id field and this key.
-			dic [108] = param;
+			ojisans [108] = param;
 			// The caller receives the only reference to this dictionary.
-			return dic;
+			return ojisans;
 		}
 
 	}
