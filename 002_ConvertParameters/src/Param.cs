@@ -9,7 +9,7 @@ public class Param
     /// <summary>
     /// Each cache starts null and is filled once, on first access, by its property.
     /// </summary>
-    private static Dictionary<int, OjisanParameters> _ojisanParamerters;
+    private static Dictionary<int, OjisanParameters> _ojisanParameters;
     private static Dictionary<RoomData.RoomID, Dictionary<FoodData.FoodID, FoodParameters>> _foodParameters;
     private static Dictionary<RoomData.RoomID, RoomParameters> _roomParameters;
 
@@ -20,13 +20,13 @@ public class Param
         {
             // The table is built on the first read and the same dictionary is returned afterwards,
             // so edits made by callers persist for the whole run.
-            if(_ojisanParamerters == null)
+            if(_ojisanParameters == null)
             {
                 ConvertParameters.OutputOjisan outputOjisan = new ConvertParameters.OutputOjisan();
-                _ojisanParamerters = outputOjisan.GetData();
+                _ojisanParameters = outputOjisan.GetData();
                 outputOjisan = null;
             }
-            return _ojisanParamerters;
+            return _ojisanParameters;
         }
     }
 
