@@ -552,8 +552,8 @@ public class AppDataManager {
 		int setPoint = Instance._happyPoint + addPoint;
 		// Happy points are capped at 9,999,999 (seven digits). Only the upper bound is applied
 		// here; the floor at 0 lives in ExpendHappyPoint.
-		if (setPoint > 9999999) {
-			setPoint = 9999999;
+		if (setPoint > AppConst.MaxHappyPoint) {
+			setPoint = AppConst.MaxHappyPoint;
 		}
 		Instance._happyPoint = setPoint;
 		// Passing false skips the header refresh, letting a caller make several changes and redraw
@@ -584,8 +584,8 @@ public class AppDataManager {
 	public static void AddCatchPoint(int addPoint, bool isRedisplay = true) {
 		int setPoint = Instance._catchPoint + addPoint;
 		// Catch points are capped at 999,999, one digit fewer than happy points.
-		if (setPoint > 999999) {
-			setPoint = 999999;
+		if (setPoint > AppConst.MaxCatchPoint) {
+			setPoint = AppConst.MaxCatchPoint;
 		}
 		Instance._catchPoint = setPoint;
 		if (isRedisplay) GUIHeaderManager.RedisplayCatchPoint();
@@ -599,8 +599,8 @@ public class AppDataManager {
 	// ハッピーポイントを増加さる（2週目）
 	public static void AddHappyPoint2nd(int addPoint, bool isRedisplay = true) {
 		int setPoint = Instance._happyPoint2nd + addPoint;
-		if (setPoint > 9999999) {
-			setPoint = 9999999;
+		if (setPoint > AppConst.MaxHappyPoint2nd) {
+			setPoint = AppConst.MaxHappyPoint2nd;
 		}
 		Instance._happyPoint2nd = setPoint;
 		// Both rounds refresh through the same header method.
@@ -627,8 +627,8 @@ public class AppDataManager {
 	// キャッチポイントを増加さる（2週目）
 	public static void AddCatchPoint2nd(int addPoint, bool isRedisplay = true) {
 		int setPoint = Instance._catchPoint2nd + addPoint;
-		if (setPoint > 999999) {
-			setPoint = 999999;
+		if (setPoint > AppConst.MaxCatchPoint2nd) {
+			setPoint = AppConst.MaxCatchPoint2nd;
 		}
 		Instance._catchPoint2nd = setPoint;
 		if (isRedisplay) GUIHeaderManager.RedisplayCatchPoint();
