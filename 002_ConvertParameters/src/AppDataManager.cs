@@ -223,7 +223,7 @@ public class AppDataManager {
 		// Preloads IDs 1 to 108 so each one has an entry even when never caught or viewed. Save
 		// writes the same range only, so an ID outside it added at runtime lives in memory but is
 		// not stored.
-		for (int i = 1; i <= 108; i++) {
+		for (int i = AppConst.OjisanFirstID; i <= AppConst.MaxOjisanID; i++) {
 			// 未捕獲ならキーが無いため、大丈夫なように初期値はdefaultでキーを用意する
 			_ojisanCount[i] = AppSaveData.GetInt(GetKeyTreeOne(SaveOjisanCount, i), default(int)); // 0
 			_isOjisanViewed[i] = AppSaveData.GetBool(GetKeyTreeOne(SaveIsOjisanViewed, i), default(bool)); // false
@@ -327,7 +327,7 @@ public class AppDataManager {
 		AppSaveData.SetBool(SaveSeEnabled, Instance._seEnabled); // 効果音を鳴らすか
 		AppSaveData.SetBool(SaveBgmEnabled, Instance._bgmEnabled); // bgmを流すか
 		// Only IDs 1 to 108 are written, matching what the constructor loads.
-		for (int i = 1; i <= 108; i++) {
+		for (int i = AppConst.OjisanFirstID; i <= AppConst.MaxOjisanID; i++) {
 			if (Instance._ojisanCount.ContainsKey(i)) {
 				AppSaveData.SetInt(GetKeyTreeOne(SaveOjisanCount, i), Instance._ojisanCount[i]); // おじさん捕獲数
 			}
