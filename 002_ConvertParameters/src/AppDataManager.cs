@@ -424,10 +424,10 @@ public class AppDataManager {
 		// which is 0.8. addVal is rounded to tenths too, so 0.04 adds nothing. A result below 0.1
 		// or above 2.0 is dropped and the scale stays as it was, e.g. 2.0 plus 0.1 gives 2.1 and
 		// is ignored.
-		int scale = Mathf.RoundToInt(Instance._debugScaleOjisan * 10.0f) + Mathf.RoundToInt(addVal * 10.0f);
-		float returnScale = scale / 10.0f;
-		if (returnScale < 0.1f || 2.0f < returnScale) return;
-		Instance._debugScaleOjisan = returnScale;
+		int tenths = Mathf.RoundToInt(Instance._debugScaleOjisan * 10.0f) + Mathf.RoundToInt(addVal * 10.0f);
+		float newScale = tenths / 10.0f;
+		if (newScale < 0.1f || 2.0f < newScale) return;
+		Instance._debugScaleOjisan = newScale;
 	}
 
 	public static int GetDebugBGM() { // デバッグ用BGM変更
