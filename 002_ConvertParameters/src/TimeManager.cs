@@ -80,7 +80,7 @@ public class TimeManager : MonoBehaviour
 		DateTime currentDate = System.DateTime.Now;
 		// The day changes at 05:00 local time, not midnight, e.g. 04:59 on the 2nd still gives the
 		// key for the 1st.
-		currentDate = currentDate.AddHours (-5);
+		currentDate = currentDate.AddHours (-AppConst.DayStartHour);
 		return currentDate.ToString("yyyyMMdd");
 	}
 }
