@@ -58,10 +58,10 @@ public class DataIOUtil
     /// </summary>
     public static void WriteByteString(BinaryWriter writer, string str, int length)
     {
-        byte[] buf1 = Encoding.Unicode.GetBytes(str);
-        byte[] buf2 = new byte[ length ];
-        Array.Copy(buf1, buf2, Math.Min(buf1.Length, length));
-        writer.Write(buf2, 0, length);
+        byte[] textBytes = Encoding.Unicode.GetBytes(str);
+        byte[] fieldBytes = new byte[ length ];
+        Array.Copy(textBytes, fieldBytes, Math.Min(textBytes.Length, length));
+        writer.Write(fieldBytes, 0, length);
     }
     /// <summary>
     /// Reads one fixed-size field as written by WriteByteString and strips the zero padding.
