@@ -11,8 +11,8 @@ public class CommonUtil
     /// </summary>
     public static float ToRoundDown(float val, int iDigits)
     {
-        float iRoundV = Mathf.Pow(10.0f, (float)iDigits);
-        return (val > 0) ? Mathf.Floor(val * iRoundV) / iRoundV :
-            Mathf.Ceil(val * iRoundV) / iRoundV;
+        float factor = Mathf.Pow(10.0f, (float)iDigits);
+        return (val > 0) ? Mathf.Floor(val * factor) / factor :
+            Mathf.Ceil(val * factor) / factor;
     }
 }
