@@ -11,7 +11,7 @@ public class CommonUtil
     /// </summary>
     public static float ToRoundDown(float val, int iDigits)
     {
-        float factor = Mathf.Pow(10.0f, (float)iDigits);
+        float factor = Mathf.Pow(10.0f, iDigits);
         return (val > 0) ? Mathf.Floor(val * factor) / factor :
             Mathf.Ceil(val * factor) / factor;
     }
