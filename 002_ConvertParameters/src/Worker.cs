@@ -45,9 +45,9 @@ public class Worker {
             }
 
             // 二重yieldは再帰的にWorkerへ管理対象变更
-            IEnumerator enumObj = currentEnum.Current as IEnumerator;
-            if (enumObj != null) {
-                yieldWorker = new Worker(enumObj);
+            IEnumerator nestedEnum = currentEnum.Current as IEnumerator;
+            if (nestedEnum != null) {
+                yieldWorker = new Worker(nestedEnum);
             }
             else {
                 return true;
