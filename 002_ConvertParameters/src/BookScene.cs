@@ -40,7 +40,7 @@ public class BookScene : MonoBehaviour
 		{
 			// Nine pages when the fusuma record page is unlocked, otherwise eight; one page per
 			// room, starting at RoomID 1.
-			return 9;
+			return AppConst.MaxPageNum;
 		}
 		else
 		{
@@ -93,7 +93,7 @@ public class BookScene : MonoBehaviour
 		Vector3 scaleButtonTemp = objButtonTempBase.localScale;
 		// Six slots per page, indices 0 to 5: three columns at x -177, 0 and 177, on rows at y 100
 		// and -150.
-		for(int i = 0; i <= 5; i++)
+		for(int i = 0; i < AppConst.MaxPageButtonNum; i++)
 		{
 			Transform objButtonTemp = (Instantiate (objButtonTempBase) as Transform);
 			objButtonTemp.parent = page;
@@ -233,7 +233,7 @@ public class BookScene : MonoBehaviour
 		for(int i = 0; i < bookPageNum; i++)
 		{
 			Transform page = GameObject.Find("Page" + i).transform;
-			for(int j = 0; j <= 5; j++)
+			for(int j = 0; j < AppConst.MaxPageButtonNum; j++)
 			{
 				Transform button = page.Find("Button" + j).transform;
 				InitializeBookPageButton (button, i, j);
