@@ -912,11 +912,11 @@ public class BookSceneGUI : MonoBehaviour
 			AppDataManager.SetLastSNSPointDay( todayString );
 
 			// ハッピーポイントを加算
-			AppDataManager.AddHappyPoint( 50, true );
+			AppDataManager.AddHappyPoint( AppConst.BonusSNSPoint, true );
 
 			// エンディング後は2周目のハッピーポイントも加算
 			if( AppDataManager.IsFinishedEnding() ) { 
-				AppDataManager.AddHappyPoint2nd( 50, true );
+				AppDataManager.AddHappyPoint2nd( AppConst.BonusSNSPoint, true );
 			}
 
 			// ダイアログを出す
@@ -936,7 +936,7 @@ public class BookSceneGUI : MonoBehaviour
 		case DialogType.ResultBonusSNSPoint:
 			DialogManager.EnableBtnDialogOK();
 			// The 50 shown here must match the amounts in BonusSNSPoint.
-			DialogManager.SetText( string.Format("投稿ボーナス\r\nハッピーポイント +{0}", ( 50 ).ToString() ) );
+			DialogManager.SetText( string.Format("投稿ボーナス\r\nハッピーポイント +{0}", AppConst.BonusSNSPoint.ToString() ) );
 			break;
 		}
 		
