@@ -255,8 +255,8 @@ public class BookSceneGUI : MonoBehaviour
 		float selectPageWidth = buttonWidth * bookPageNum + ( bookPageNum - 1 ) * this.btnSelectPageMargin;
 
 		// 子要素が親の中心なので、ボタン半分分を差っ引いた値を出し、親ゲームオブジェクトの座標を変更する（エディタでのローカル座標指定を中央地点にする）
-		float x = selectPage.transform.localPosition.x - selectPageWidth / 2 + buttonWidth / 2;
-		CSTransform.SetLocalX (selectPage.transform, x);
+		float selectPageX = selectPage.transform.localPosition.x - selectPageWidth / 2 + buttonWidth / 2;
+		CSTransform.SetLocalX (selectPage.transform, selectPageX);
 		
 		// おおもとのボタンの座標よ
 		Vector3 originalPosition = this.btnSelectPage.localPosition;
@@ -418,10 +418,10 @@ public class BookSceneGUI : MonoBehaviour
 	/**
 	 * 出している妖精を渡して、 図鑑詳細画面を開かせる
 	 */
-	public void ViewOjisanDetail(int ojisan) 
+	public void ViewOjisanDetail(int ojisanID) 
 	{		
 		// 捕まえていない時
-		if (! AppDataManager.IsCaughtOjisan (ojisan) ) {
+		if (! AppDataManager.IsCaughtOjisan (ojisanID) ) {
 			return;
 		}
 
@@ -436,25 +436,25 @@ public class BookSceneGUI : MonoBehaviour
 		}));
 		
 		// 選択中の図鑑ぷりんと番号を保存
-		this.detailOjisanID = ojisan;
+		this.detailOjisanID = ojisanID;
 
 		// 本物の場合 （1-54の値が入ってくる想定）
-		int overojisan = ojisan;
+		int viewedOjisanID = ojisanID;
 
 		// ミニ出現フラグが1になっていたら (1-108の値が入ってくる想定)
-		if( ojisan <= 54 ) {
+		if( ojisanID <= 54 ) {
 			
 			// ミニが出現したら
-			if( AppDataManager.IsCaughtOjisan( ojisan + 54 )) {
+			if( AppDataManager.IsCaughtOjisan( ojisanID + 54 )) {
 
 				// ミニ版に切り替える (55-108)
-				overojisan = ojisan + 54;
+				viewedOjisanID = ojisanID + 54;
 				
 				// 新しく見つけた妖精アイコンか確認する （看板は55-108の間隔）
-				if( ! AppDataManager.IsOjisanViewed( overojisan ) ) {
+				if( ! AppDataManager.IsOjisanViewed( viewedOjisanID ) ) {
 					
 					// 新ステータスをOFFにしておく （55-108の間隔）
-					AppDataManager.SetIsOjisanViewed( overojisan, true );
+					AppDataManager.SetIsOjisanViewed( viewedOjisanID, true );
 					
 					// ヘッダーの新しい画像を差し替える。
 					InstallationHeader.RedisplayImageNew();
@@ -463,10 +463,10 @@ public class BookSceneGUI : MonoBehaviour
 			}
 			
 			// 新しく見つけた妖精アイコンか確認する （看板は55-108の間隔）
-			if( ! AppDataManager.IsOjisanViewed( ojisan ) ) {
+			if( ! AppDataManager.IsOjisanViewed( ojisanID ) ) {
 				
 				// 新ステータスをOFFにしておく （1-54の間隔）
-				AppDataManager.SetIsOjisanViewed( ojisan, true );
+				AppDataManager.SetIsOjisanViewed( ojisanID, true );
 				
 				// ヘッダーの新しい画像を差し替える。
 				InstallationHeader.RedisplayImageNew();
@@ -478,7 +478,7 @@ public class BookSceneGUI : MonoBehaviour
 		this.OpenOjisanDetail ();
 
 		// ページ解析タグを送る
-		GoogleAnalytics.TrackPageView ("/button/book/ojisan/book_ojisan" + overojisan);
+		GoogleAnalytics.TrackPageView ("/button/book/ojisan/book_ojisan" + viewedOjisanID);
 
 	}
 	
@@ -653,32 +653,32 @@ public class BookSceneGUI : MonoBehaviour
 
 		/* - 指定ページを中心部に持ってくる - */
 		// デフォルト座標から何個左にずれているか
-		float _x = this.scrollPageDefaultX - this.gridCellWidth * ( targetPage - 1 );
+		float targetX = this.scrollPageDefaultX - this.gridCellWidth * ( targetPage - 1 );
 
 		// 中心部に持ってくるあるべき座標を実座標に当てはめる
 		Vector3 position = new Vector3(
-			_x,
+			targetX,
 			this.scrollPage.localPosition.y,
 			this.scrollPage.localPosition.z
 		);
 
 		// アニメーションするか
-		float scrollSpringStrength;
+		float springStrength;
 		if (isAnimation) {
-			scrollSpringStrength = this.scrollSpringStrength;
+			springStrength = this.scrollSpringStrength;
 		// アニメーションしない場合は一瞬ページが飛ぶように見える
 		} else {
 			// A very high spring strength makes the jump look instant. The label is set here
 			// because the delta check in RedisplayPageInfo would see no change and would skip the
 			// update.
-			scrollSpringStrength = this.scrollSpringNonAnimation;
+			springStrength = this.scrollSpringNonAnimation;
 			
 			// こちらで表記修正する
 			this.SetNumberOfPages(targetPage);
 		}
 		
 		// 矢印押した先持ってく
-		SpringPanel.Begin( this.draggablePanel.gameObject, position, scrollSpringStrength ).onFinished = this.onFinished;
+		SpringPanel.Begin( this.draggablePanel.gameObject, position, springStrength ).onFinished = this.onFinished;
 	}
 
 	/**
@@ -719,13 +719,13 @@ public class BookSceneGUI : MonoBehaviour
 		string caption = Param.ojisan[detailOjisanID].caption; 
 
 		// 本物ミニを探るための値
-		int overOjisanID = 0;
+		int miniIDOffset = 0;
 		// A mini is looked up at ID + 54 only for IDs of 54 or less. Larger IDs check themselves.
 		if( detailOjisanID <= 54 ) {
-			overOjisanID = 54;
+			miniIDOffset = 54;
 		}
 
-		bool isWatchedMiniOjisan = AppDataManager.IsOjisanViewed( detailOjisanID + overOjisanID );
+		bool isWatchedMiniOjisan = AppDataManager.IsOjisanViewed( detailOjisanID + miniIDOffset );
 
 		// ミニ図鑑を見ていなかった場合
 		if( !isWatchedMiniOjisan ) {
@@ -753,18 +753,18 @@ public class BookSceneGUI : MonoBehaviour
 		BonusSNSPoint ();
 
 		// ページTag用に数字が被らないように調整する
-		int overOjisanID = 0;
+		int miniIDOffset = 0;
 		int tagOjisanID = detailOjisanID;
 		// Adding 54 keeps the mini's tag and link separate from the normal entry's number. The
 		// mini link is used only after the mini has been viewed.
 		if (detailOjisanID <= 54) {
-			overOjisanID = 54;
+			miniIDOffset = 54;
 		}
 
 		// ミニを見ていた場合
-		if( AppDataManager.IsOjisanViewed( (detailOjisanID + overOjisanID) ) ) {
-			SocialLinkUtil.TweetTwitter ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+overOjisanID].snsLink );
-			tagOjisanID = detailOjisanID+overOjisanID;
+		if( AppDataManager.IsOjisanViewed( (detailOjisanID + miniIDOffset) ) ) {
+			SocialLinkUtil.TweetTwitter ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+miniIDOffset].snsLink );
+			tagOjisanID = detailOjisanID+miniIDOffset;
 
 		} else {
 			SocialLinkUtil.TweetTwitter ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID].snsLink );
@@ -786,16 +786,16 @@ public class BookSceneGUI : MonoBehaviour
 		BonusSNSPoint ();
 
 		// ページTag用に数字が被らないように調整する
-		int overOjisanID = 0;
+		int miniIDOffset = 0;
 		int tagOjisanID = detailOjisanID;
 		if (detailOjisanID <= 54) {
-			overOjisanID = 54;
+			miniIDOffset = 54;
 		}
 
 		// ミニを見ていた場合
-		if( AppDataManager.IsOjisanViewed( (detailOjisanID + overOjisanID) ) ) {
-			SocialLinkUtil.FeedFaceBook ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+overOjisanID].snsLink );
-			tagOjisanID = detailOjisanID+overOjisanID;
+		if( AppDataManager.IsOjisanViewed( (detailOjisanID + miniIDOffset) ) ) {
+			SocialLinkUtil.FeedFaceBook ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+miniIDOffset].snsLink );
+			tagOjisanID = detailOjisanID+miniIDOffset;
 
 		} else {
 			SocialLinkUtil.FeedFaceBook ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID].snsLink );
@@ -817,16 +817,16 @@ public class BookSceneGUI : MonoBehaviour
 		BonusSNSPoint ();
 
 		// ページTag用に数字が被らないように調整する
-		int overOjisanID = 0;
+		int miniIDOffset = 0;
 		int tagOjisanID = detailOjisanID;
 		if (detailOjisanID <= 54) {
-			overOjisanID = 54;
+			miniIDOffset = 54;
 		}
 
 		// ミニを見ていた場合
-		if( AppDataManager.IsOjisanViewed( (detailOjisanID + overOjisanID) ) ) {
-			SocialLinkUtil.VoiceMixi ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+overOjisanID].snsLink );
-			tagOjisanID = detailOjisanID+overOjisanID;
+		if( AppDataManager.IsOjisanViewed( (detailOjisanID + miniIDOffset) ) ) {
+			SocialLinkUtil.VoiceMixi ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+miniIDOffset].snsLink );
+			tagOjisanID = detailOjisanID+miniIDOffset;
 
 		} else {
 			SocialLinkUtil.VoiceMixi ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID].snsLink );
@@ -848,16 +848,16 @@ public class BookSceneGUI : MonoBehaviour
 		BonusSNSPoint ();
 
 		// ページTag用に数字が被らないように調整する
-		int overOjisanID = 0;
+		int miniIDOffset = 0;
 		int tagOjisanID = detailOjisanID;
 		if (detailOjisanID <= 54) {
-			overOjisanID = 54;
+			miniIDOffset = 54;
 		}
 
 		// ミニを見ていた場合
-		if( AppDataManager.IsOjisanViewed( (detailOjisanID + overOjisanID) ) ) {
-			SocialLinkUtil.SendLINE ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+overOjisanID].snsLink );
-			tagOjisanID = detailOjisanID+overOjisanID;
+		if( AppDataManager.IsOjisanViewed( (detailOjisanID + miniIDOffset) ) ) {
+			SocialLinkUtil.SendLINE ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID+miniIDOffset].snsLink );
+			tagOjisanID = detailOjisanID+miniIDOffset;
 
 		} else {
 			SocialLinkUtil.SendLINE ( this.GetSNSCommonMessage(), Param.ojisan[detailOjisanID].snsLink );
