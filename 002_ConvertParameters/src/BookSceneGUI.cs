@@ -622,7 +622,7 @@ public class BookSceneGUI : MonoBehaviour
 		float scrollDistance = this.scrollPage.localPosition.x - this.scrollPageDefaultX;
 
 		// 現在表示ページ数を計算
-		displayPage = (int)System.Math.Round( (double)Mathf.Abs(scrollDistance) / (double)this.gridCellWidth , MidpointRounding.AwayFromZero ) + 1;
+		displayPage = (int)System.Math.Round( (double)Mathf.Abs(scrollDistance) / this.gridCellWidth , MidpointRounding.AwayFromZero ) + 1;
 
 		// 1ページ未満は1ページ目にする
 		if( displayPage < 1 ) {
@@ -891,9 +891,7 @@ public class BookSceneGUI : MonoBehaviour
 	public AudioManager.SE GetOjisanVCBook( int ojisanID )
 	{
 		// 文字列をパースしてenumを返す
-		AudioManager.SE se = (AudioManager.SE)Enum.Parse( typeof(AudioManager.SE), Param.ojisan[ojisanID].vcBook );
-		
-		return se;
+		return (AudioManager.SE)Enum.Parse( typeof(AudioManager.SE), Param.ojisan[ojisanID].vcBook );
 	}
 
 	/**
