@@ -111,9 +111,9 @@ public class FusumaListSceneGUI : MonoBehaviour
 	private UILabel				labelUnlock2;
 	private UILabel				labelUnlockHappyPoint;
 	private UILabel				labelUnlockCatchPoint;
-	private UILabel				laveltutorial1;
-	private UILabel				laveltutorial2;
-	private UILabel				laveltutorial3;
+	private UILabel				labelTutorial1;
+	private UILabel				labelTutorial2;
+	private UILabel				labelTutorial3;
 
 	//ズームの状態
 	public bool					isZoomFusuma;
@@ -203,13 +203,13 @@ public class FusumaListSceneGUI : MonoBehaviour
 		labelUnlockCatchPoint = infoUnlock.Find("UnlockCatchPoint/LabelUnlockCatchPoint").GetComponent<UILabel>();
 		InitializeDialog();
 		//最後に見ていた部屋を再表示
-		int lastFusumaList = AppDataManager.GetLastPageFusumaList();
+		int lastPageFusumaList = AppDataManager.GetLastPageFusumaList();
 		// Setting this before TurnPage means returning to the saved page does not count as a page
 		// change. No page sound plays and nothing is re-saved.
-		displayPageNum = lastFusumaList;
+		displayPageNum = lastPageFusumaList;
 		// Non-animated jump. The 1000 spring strength snaps to the page almost at once. A saved
 		// page above the current page count is clamped to it.
-		TurnPage(lastFusumaList,false);
+		TurnPage(lastPageFusumaList,false);
 		//ページの再表示をループでチェック
 		StartCoroutine(CheckLoopScrollPage());
 		if(AppDataManager.IsFinishedEnding()
@@ -298,8 +298,8 @@ public class FusumaListSceneGUI : MonoBehaviour
 				continue;
 			}
 			int key = (int)rID;
-			string fusumaName = key.ToString();
-			GameObject fusuma = GameObject.Find("Fusuma" + fusumaName);
+			string fusumaNum = key.ToString();
+			GameObject fusuma = GameObject.Find("Fusuma" + fusumaNum);
 			if(fusuma == null){
 				continue;
 			}
@@ -312,7 +312,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 				CSTransform.SetParentStay(cloneTMCBUnlock,dictRoomFusuma[rID]);
 				CSTransform.SetLocalX(cloneTMCBUnlock,mcbUnlockPosiX);
 				CSTransform.SetLocalY(cloneTMCBUnlock,mcbUnlockPosiY);
-				cloneTMCBUnlock.name = "MCBUnlock" + fusumaName;
+				cloneTMCBUnlock.name = "MCBUnlock" + fusumaNum;
 				MovieClipBehaviour mcbUnlock = cloneTMCBUnlock.gameObject.GetComponent<MovieClipBehaviour>();
 				mcbUnlock.loop = false;
 				mcbUnlock.gotoAndStopLabel = MovieLabelUnlockLock;
@@ -329,7 +329,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 			CSTransform.SetParentStay(cloneTProgressFood,dictRoomFusuma[rID]);
 			CSTransform.SetLocalX(cloneTProgressFood,progressFoodPosiX);
 			CSTransform.SetLocalY(cloneTProgressFood,progressFoodPosiY);
-			cloneTProgressFood.name = "ProgressFood" + fusumaName;
+			cloneTProgressFood.name = "ProgressFood" + fusumaNum;
 			cloneTProgressFood.GetComponent<UISlider>().sliderValue = foodRate;
 			//EmptySpriteの取得
 			UISprite imageEmpty = cloneTProgressFood.Find("ImageEmpty").GetComponent<UISprite>();
@@ -341,7 +341,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 			}
 			//収集率ごとのレア度表示
 			int ojisanCount = RoomScene.GetTotalRoomOjisan(rID);
-			UISprite button = dictRoomFusuma[rID].Find("Button/BGOjisan").GetComponent<UISprite>();
+			UISprite bgOjisan = dictRoomFusuma[rID].Find("Button/BGOjisan").GetComponent<UISprite>();
 			UIFilledSprite bgLeft = dictRoomFusuma[rID].Find("Button/BGLeft").GetComponent<UIFilledSprite>();
 			UIFilledSprite bgRight = dictRoomFusuma[rID].Find("Button/BGRight").GetComponent<UIFilledSprite>();
 
@@ -364,14 +364,14 @@ public class FusumaListSceneGUI : MonoBehaviour
 
 			//おじさんの人数毎にレアリティ変更
 			if(ojisanCount < 4){
-				button.spriteName = "1024_lv1";
-				button.color = Color.black;
+				bgOjisan.spriteName = "1024_lv1";
+				bgOjisan.color = Color.black;
 			}else if(ojisanCount < 8){
-				button.spriteName = "1024_lv1";
+				bgOjisan.spriteName = "1024_lv1";
 			}else if(ojisanCount < 12){
-				button.spriteName = "1024_lv2";
+				bgOjisan.spriteName = "1024_lv2";
 			}else{
-				button.spriteName = "1024_lv3";
+				bgOjisan.spriteName = "1024_lv3";
 			}
 		}
 		// The templates are only for cloning and are removed after every door is built, so this
