@@ -297,8 +297,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 			if(rID == RoomData.RoomID.None){
 				continue;
 			}
-			int key = (int)rID;
-			string fusumaNum = key.ToString();
+			string fusumaNum = ((int)rID).ToString();
 			GameObject fusuma = GameObject.Find("Fusuma" + fusumaNum);
 			if(fusuma == null){
 				continue;
@@ -466,7 +465,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 		//対象のページの位置
 		float displayPageX = scrollPageDefaultX - (nowDisplayPage-1) * gridCellWidth;
 		//対象ページとのX差
-		float checkCourseDifferenceX = Mathf.Abs((float)scrollPage.localPosition.x - displayPageX);
+		float checkCourseDifferenceX = Mathf.Abs(scrollPage.localPosition.x - displayPageX);
 		//許容範囲内か
 		if(checkCourseDifferenceX > allowedCenterPageX){
 			return false;
@@ -668,7 +667,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 			return nowDisplayPage;
 		}
 		float distanceX = scrollPage.localPosition.x - scrollPageDefaultX;
-		nowDisplayPage = (int)Math.Round((double)Mathf.Abs(distanceX) / (double)gridCellWidth,MidpointRounding.AwayFromZero) + 1;
+		nowDisplayPage = (int)Math.Round((double)Mathf.Abs(distanceX) / gridCellWidth,MidpointRounding.AwayFromZero) + 1;
 		//調整
 		if(nowDisplayPage < 1){
 			nowDisplayPage = 1;
