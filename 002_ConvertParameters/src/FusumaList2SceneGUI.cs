@@ -263,22 +263,22 @@ public class FusumaList2SceneGUI : MonoBehaviour
             if (rID == RoomData.RoomID.Premiere) {
                 continue;
             }
-            string fulsumaNum = ((int)rID).ToString();
+            string fusumaNum = ((int)rID).ToString();
             // Door objects are looked up by name from the numeric room ID. A room with no matching
             // object is skipped and never enters dictRoomFusuma.
-            GameObject goFusuma = GameObject.Find ("Fusuma" + fulsumaNum);
+            GameObject goFusuma = GameObject.Find ("Fusuma" + fusumaNum);
             if (goFusuma == null) {
                 continue;
             }
             dictRoomFusuma [rID] = goFusuma.transform;
 
             if (!AppDataManager.IsUnlock (rID)) {
-                var t = (Transform)Transform.Instantiate (this.tMcbUnlock);
-                CSTransform.SetParentStay (t, this.dictRoomFusuma [rID]);
-                CSTransform.SetLocalX (t, this.mcbUnlockPosiX);
-                CSTransform.SetLocalY (t, this.mcbUnlockPosiY);
-                t.name = "MCBUnlock" + fulsumaNum;
-                var mcbUnlock = t.gameObject.GetComponent<MovieClipBehaviour>();
+                var cloneMcbUnlock = (Transform)Transform.Instantiate (this.tMcbUnlock);
+                CSTransform.SetParentStay (cloneMcbUnlock, this.dictRoomFusuma [rID]);
+                CSTransform.SetLocalX (cloneMcbUnlock, this.mcbUnlockPosiX);
+                CSTransform.SetLocalY (cloneMcbUnlock, this.mcbUnlockPosiY);
+                cloneMcbUnlock.name = "MCBUnlock" + fusumaNum;
+                var mcbUnlock = cloneMcbUnlock.gameObject.GetComponent<MovieClipBehaviour>();
                 mcbUnlock.loop = false;
                 // The lock movie is held on its "lock" frame. UnlockFusumaLoop later clears this
                 // label to play the unlock animation.
@@ -290,13 +290,13 @@ public class FusumaList2SceneGUI : MonoBehaviour
             else {
 
                 float foodValue = RoomScene.GetProgressFood (rID);
-                var t = (Transform)Transform.Instantiate (this.progressFood);
-                CSTransform.SetParentStay (t, this.dictRoomFusuma [rID]);
-                CSTransform.SetLocalX (t, this.progressFoodPosiX);
-                CSTransform.SetLocalY (t, this.progressFoodPosiY);
-                t.name = "ProgressFood" + fulsumaNum;
-                t.GetComponent<UISlider> ().sliderValue = foodValue;
-                var pfEmpty = t.Find ("ImageEmpty").GetComponent<UISprite> ();
+                var cloneProgressFood = (Transform)Transform.Instantiate (this.progressFood);
+                CSTransform.SetParentStay (cloneProgressFood, this.dictRoomFusuma [rID]);
+                CSTransform.SetLocalX (cloneProgressFood, this.progressFoodPosiX);
+                CSTransform.SetLocalY (cloneProgressFood, this.progressFoodPosiY);
+                cloneProgressFood.name = "ProgressFood" + fusumaNum;
+                cloneProgressFood.GetComponent<UISlider> ().sliderValue = foodValue;
+                var pfEmpty = cloneProgressFood.Find ("ImageEmpty").GetComponent<UISprite> ();
                 // The "empty" marker shows only at zero or below. Any positive food value hides
                 // it.
                 if (foodValue <= 0f) {
@@ -648,8 +648,8 @@ public class FusumaList2SceneGUI : MonoBehaviour
             return page;
         }
 
-        float calcDisplayGridWidth = (this.scrollPage.localPosition.x - this.scrollPageDefaultX);
-        page = (int)(System.Math.Round(Mathf.Abs (calcDisplayGridWidth) / this.gridCellWidth, MidpointRounding.AwayFromZero) + 1);
+        float distanceX = (this.scrollPage.localPosition.x - this.scrollPageDefaultX);
+        page = (int)(System.Math.Round(Mathf.Abs (distanceX) / this.gridCellWidth, MidpointRounding.AwayFromZero) + 1);
         if (page < 1) {
             page = 1;
         }
