@@ -686,8 +686,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
         }
         // When the spring finishes it calls RedisplayPageInfo, the same callback the
         // centre-on-child snap uses.
-        SpringPanel sp = SpringPanel.Begin (this.draggablePanel.gameObject, calcPagePosi, springStrength);
-        sp.onFinished = this.onFinished;
+        SpringPanel.Begin (this.draggablePanel.gameObject, calcPagePosi, springStrength).onFinished = this.onFinished;
     }
 
     public void RedisplayPageInfo(){
@@ -781,8 +780,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
 
     public void OnClickBtnDialogYes()
     {
-        DialogType type = this.nowDialogType;
-        switch (type) {
+        switch (this.nowDialogType) {
         case DialogType.ConfirmUnlockFusuma:
             {
                 // The room and both point thresholds are checked again here, because the points
