@@ -132,7 +132,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 		magnitudeCheckXScrollPage = 50.0f;
 		displayPageNum = 1;
 
-		fusumaListPageNum = 3;
+		fusumaListPageNum = AppConst.MaxFusumaListPageNum;
 
 		progressFoodPosiX = -50.0f;
 		progressFoodPosiY = -124.0f;
@@ -345,14 +345,14 @@ public class FusumaListSceneGUI : MonoBehaviour
 			UIFilledSprite bgRight = dictRoomFusuma[rID].Find("Button/BGRight").GetComponent<UIFilledSprite>();
 
 			//おじさんが4人未満なら開く前の状態
-			if(ojisanCount < 4){
+			if(ojisanCount < AppConst.StatusRoomOjisanCountLebel1){
 				CSTransform.SetLocalX(bgLeft.transform,0f);
 				CSTransform.SetLocalX(bgRight.transform,0f);
 				bgLeft.fillAmount = 1f;
 				bgRight.fillAmount = 1f;
 			}else{
 				//開いた状態
-				CSTransform.SetLocalX(bgLeft.transform,-15f);
+				CSTransform.SetLocalX(bgLeft.transform,-OpenFusumaX);
 				CSTransform.SetLocalX(bgRight.transform,OpenFusumaX);
 				// The panel is shifted by OpenFusumaX and trimmed by the same width. For example,
 				// a 100-wide sprite gives 1 - 15/100 = 0.85.
@@ -362,12 +362,12 @@ public class FusumaListSceneGUI : MonoBehaviour
 			}
 
 			//おじさんの人数毎にレアリティ変更
-			if(ojisanCount < 4){
+			if(ojisanCount < AppConst.StatusRoomOjisanCountLebel1){
 				bgOjisan.spriteName = "1024_lv1";
 				bgOjisan.color = Color.black;
-			}else if(ojisanCount < 8){
+			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLebel2){
 				bgOjisan.spriteName = "1024_lv1";
-			}else if(ojisanCount < 12){
+			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLebel3){
 				bgOjisan.spriteName = "1024_lv2";
 			}else{
 				bgOjisan.spriteName = "1024_lv3";
@@ -880,7 +880,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 				page2.parent = grid;
 			}
 			//表示ページ数の変更
-			fusumaListPageNum = 3;
+			fusumaListPageNum = AppConst.MaxFusumaListPageNum;
 		}else{
 			//ダミーにして移動を防ぐ
 			if(page2.parent != gridDummy){
