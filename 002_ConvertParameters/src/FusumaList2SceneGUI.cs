@@ -83,7 +83,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
         this.waitCheckXScrollPage = 0.1f;
         this.magnitudeCheckXScrollPage = 50f;
         this.displayPageNum = 1;
-        this.fusumaListPageNum = 3;
+        this.fusumaListPageNum = AppConst.MaxFusumaList2PageNum;
         this.progressFoodPosiX = -50f;
         this.progressFoodPosiY = -124f;
         this.mcbUnlockPosiX = -4;
@@ -311,7 +311,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
                 UIFilledSprite spriteBGLeft = this.dictRoomFusuma [rID].Find ("Button/BGLeft").GetComponent<UIFilledSprite> ();
                 UIFilledSprite spriteBGRight = this.dictRoomFusuma [rID].Find ("Button/BGRight").GetComponent<UIFilledSprite> ();
                 // With fewer than 4 occupants the two door halves stay shut at full width.
-                if (roomOjisan < 4) {
+                if (roomOjisan < AppConst.StatusRoomOjisanCountLebel1) {
                     CSTransform.SetLocalX(spriteBGLeft.transform, 0f);
                     CSTransform.SetLocalX(spriteBGRight.transform, 0f);
                     spriteBGLeft.fillAmount = 1f;
@@ -330,14 +330,14 @@ public class FusumaList2SceneGUI : MonoBehaviour
 
                 // Background tiers by occupant count: 0–3 is lv1 tinted black, 4–7 is lv1, 8–11 is
                 // lv2, 12 or more is lv3.
-                if (roomOjisan < 4) {
+                if (roomOjisan < AppConst.StatusRoomOjisanCountLebel1) {
                     spriteBGOjisan.spriteName = "1024_lv1";
                     spriteBGOjisan.color = Color.black;
                 }
-                else if (roomOjisan < 8) {
+                else if (roomOjisan < AppConst.StatusRoomOjisanCountLebel2) {
                     spriteBGOjisan.spriteName = "1024_lv1";
                 }
-                else if (roomOjisan < 12) {
+                else if (roomOjisan < AppConst.StatusRoomOjisanCountLebel3) {
                     spriteBGOjisan.spriteName = "1024_lv2";
                 }
                 else {
@@ -392,7 +392,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
         var sprites = fusumaButton.GetComponentsInChildren<UISprite>();
         foreach (var s in sprites) {
             if (s.gameObject.name == "BGOjisan") {
-                s.depth = 199;
+                s.depth = FusumaList2SceneGUI.ZoomFusumaDepth - 1;
             }
             else {
                 s.depth = FusumaList2SceneGUI.ZoomFusumaDepth;
@@ -863,7 +863,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
             if (this.page2.parent != this.grid) {
                 this.page2.parent = this.grid;
             }
-            this.fusumaListPageNum = 3;
+            this.fusumaListPageNum = AppConst.MaxFusumaList2PageNum;
         }
         else {
             if (this.page2.parent != this.gridDummy) {
