@@ -24,8 +24,8 @@ public class FusumaList2Scene : MonoBehaviour {
 	/// </summary>
 	public void InitializeFusumaList () 
 	{
-		UIGrid dropGrid = grid.GetComponent<UIGrid>();
-		dropGrid.repositionNow = true;
-		dropGrid.Reposition();
+		UIGrid uiGrid = grid.GetComponent<UIGrid>();
+		uiGrid.repositionNow = true;
+		uiGrid.Reposition();
 	}
 }

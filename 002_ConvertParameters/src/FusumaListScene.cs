@@ -18,10 +18,10 @@ public class FusumaListScene : MonoBehaviour {
 	public void InitializeFusumaList()
 	{
 		
-		UIGrid _grid = grid.GetComponent<UIGrid>();
+		UIGrid uiGrid = grid.GetComponent<UIGrid>();
 		// Setting repositionNow and also calling Reposition lays out the grid now and again on the
 		// grid's next update.
-		_grid.repositionNow = true;
-		_grid.Reposition();
+		uiGrid.repositionNow = true;
+		uiGrid.Reposition();
 	}
 }
