@@ -8,7 +8,7 @@ public class SelectPage : MonoBehaviour
 
 	private void Start()
 	{
-		this.bookSceneGUI = (GameObject.Find("BookSceneGUI") as GameObject).GetComponent<BookSceneGUI>();
+		this.bookSceneGUI = GameObject.Find("BookSceneGUI").GetComponent<BookSceneGUI>();
 	}
 
 	private void Update()
