@@ -237,14 +237,14 @@ public partial class CompleteScene : MonoBehaviour {
 				outOjisanRate = 0.3f;
 			}
 			
-			((UISprite)imageRoomOjisans[count]).spriteName = string.Format("book_{0}_def",ojisan_no.ToString());
+			imageRoomOjisans[count].spriteName = string.Format("book_{0}_def",ojisan_no.ToString());
 			
 			// The sprite's outer size, scaled by the rate, becomes its local scale, so width here
 			// is in on-screen units.
-			float width = CSUISprite.GetOuterWidth((UISprite)imageRoomOjisans[count]) * outOjisanRate;
-			float height = CSUISprite.GetOuterHeight((UISprite)imageRoomOjisans[count]) * outOjisanRate;
-			CSTransform.SetLocalScaleX(((UISprite)imageRoomOjisans[count]).transform, width);
-			CSTransform.SetLocalScaleY(((UISprite)imageRoomOjisans[count]).transform, height);
+			float width = CSUISprite.GetOuterWidth(imageRoomOjisans[count]) * outOjisanRate;
+			float height = CSUISprite.GetOuterHeight(imageRoomOjisans[count]) * outOjisanRate;
+			CSTransform.SetLocalScaleX(imageRoomOjisans[count].transform, width);
+			CSTransform.SetLocalScaleY(imageRoomOjisans[count].transform, height);
 			totalOjisanWidth += width;
 			count++;
 		}
@@ -269,8 +269,8 @@ public partial class CompleteScene : MonoBehaviour {
 			{
 				_x += margin;
 			}
-			CSTransform.SetLocalX(((UISprite)imageRoomOjisans[i]).transform, _x);
-			_x += CSUISprite.GetOuterWidth((UISprite)imageRoomOjisans[i] ) * outOjisanRate;
+			CSTransform.SetLocalX(imageRoomOjisans[i].transform, _x);
+			_x += CSUISprite.GetOuterWidth(imageRoomOjisans[i] ) * outOjisanRate;
 		}
 		
 		roomOjisans.gameObject.SetActiveRecursively(true);
