@@ -155,12 +155,12 @@ public partial class CompleteScene : MonoBehaviour {
 
 		// In area 2 the atlas index is the room ID minus 9, so area 2 rooms load the same room
 		// atlases as area 1.
-		int snum = 0;
+		int roomIDOffset = 0;
 		if( AppDataManager.IsArea() == 2 )
 		{
-			snum = 9;
+			roomIDOffset = 9;
 		}
-		GameObject objAtlas = Resources.Load(string.Format("Atlases/Room/Room/_Room{0}Atlas", ((int)roomID-snum).ToString())) as GameObject;
+		GameObject objAtlas = Resources.Load(string.Format("Atlases/Room/Room/_Room{0}Atlas", ((int)roomID-roomIDOffset).ToString())) as GameObject;
 		// If no atlas is found, the background keeps whatever atlas it already had.
 		if( objAtlas != null )
 		{

@@ -411,16 +411,16 @@ public class DialogManager : MonoBehaviour
 			{
 				// In area 2 the room ID is lowered by 9 before naming the atlas. Example: room 12
 				// loads _Room3Atlas.
-				int num = 0;
+				int roomIDOffset = 0;
 				if (AppDataManager.IsArea() == 2)
 				{
-					num = 9;
+					roomIDOffset = 9;
 				}
-				GameObject gameObject = Resources.Load(string.Format("Atlases/Room/Room/_Room{0}Atlas", ((int)(roomID - (RoomData.RoomID)num)).ToString())) as GameObject;
-				if (gameObject != null)
+				GameObject objAtlas = Resources.Load(string.Format("Atlases/Room/Room/_Room{0}Atlas", ((int)(roomID - (RoomData.RoomID)roomIDOffset)).ToString())) as GameObject;
+				if (objAtlas != null)
 				{
-					UIAtlas component = gameObject.GetComponent<UIAtlas>();
-					DialogManager.imageCan.atlas = component;
+					UIAtlas atlas = objAtlas.GetComponent<UIAtlas>();
+					DialogManager.imageCan.atlas = atlas;
 				}
 				else
 				{
