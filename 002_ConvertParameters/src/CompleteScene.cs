@@ -87,7 +87,7 @@ public partial class CompleteScene : MonoBehaviour {
 		isStart = false;
 		
 		timeWaitStartScale = 1f;
-		timeBigHandScale = RoomOjisanRate;
+		timeBigHandScale = 0.75f;
 		waitBigHandScale = 0.01f;
 		timeLookTouch = 0.5f;
 		timeFadeTouch = 0.5f;
