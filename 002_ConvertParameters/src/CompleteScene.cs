@@ -224,7 +224,7 @@ public partial class CompleteScene : MonoBehaviour {
 		foreach(int ojisan in ojisanByRoomID )
 		{
 			// IDs 55 to 108 reuse the sprites of IDs 1 to 54; for example, 60 uses book_6_def.
-			if( ojisan >= 55 && ojisan <= 108 )
+			if( ojisan >= 55 && ojisan <= AppConst.MaxOjisanID )
 			{
 				ojisan_no = ojisan - 54;
 			}else{
