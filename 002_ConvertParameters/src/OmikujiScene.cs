@@ -220,9 +220,7 @@ public class OmikujiScene : MonoBehaviour {
 	public int GetOmikujiOjisanID() {
 		// The integer Range excludes the upper bound, so IDs run from 1 to 48; every ID needs a
 		// matching Param.ojisan entry and a book_{id}_def sprite.
-		int ojisanRandom = UnityEngine.Random.Range(AppConst.OjisanFirstID, AppConst.MaxOjisanOmikujiID + 1);
-
-		return ojisanRandom;
+		return UnityEngine.Random.Range(AppConst.OjisanFirstID, AppConst.MaxOjisanOmikujiID + 1);
 	}
 	
 	public void SetOmikujiOjisanImage(int ojisanID) {
