@@ -214,7 +214,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 		
 		AppDataManager.SetIsFinishedComplete(completeScene.roomID, true);
 		// Area 2 reuses the area 1 voice lines at a higher pitch.
-		float pitch_ = 1.7f;
+		float pitch = 1.7f;
 		
 		bool isFinished = false;
 		// Area 2 checks only rooms with a 2 suffix.
@@ -250,31 +250,31 @@ public class CompleteSceneGUI : MonoBehaviour {
 		switch( completeScene.roomID )
 		{
 		case RoomData.RoomID.Plant2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc1, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc1, pitch);
 			break;
 		case RoomData.RoomID.Health2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc10, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc10, pitch);
 			break;
 		case RoomData.RoomID.Love2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc2, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc2, pitch);
 			break;
 		case RoomData.RoomID.Learning2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc3, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc3, pitch);
 			break;
 		case RoomData.RoomID.Work2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc13, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc13, pitch);
 			break;
 		case RoomData.RoomID.Animal2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc8, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc8, pitch);
 			break;
 		case RoomData.RoomID.Sickness2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc6, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc6, pitch);
 			break;
 		case RoomData.RoomID.Safety2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc11, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc11, pitch);
 			break;
 		case RoomData.RoomID.Premiere2:
-			AudioManager.PlaySePitch(AudioManager.SE.vc14, pitch_);
+			AudioManager.PlaySePitch(AudioManager.SE.vc14, pitch);
 			break;
 		}
 		
