@@ -327,14 +327,14 @@ public class RoomSceneGUI : MonoBehaviour
 	{
 		string text = string.Empty;
 		int duration = FoodData.GetDuration(this.roomScene.roomID, foodID);
-		float num = (float)duration / 60f;
-		if (num >= 60f)
+		float minutes = (float)duration / 60f;
+		if (minutes >= 60f)
 		{
-			text = CommonUtil.ToRoundDown(num / 60f, 1).ToString() + "時間";
+			text = CommonUtil.ToRoundDown(minutes / 60f, 1).ToString() + "時間";
 		}
 		else
 		{
-			text = CommonUtil.ToRoundDown(num, 1).ToString() + "分";
+			text = CommonUtil.ToRoundDown(minutes, 1).ToString() + "分";
 		}
 		return text;
 	}
