@@ -42,7 +42,7 @@ public class RoomSceneGUI : MonoBehaviour
 	private void Start()
 	{
 		this.nowDialogType = RoomSceneGUI.DialogType.None;
-		this.roomScene = (GameObject.Find("RoomScene") as GameObject).GetComponent<RoomScene>();
+		this.roomScene = GameObject.Find("RoomScene").GetComponent<RoomScene>();
 		this.ticketPurchase = (GameObject.Find("TicketPurchase") as GameObject).GetComponent<TicketPurchase>();
 		// Both branches pass the same product ID and callbacks, so sandbox mode changes nothing
 		// here.
@@ -54,7 +54,7 @@ public class RoomSceneGUI : MonoBehaviour
 		{
 			this.ticketPurchase.Initialize("jp.co.dc.youseiojisan.kan1", new TicketPurchase.OnComplete(this.PurchaseComplete), new TicketPurchase.OnError(this.PurchaseError));
 		}
-		this.panelFood = (GameObject.Find("PanelFood") as GameObject).transform;
+		this.panelFood = GameObject.Find("PanelFood").transform;
 		this.foodWindow = this.panelFood.Find("FoodWindow").transform;
 		(this.foodWindow.Find("BtnFoodFreeS/LabelFoodHappyPoint").gameObject.GetComponent("UILabel") as UILabel).text = FoodData.GetCost(this.roomScene.roomID, FoodData.FoodID.FreeS).ToString() + "pt";
 		(this.foodWindow.Find("BtnFoodFreeS/LabelFoodDuration").gameObject.GetComponent("UILabel") as UILabel).text = this.GetFoodDurationText(FoodData.FoodID.FreeS);
@@ -67,7 +67,7 @@ public class RoomSceneGUI : MonoBehaviour
 		// Closes without animation so the menu is hidden from the first frame; DisableAll is found
 		// after this and starts off as well.
 		this.ClosePanelFood(true);
-		this.disableAll = (GameObject.Find("DisableAll") as GameObject).transform;
+		this.disableAll = GameObject.Find("DisableAll").transform;
 		this.SetDisalbeAll(false);
 	}
 
@@ -327,7 +327,7 @@ public class RoomSceneGUI : MonoBehaviour
 	{
 		string text = string.Empty;
 		int duration = FoodData.GetDuration(this.roomScene.roomID, foodID);
-		float minutes = (float)duration / 60f;
+		float minutes = duration / 60f;
 		if (minutes >= 60f)
 		{
 			text = CommonUtil.ToRoundDown(minutes / 60f, 1).ToString() + "時間";
