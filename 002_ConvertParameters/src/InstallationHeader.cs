@@ -91,7 +91,7 @@ public class InstallationHeader : MonoBehaviour
 			return;
 		}
 		// アスペクト比が基準以下なら、参照解像度から一定の解像度だけ縮小された状態にしているので調整を行う
-		if (0.5633803f <= MainCameraManager.DeviceAspectRatio) {
+		if (AppConst.LargeBgAspectRatio <= MainCameraManager.DeviceAspectRatio) {
 			return;
 		}
 		
@@ -100,7 +100,7 @@ public class InstallationHeader : MonoBehaviour
 		// 参考にしているUIRootの参照解像度が標準アスペクト比なので、検知しているアスペクト比が基準以下なら調整を行う
 		//	-(1.0 - 1.0 / (0.5633802816901408450704225352113 / (デバイスのアスペクト比)))
 		// ========================================
-		float offset = -((1f - (1f / (0.5633803f / MainCameraManager.DeviceAspectRatio))) / 2f);
+		float offset = -((1f - (1f / (AppConst.LargeBgAspectRatio / MainCameraManager.DeviceAspectRatio))) / 2f);
 		anchor.relativeOffset.y = offset;
 	}
 	
