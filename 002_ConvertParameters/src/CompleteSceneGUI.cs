@@ -53,7 +53,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 			case DialogType.ResultCompleteRoom:
 				DialogManager.EnableBtnDialogOK();
 
-					if(AppDataManager.IsArea() == 2 )
+					if(AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd )
 					{
 						DialogManager.SetText(string.Format("\r\n\r\n{0}のふすまの\r\n妖精おじさんミニを\r\nすべて集めました。", RoomData.GetName(completeScene.roomID)));
 					}else{
@@ -87,7 +87,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 	public void OnClickBtnBigHand()
 	{
 
-		if( AppDataManager.IsArea() == 2 )
+		if( AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd )
 		{
 			ClickBtnBigHand2nd();
 		}else{
