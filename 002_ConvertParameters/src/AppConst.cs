@@ -50,9 +50,9 @@ public class AppConst {
     // num
     public const int MaxFusumaListPageNum = 3;
     public const int MaxFusumaList2PageNum = 3;
-    public const int StatusRoomOjisanCountLebel1 = 4;
-    public const int StatusRoomOjisanCountLebel2 = 8;
-    public const int StatusRoomOjisanCountLebel3 = 12;
+    public const int StatusRoomOjisanCountLevel1 = 4;
+    public const int StatusRoomOjisanCountLevel2 = 8;
+    public const int StatusRoomOjisanCountLevel3 = 12;
     public const int MaxHappyPoint = 9999999;
     public const int MaxCatchPoint = 999999;
     public const int MaxHappyPoint2nd = 9999999;

@@ -57,7 +57,7 @@ public class AppDataManager {
 	// 積みプラン課金精算を開始して良いか true -> 積みプラン課金精算を開始して良い
 	private const string SaveIsStackPayCan = "isStackPayCan";
 	// どのエリアで遊んでいるか  1: エリア1  2: エリア2
-	private const string SaveIsArea = "isArea";
+	private const string SaveArea = "isArea";
 
 	// ハッピーポイント（2週目）
 	private const string SaveHappyPoint2nd = "happyPoint2nd";
@@ -147,8 +147,8 @@ public class AppDataManager {
 	// 積みプラン課金精算を開始して良いか true -> 積みプラン課金精算を開始して良い
 	private bool _isStackPayCan;
 	// どのエリアで遊んでいるか  1: エリア1  2: エリア2
-	private int _isArea;
-	// IsArea()の値
+	private int _area;
+	// GetArea()の値
 	public static class Area {
 		public const int After = 2;
 	}
@@ -195,7 +195,7 @@ public class AppDataManager {
 		_debugSE = 0;
 		_debugSEPitch = 1.0f;
 
-		_isArea = AppSaveData.GetInt(SaveIsArea, 1);
+		_area = AppSaveData.GetInt(SaveArea, 1);
 
 		_happyPoint = AppSaveData.GetInt(SaveHappyPoint, 0);
 		_happyPoint2nd = AppSaveData.GetInt(SaveHappyPoint2nd, 0);
@@ -305,7 +305,7 @@ public class AppDataManager {
 		}
 		// その他
 		// どのエリアで遊んでいるか
-		AppSaveData.SetInt(SaveIsArea, Instance._isArea);
+		AppSaveData.SetInt(SaveArea, Instance._area);
 		AppSaveData.SetInt(SaveHappyPoint, Instance._happyPoint); // ハッピーポイント
 		AppSaveData.SetInt(SaveHappyPoint2nd, Instance._happyPoint2nd); // ハッピーポイント（2周目）
 		AppSaveData.SetInt(SaveCatchPoint, Instance._catchPoint); // キャッチポイント
@@ -1151,13 +1151,13 @@ public class AppDataManager {
 	}
 
 	// どのエリアで遊んでいるか
-	public static int IsArea() {
-		// Returns whatever SetIsArea last set, or 1 when nothing was stored.
-		return Instance._isArea;
+	public static int GetArea() {
+		// Returns whatever SetArea last set, or 1 when nothing was stored.
+		return Instance._area;
 	}
 
 	// どのエリアで遊んでいるか
-	public static void SetIsArea(int isArea) {
-		Instance._isArea = isArea;
+	public static void SetArea(int area) {
+		Instance._area = area;
 	}
 }

@@ -77,7 +77,7 @@ public partial class CompleteScene : MonoBehaviour {
 		
 		// The flying characters are drawn at the same size as in the room's row.
 		float outOjisanRate = RoomOjisanRate;
-		if( AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd )
+		if( AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
 		{
 			outOjisanRate = 0.3f;
 		}

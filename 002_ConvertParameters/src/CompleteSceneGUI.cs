@@ -53,7 +53,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 			case DialogType.ResultCompleteRoom:
 				DialogManager.EnableBtnDialogOK();
 
-					if(AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd )
+					if(AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
 					{
 						DialogManager.SetText(string.Format("\r\n\r\n{0}のふすまの\r\n妖精おじさんミニを\r\nすべて集めました。", RoomData.GetName(completeScene.roomID)));
 					}else{
@@ -87,7 +87,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 	public void OnClickBtnBigHand()
 	{
 
-		if( AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd )
+		if( AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
 		{
 			ClickBtnBigHand2nd();
 		}else{
@@ -118,7 +118,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 		
 		#region 博物館クリア確認
 		// Area 1 checks only the first-set rooms; every room with a 2 suffix is skipped.
-		if( AppDataManager.IsArea() == 1 )
+		if( AppDataManager.GetArea() == 1 )
 		{
 			foreach (RoomData.RoomID room in Enum.GetValues(typeof(RoomData.RoomID)))
 			{
@@ -303,7 +303,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 		}
 		
 
-		if( AppDataManager.IsArea() == 1 )
+		if( AppDataManager.GetArea() == 1 )
 		{
 			if(!AppDataManager.IsFinishedEnding())
 			{

@@ -311,7 +311,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
                 UIFilledSprite spriteBGLeft = this.dictRoomFusuma [rID].Find ("Button/BGLeft").GetComponent<UIFilledSprite> ();
                 UIFilledSprite spriteBGRight = this.dictRoomFusuma [rID].Find ("Button/BGRight").GetComponent<UIFilledSprite> ();
                 // With fewer than 4 occupants the two door halves stay shut at full width.
-                if (roomOjisan < AppConst.StatusRoomOjisanCountLebel1) {
+                if (roomOjisan < AppConst.StatusRoomOjisanCountLevel1) {
                     CSTransform.SetLocalX(spriteBGLeft.transform, 0f);
                     CSTransform.SetLocalX(spriteBGRight.transform, 0f);
                     spriteBGLeft.fillAmount = 1f;
@@ -330,14 +330,14 @@ public class FusumaList2SceneGUI : MonoBehaviour
 
                 // Background tiers by occupant count: 0–3 is lv1 tinted black, 4–7 is lv1, 8–11 is
                 // lv2, 12 or more is lv3.
-                if (roomOjisan < AppConst.StatusRoomOjisanCountLebel1) {
+                if (roomOjisan < AppConst.StatusRoomOjisanCountLevel1) {
                     spriteBGOjisan.spriteName = "1024_lv1";
                     spriteBGOjisan.color = Color.black;
                 }
-                else if (roomOjisan < AppConst.StatusRoomOjisanCountLebel2) {
+                else if (roomOjisan < AppConst.StatusRoomOjisanCountLevel2) {
                     spriteBGOjisan.spriteName = "1024_lv1";
                 }
-                else if (roomOjisan < AppConst.StatusRoomOjisanCountLebel3) {
+                else if (roomOjisan < AppConst.StatusRoomOjisanCountLevel3) {
                     spriteBGOjisan.spriteName = "1024_lv2";
                 }
                 else {
@@ -898,7 +898,7 @@ public class FusumaList2SceneGUI : MonoBehaviour
     {
         AudioManager.PlaySePitch(AudioManager.SE.vc240, 1f);
         // Area 1 is saved before the switch, so the first list scene loads with that area.
-        AppDataManager.SetIsArea(1);
+        AppDataManager.SetArea(1);
         AppDataManager.Save();
         AppManager.ChangeScene("FusumaList");    
     }

@@ -345,7 +345,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 			UIFilledSprite bgRight = dictRoomFusuma[rID].Find("Button/BGRight").GetComponent<UIFilledSprite>();
 
 			//おじさんが4人未満なら開く前の状態
-			if(ojisanCount < AppConst.StatusRoomOjisanCountLebel1){
+			if(ojisanCount < AppConst.StatusRoomOjisanCountLevel1){
 				CSTransform.SetLocalX(bgLeft.transform,0f);
 				CSTransform.SetLocalX(bgRight.transform,0f);
 				bgLeft.fillAmount = 1f;
@@ -362,12 +362,12 @@ public class FusumaListSceneGUI : MonoBehaviour
 			}
 
 			//おじさんの人数毎にレアリティ変更
-			if(ojisanCount < AppConst.StatusRoomOjisanCountLebel1){
+			if(ojisanCount < AppConst.StatusRoomOjisanCountLevel1){
 				bgOjisan.spriteName = "1024_lv1";
 				bgOjisan.color = Color.black;
-			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLebel2){
+			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLevel2){
 				bgOjisan.spriteName = "1024_lv1";
-			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLebel3){
+			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLevel3){
 				bgOjisan.spriteName = "1024_lv2";
 			}else{
 				bgOjisan.spriteName = "1024_lv3";
@@ -913,7 +913,7 @@ public class FusumaListSceneGUI : MonoBehaviour
 	{
 		//2周目のはじめ
 		AudioManager.PlaySePitch(AudioManager.SE.vc240,1.7f);
-		AppDataManager.SetIsArea(2);
+		AppDataManager.SetArea(2);
 		// Choosing the 2nd round counts as finishing its tutorial, and both are saved before the
 		// scene change.
 		AppDataManager.SetIsCompleteTutorial2nd(true);//2周目チュートリアル終了

@@ -107,7 +107,7 @@ public class GUIHeaderManager : MonoBehaviour
 	{
 		// Players in the second area have separate point totals, so the label shows those instead
 		// of the main ones.
-		if (AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd) {
+		if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd) {
 			SetTextHappyPoint(AppDataManager.GetHappyPoint2nd());
 		} else {
 			SetTextHappyPoint(AppDataManager.GetHappyPoint());
@@ -120,7 +120,7 @@ public class GUIHeaderManager : MonoBehaviour
 	public static void RedisplayCatchPoint()
 	{
 		// Same area split as the happy point label.
-		if (AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd) {
+		if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd) {
 			SetTextCatchPoint(AppDataManager.GetCatchPoint2nd());
 		} else {
 			SetTextCatchPoint(AppDataManager.GetCatchPoint());
@@ -206,7 +206,7 @@ public class GUIHeaderManager : MonoBehaviour
 		}
 
 		AudioManager.PlaySe(AudioManager.SE.DecideHeader);
-		if (AppDataManager.IsArea() == (int)OjisanData.Area.Area2nd) {
+		if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd) {
 			// Button sprites are switched before the change so the new section shows as selected
 			// during the transition.
 			InstallationHeader.PreInitializeHeaderButton("FusumaList2");

@@ -16,7 +16,7 @@ public static class OjisanData
 		Night,
 	}
 
-	//! エリア (AppDataManager.IsArea() と (int) で比較する)
+	//! エリア (AppDataManager.GetArea() と (int) で比較する)
 	public enum Area
 	{
 		Area2nd = 2,

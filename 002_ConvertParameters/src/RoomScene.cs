@@ -496,7 +496,7 @@ public class RoomScene : MonoBehaviour
 		var idAdjust = 0;
 
 		// Rooms in the After area share atlas numbers with the first set, so 9 is taken off.
-		if (AppDataManager.IsArea() == AppDataManager.Area.After) {
+		if (AppDataManager.GetArea() == AppDataManager.Area.After) {
 			idAdjust = 9;
 		}
 
@@ -1597,7 +1597,7 @@ public class RoomScene : MonoBehaviour
 		
 		int happyPoint = Param.ojisan[ojisanID].happyPoint * combo;
 		int catchPoint = Param.ojisan[ojisanID].catchPoint;
-		if (AppDataManager.IsArea() == AppDataManager.Area.After) {
+		if (AppDataManager.GetArea() == AppDataManager.Area.After) {
 			AppDataManager.AddHappyPoint2nd (happyPoint, false);
 			AppDataManager.AddCatchPoint2nd (catchPoint, false);
 			StartCoroutine (ChangePointLoop (AppDataManager.GetHappyPoint2nd(), AppDataManager.GetCatchPoint2nd(), ojisanID));
@@ -2387,7 +2387,7 @@ public class RoomScene : MonoBehaviour
 	public bool SelectFood(FoodData.FoodID foodID)
 	{
 
-		if (AppDataManager.IsArea () == AppDataManager.Area.After) {
+		if (AppDataManager.GetArea () == AppDataManager.Area.After) {
 			AppDataManager.ExpendHappyPoint2nd (FoodData.GetCost (roomID, foodID));
 		} else {
 			AppDataManager.ExpendHappyPoint (FoodData.GetCost (roomID, foodID));
@@ -2629,7 +2629,7 @@ public class RoomScene : MonoBehaviour
 		if (!isOnlyRare)
 		{
 			int catchPoint =  AppDataManager.GetCatchPoint();
-			if (AppDataManager.IsArea() == AppDataManager.Area.After) {
+			if (AppDataManager.GetArea() == AppDataManager.Area.After) {
 				catchPoint = AppDataManager.GetCatchPoint2nd ();
 			}
 

@@ -78,7 +78,7 @@ namespace Game.Tests
         [Fact]
         public void InArea2TheLastArea2RoomCompletesOnlyArea2AndItsEndingReturnsToTitle()
         {
-            AppDataManager.SetIsArea(2);
+            AppDataManager.SetArea(2);
             AppDataManager.SetIsFinishedEnding(true);
             AppDataManager.SetIsCompleteTutorial2nd(true);
             AppDataManager.SetTutorialProgress2nd(TutorialManager.Tutorial2nd.Title4);
@@ -104,7 +104,7 @@ namespace Game.Tests
         [Fact]
         public void InArea2ARoomFinishedAfterTheEndingWasSeenIsMarkedAndGoesBackToTheRoom()
         {
-            AppDataManager.SetIsArea(2);
+            AppDataManager.SetArea(2);
             AppDataManager.SetIsCompleteTutorial(true);
             AppDataManager.SetIsFinishedEnding(true);
             AppDataManager.SetIsCompleteTutorial2nd(true);

@@ -280,7 +280,7 @@ namespace Game.Tests
         // named by room ID (Fusuma10..18), their buttons call OnClickFusuma1..9.
         private static FusumaList2SceneGUI OpenDoorList2(params RoomData.RoomID[] rooms)
         {
-            AppDataManager.SetIsArea(2);
+            AppDataManager.SetArea(2);
             AppDataManager.SetIsCompleteTutorial2nd(true);
             int[] doors = Array.ConvertAll(rooms, room => (int)room);
             FusumaList2SceneGUI sceneGUI = DoorListScene(9, doors).AddComponent<FusumaList2SceneGUI>();

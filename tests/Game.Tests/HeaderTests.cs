@@ -57,7 +57,7 @@ namespace Game.Tests
             Assert.Equal("7", GameObject.Find("LabelCatchPoint").GetComponent<UILabel>().text);
             Assert.True(InstallationHeader.imageNew.enabled);
 
-            AppDataManager.SetIsArea(2);
+            AppDataManager.SetArea(2);
             AppDataManager.SetIsOjisanViewed(60, true);
             header.InitializeHeaderGUI();
             Assert.Equal("45", GameObject.Find("LabelHappyPoint").GetComponent<UILabel>().text);

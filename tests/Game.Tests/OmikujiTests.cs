@@ -73,7 +73,7 @@ namespace Game.Tests
         public void InArea2NextGoesToTheSecondAreasDoorList()
         {
             AppDataManager.SetIsCompleteTutorial(true);
-            AppDataManager.SetIsArea(2);
+            AppDataManager.SetArea(2);
             AddManagers();
             Application.LoadLevel(AppConst.SceneNameOmikuji);
             Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("OmikujiScene").GetComponent<OmikujiScene>().boxBtnNext.enabled, 5f));

@@ -165,7 +165,7 @@ namespace Game.Tests
         [Fact]
         public void FreeCansAreCheckedAgainstAndPaidFromTheAreasOwnPoints()
         {
-            AppDataManager.SetIsArea(2);
+            AppDataManager.SetArea(2);
             AppDataManager.SetLastRoomID(Room.Plant2);
             AppDataManager.AddHappyPoint(1000, false);
             AppDataManager.AddHappyPoint2nd(20, false);

@@ -132,7 +132,7 @@ namespace Game.Tests
             Assert.Equal("Room", Go("Room"));
 
             // Area 2 reads its own flags: the first ending is seen, the second is not.
-            AppDataManager.SetIsArea(2);
+            AppDataManager.SetArea(2);
             AppDataManager.SetIsAllComplete2nd(true);
             Go("Book");
             Assert.Equal("Complete", Go("Room"));

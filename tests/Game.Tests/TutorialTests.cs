@@ -76,7 +76,7 @@ namespace Game.Tests
             Tap(GameObject.Find("BtnBG"));
             Assert.Equal(Step2nd.FusumaList1Start, AppDataManager.GetTutorialProgress2nd());
             Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameFusumaList && AppManager.IsDoneLoad(), 5f));
-            Assert.Equal(1, AppDataManager.IsArea());
+            Assert.Equal(1, AppDataManager.GetArea());
 
             Tap(GameObject.Find("area2nd"));
             Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == AppConst.SceneNameFusumaList2, 5f));
@@ -84,7 +84,7 @@ namespace Game.Tests
             Assert.Empty(PlayerLoop.exceptions);
 
             Restart();
-            Assert.Equal(2, AppDataManager.IsArea());
+            Assert.Equal(2, AppDataManager.GetArea());
             Assert.True(AppDataManager.IsCompleteTutorial2nd());
         }
 
