@@ -191,7 +191,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 					StartCoroutine(completeScene.EndingLoop());
 				});
 			}else{
-				AppManager.ChangeScene("Room");
+				AppManager.ChangeScene(AppConst.SceneNameRoom);
 			}
 		}
 		#endregion
@@ -287,7 +287,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 				StartCoroutine(completeScene.EndingLoop());
 			});
 		}else{
-			AppManager.ChangeScene("Room");
+			AppManager.ChangeScene(AppConst.SceneNameRoom);
 		}
 	}
 	
@@ -328,6 +328,6 @@ public class CompleteSceneGUI : MonoBehaviour {
 		}
 		
 		// Both endings return to the title screen.
-		AppManager.ChangeScene("Title");
+		AppManager.ChangeScene(AppConst.SceneNameTitle);
 	}
 }

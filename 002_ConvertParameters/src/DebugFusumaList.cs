@@ -67,7 +67,7 @@ public class DebugFusumaList : MonoBehaviour {
 			GameObject.Destroy(UIPermanent.Instance.gameObject);
 
 			AppDataManager.DeleteAllSaveData ();
-			Application.LoadLevel("Title");
+			Application.LoadLevel(AppConst.SceneNameTitle);
 		}
 		
 		if (GUI.Button (new Rect (x+(baseX+width)*3, y, width, height), "Unload"))

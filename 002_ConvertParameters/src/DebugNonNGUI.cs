@@ -40,7 +40,7 @@ public class DebugNonNGUI : MonoBehaviour
 		// Places the button 143 px in from the right edge: two widths plus offsetX.
 		if (GUI.Button (new Rect (Screen.width - width - offsetX - width, 0, width, height), "Fusuma"))
 		{
-			Application.LoadLevel("FusumaList");
+			Application.LoadLevel(AppConst.SceneNameFusumaList);
 		}
 	}
 }

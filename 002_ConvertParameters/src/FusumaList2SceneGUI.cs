@@ -436,13 +436,13 @@ public class FusumaList2SceneGUI : MonoBehaviour
     /// </summary>
     public void ChangeSceneRoom(RoomData.RoomID targetRoomID)
     {
-        if (!AppManager.IsEnableChangeScene ("Room")) {
+        if (!AppManager.IsEnableChangeScene (AppConst.SceneNameRoom)) {
             return;
         }
 
         AppDataManager.SetLastRoomID (targetRoomID);
         StartCoroutine(this.ZoomFusuma(targetRoomID));
-        AppManager.ChangeScene ("Room");
+        AppManager.ChangeScene (AppConst.SceneNameRoom);
     }
 
     /// <summary>
@@ -900,6 +900,6 @@ public class FusumaList2SceneGUI : MonoBehaviour
         // Area 1 is saved before the switch, so the first list scene loads with that area.
         AppDataManager.SetArea(1);
         AppDataManager.Save();
-        AppManager.ChangeScene("FusumaList");    
+        AppManager.ChangeScene(AppConst.SceneNameFusumaList);    
     }
 }

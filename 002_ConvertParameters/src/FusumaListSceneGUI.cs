@@ -449,13 +449,13 @@ public class FusumaListSceneGUI : MonoBehaviour
 	//Room移行用のメソッド
 	public void ChangeSceneRoom (RoomData.RoomID targetRoomID)
 	{
-		if(!AppManager.IsEnableChangeScene("Room")){
+		if(!AppManager.IsEnableChangeScene(AppConst.SceneNameRoom)){
 			return;
 		}
 		AppDataManager.SetLastRoomID (targetRoomID);
 		//ズームを先に実行
 		StartCoroutine(ZoomFusuma(targetRoomID));
-		AppManager.ChangeScene("Room");
+		AppManager.ChangeScene(AppConst.SceneNameRoom);
 	}
 
     //周回するたびスクロールでの値がずれるので補正
@@ -919,6 +919,6 @@ public class FusumaListSceneGUI : MonoBehaviour
 		AppDataManager.SetIsCompleteTutorial2nd(true);//2周目チュートリアル終了
 		//2周目に切り替えたタイミング
 		AppDataManager.Save();
-		AppManager.ChangeScene("FusumaList2");
+		AppManager.ChangeScene(AppConst.SceneNameFusumaList2);
 	}
 }

@@ -158,7 +158,7 @@ public class GUIHeaderManager : MonoBehaviour
 	{
 		// Saves only when leaving the Room scene; other scenes change nothing that this save
 		// covers.
-		if (Application.loadedLevelName.Equals("Room")) {
+		if (Application.loadedLevelName.Equals(AppConst.SceneNameRoom)) {
 			AppDataManager.Save();
 		}
 	}
@@ -196,12 +196,12 @@ public class GUIHeaderManager : MonoBehaviour
 		}
 		
 		// チュートリアル：次の手順へ
-		if (!AppManager.EqualsSceneName("DesignCheckCommonUI")) {
+		if (!AppManager.EqualsSceneName(AppConst.SceneNameDesignCheckCommonUI)) {
 			TutorialManager.NextStepTutorialByEvent(TutorialManager.Event.BtnStage);
 		}
 
 		// Both stage scene names must allow the change, whichever one is the target.
-		if (!AppManager.IsEnableChangeScene("FusumaList") || !AppManager.IsEnableChangeScene("FusumaList2")) {
+		if (!AppManager.IsEnableChangeScene(AppConst.SceneNameFusumaList) || !AppManager.IsEnableChangeScene(AppConst.SceneNameFusumaList2)) {
 			return;
 		}
 
@@ -209,18 +209,18 @@ public class GUIHeaderManager : MonoBehaviour
 		if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd) {
 			// Button sprites are switched before the change so the new section shows as selected
 			// during the transition.
-			InstallationHeader.PreInitializeHeaderButton("FusumaList2");
+			InstallationHeader.PreInitializeHeaderButton(AppConst.SceneNameFusumaList2);
 			SaveDataIfExitRoom();
 			// The scene change waits TimeWaitChangeScene seconds, giving the sound and button
 			// update a frame to start.
 			StartCoroutine(LoopUtil.DelayLoop(TimeWaitChangeScene, () => {
-				AppManager.ChangeScene("FusumaList2");
+				AppManager.ChangeScene(AppConst.SceneNameFusumaList2);
 			}));
 		} else {
-			InstallationHeader.PreInitializeHeaderButton("FusumaList");
+			InstallationHeader.PreInitializeHeaderButton(AppConst.SceneNameFusumaList);
 			SaveDataIfExitRoom();
 			StartCoroutine(LoopUtil.DelayLoop(TimeWaitChangeScene, () => {
-				AppManager.ChangeScene("FusumaList");
+				AppManager.ChangeScene(AppConst.SceneNameFusumaList);
 			}));
 		}
 
@@ -238,18 +238,18 @@ public class GUIHeaderManager : MonoBehaviour
 		}
 		
 		// チュートリアル：次の手順へ
-		if (!AppManager.EqualsSceneName("DesignCheckCommonUI")) {
+		if (!AppManager.EqualsSceneName(AppConst.SceneNameDesignCheckCommonUI)) {
 			TutorialManager.NextStepTutorialByEvent(TutorialManager.Event.BtnBook);
 		}
 		
-		if (!AppManager.IsEnableChangeScene("Book")) {
+		if (!AppManager.IsEnableChangeScene(AppConst.SceneNameBook)) {
 			return;
 		}
 		AudioManager.PlaySe(AudioManager.SE.DecideHeader);
-		InstallationHeader.PreInitializeHeaderButton("Book");
+		InstallationHeader.PreInitializeHeaderButton(AppConst.SceneNameBook);
 		SaveDataIfExitRoom();
 		StartCoroutine(LoopUtil.DelayLoop(TimeWaitChangeScene, () => {
-			AppManager.ChangeScene("Book");
+			AppManager.ChangeScene(AppConst.SceneNameBook);
 		}));
 
 		//アクセスカウント
@@ -264,14 +264,14 @@ public class GUIHeaderManager : MonoBehaviour
 		if (!boxBtnHelp.enabled) {
 			return;
 		}
-		if (!AppManager.IsEnableChangeScene("Help")) {
+		if (!AppManager.IsEnableChangeScene(AppConst.SceneNameHelp)) {
 			return;
 		}
 		AudioManager.PlaySe(AudioManager.SE.DecideHeader);
-		InstallationHeader.PreInitializeHeaderButton("Help");
+		InstallationHeader.PreInitializeHeaderButton(AppConst.SceneNameHelp);
 		SaveDataIfExitRoom();
 		StartCoroutine(LoopUtil.DelayLoop(TimeWaitChangeScene, () => {
-			AppManager.ChangeScene("Help");
+			AppManager.ChangeScene(AppConst.SceneNameHelp);
 		}));
 
 		//アクセスカウント

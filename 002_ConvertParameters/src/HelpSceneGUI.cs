@@ -43,7 +43,7 @@ public class HelpSceneGUI : MonoBehaviour {
 		
 		
 		AudioManager.PlaySe(AudioManager.SE.Decide);
-		AppManager.ChangeScene("HowToPlay");
+		AppManager.ChangeScene(AppConst.SceneNameHowToPlay);
 
 		// Google Analytics.
 		GoogleAnalytics.TrackPageView("/button/help/howto", false);
@@ -59,7 +59,7 @@ public class HelpSceneGUI : MonoBehaviour {
 		
 		
 		AudioManager.PlaySe(AudioManager.SE.Decide);
-		AppManager.ChangeScene("Settings");
+		AppManager.ChangeScene(AppConst.SceneNameSettings);
 
 		// Google Analytics.
 		GoogleAnalytics.TrackPageView("/button/help/config", false);
@@ -92,7 +92,7 @@ public class HelpSceneGUI : MonoBehaviour {
 		
 		
 		AudioManager.PlaySe(AudioManager.SE.Decide);
-		AppManager.ChangeScene("Terms");
+		AppManager.ChangeScene(AppConst.SceneNameTerms);
 
 		// Google Analytics.
 		GoogleAnalytics.TrackPageView("/button/help/terms", false);

@@ -67,7 +67,7 @@ public class HowToPlaySceneGUI : MonoBehaviour {
 		
 		
 		AudioManager.PlaySe(AudioManager.SE.Decide);
-		AppManager.ChangeScene("Help");
+		AppManager.ChangeScene(AppConst.SceneNameHelp);
 	}
 	
 	// ステップを変更する.
@@ -168,7 +168,7 @@ public class HowToPlaySceneGUI : MonoBehaviour {
 				isChanged = true;
 			}
 			
-			AppManager.ChangeScene("Help");
+			AppManager.ChangeScene(AppConst.SceneNameHelp);
 		} else {
 			ChangeStep(nowStep + 1, true);
 		}

@@ -71,7 +71,7 @@ public class InstallationFooter : MonoBehaviour
 	{
 		// The ad background and its masks are shown only in Room, and each one is only toggled
 		// when its state actually changes.
-		if (Application.loadedLevelName == "Room") {
+		if (Application.loadedLevelName == AppConst.SceneNameRoom) {
 			if (!adsBG.gameObject.active) {
 				adsBG.gameObject.active = true;
 				adsBGMaskL.gameObject.active = true;

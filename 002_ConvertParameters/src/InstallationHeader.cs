@@ -115,8 +115,8 @@ public class InstallationHeader : MonoBehaviour
 	public void InitializeHeaderGUI()
 	{
 		// ヘッダー自体の表示・非表示をチェックしている
-		if (Application.loadedLevelName == "Title" || Application.loadedLevelName == "Omikuji" ||
-			Application.loadedLevelName == "Complete" || Application.loadedLevelName == "SceneSpace") {
+		if (Application.loadedLevelName == AppConst.SceneNameTitle || Application.loadedLevelName == AppConst.SceneNameOmikuji ||
+			Application.loadedLevelName == AppConst.SceneNameComplete || Application.loadedLevelName == AppConst.SceneNameSceneSpace) {
 			if (header.gameObject.active) {
 				header.gameObject.SetActiveRecursively(false);
 			}
@@ -191,16 +191,16 @@ public class InstallationHeader : MonoBehaviour
 
 		// 現在のシーンに対応したボタンの通常時の画像を、押されている状態の画像に変更する
 		switch (lastLoadLevelName) {
-		case "FusumaList":
-		case "FusumaList2":
+		case AppConst.SceneNameFusumaList:
+		case AppConst.SceneNameFusumaList2:
 			imageButtonHeaderStage.normalSprite = "stage_btn_on";
 			imageButtonHeaderStage.hoverSprite	= "stage_btn_on";
 			break;
-		case "Book":
+		case AppConst.SceneNameBook:
 			imageButtonHeaderBook.normalSprite	= "book_btn_on";
 			imageButtonHeaderBook.hoverSprite	= "book_btn_on";
 			break;
-		case "Help":
+		case AppConst.SceneNameHelp:
 			imageButtonHeaderHelp.normalSprite	= "help_btn_on";
 			imageButtonHeaderHelp.hoverSprite	= "help_btn_on";
 			break;

@@ -23,9 +23,9 @@ public class OmikujiSceneGUI : MonoBehaviour {
 			
 			// Area 2 has its own list scene; every other value goes to the default one.
 			if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd) {
-				AppManager.ChangeScene("FusumaList2");
+				AppManager.ChangeScene(AppConst.SceneNameFusumaList2);
 			} else {
-				AppManager.ChangeScene("FusumaList");
+				AppManager.ChangeScene(AppConst.SceneNameFusumaList);
 			}
 		}
 	}

@@ -1673,7 +1673,7 @@ public class RoomScene : MonoBehaviour
 		// isChanged stops the scene change from firing twice.
 		if (AppDataManager.IsFinishedComplete (roomID) == false && IsCompleteRoom (roomID) && !isChanged) {
 			isChanged = true;
-			AppManager.ChangeScene("Complete");
+			AppManager.ChangeScene(AppConst.SceneNameComplete);
 		}
 	}
 

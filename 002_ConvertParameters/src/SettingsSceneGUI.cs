@@ -83,7 +83,7 @@ public class SettingsSceneGUI : MonoBehaviour {
 		
 		
 		AudioManager.PlaySe(AudioManager.SE.Decide);
-		AppManager.ChangeScene("Help");
+		AppManager.ChangeScene(AppConst.SceneNameHelp);
 	}
 	
 }

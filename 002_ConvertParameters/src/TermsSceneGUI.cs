@@ -34,7 +34,7 @@ public class TermsSceneGUI : MonoBehaviour {
 		
 		
 		AudioManager.PlaySe(AudioManager.SE.Decide);
-		AppManager.ChangeScene("Help");
+		AppManager.ChangeScene(AppConst.SceneNameHelp);
 	}
 
 }

@@ -60,11 +60,11 @@ public class TitleSceneGUI : MonoBehaviour {
             AudioManager.PlaySe(AudioManager.SE.vc12);
             if (AppDataManager.GetArea() == 2)
             {
-                AppManager.ChangeScene("FusumaList2");
+                AppManager.ChangeScene(AppConst.SceneNameFusumaList2);
             }
             else
             {
-                AppManager.ChangeScene("FusumaList");
+                AppManager.ChangeScene(AppConst.SceneNameFusumaList);
             }
             GoogleAnalytics.TrackPageView("/button/title/start", false);
         }

@@ -406,21 +406,21 @@ public class TutorialManager : MonoBehaviour
 	 */
 	public static string GetTutorialSceneName()
 	{
-		var sceneName = "FusumaList";
+		var sceneName = AppConst.SceneNameFusumaList;
 		var tutorialType = GetTutorialType();
 		
 		switch( tutorialType ) {
 			case TutorialType.None:
 			case TutorialType.FusumaList1:
 			case TutorialType.FusumaList2:
-				sceneName = "FusumaList";
+				sceneName = AppConst.SceneNameFusumaList;
 				break;
 			case TutorialType.Room1:
 			case TutorialType.Room2:
-				sceneName = "Room";
+				sceneName = AppConst.SceneNameRoom;
 				break;
 			case TutorialType.Book1:
-				sceneName = "Book";
+				sceneName = AppConst.SceneNameBook;
 				break;
 		}
 		return sceneName;
@@ -432,16 +432,16 @@ public class TutorialManager : MonoBehaviour
 	 */
 	public static string GetTutorialSceneName2nd()
 	{
-		var sceneName = "Title";
+		var sceneName = AppConst.SceneNameTitle;
 		var tutorialType = GetTutorialType2nd();
 		
 		switch( tutorialType ) {
 			case TutorialType2nd.None:
 			case TutorialType2nd.Title:
-				sceneName = "Title";
+				sceneName = AppConst.SceneNameTitle;
 				break;
 			case TutorialType2nd.FusumaList1:
-				sceneName = "FusumaList";
+				sceneName = AppConst.SceneNameFusumaList;
 				break;
 		}
 		return sceneName;
@@ -547,7 +547,7 @@ public class TutorialManager : MonoBehaviour
 		}
 
 		// 操作できないシーンなら非表示
-		if( Application.loadedLevelName == "Omikuji" || Application.loadedLevelName == "Complete" ) {
+		if( Application.loadedLevelName == AppConst.SceneNameOmikuji || Application.loadedLevelName == AppConst.SceneNameComplete ) {
 			SetEnableTutorial( false );
 			SetEnableTutorial2nd( false );
 			return;
@@ -656,7 +656,7 @@ public class TutorialManager : MonoBehaviour
 					// 去る前でも毎日おみくじを引けるように最終日を初期に戻す
 					AppDataManager.SetLastOmikujiDay( string.Empty );
 					
-					AppManager.ChangeScene( "FusumaList" );				
+					AppManager.ChangeScene( AppConst.SceneNameFusumaList );				
 				}
 				return;
 			default:
@@ -698,7 +698,7 @@ public class TutorialManager : MonoBehaviour
 					// 去る前でも毎日おみくじを引けるように最終日を初期に戻す
 					AppDataManager.SetLastOmikujiDay( string.Empty );
 					
-					AppManager.ChangeScene( "FusumaList2" );				
+					AppManager.ChangeScene( AppConst.SceneNameFusumaList2 );				
 				}
 				return;
 			default:
@@ -1344,7 +1344,7 @@ public class TutorialManager : MonoBehaviour
 		}
 		
 		// DesignCheckCommonUI.unityで確認する用
-		if( AppManager.EqualsSceneName( "DesignCheckCommonUI" ) ) {
+		if( AppManager.EqualsSceneName( AppConst.SceneNameDesignCheckCommonUI ) ) {
 			GUIHeaderManager.SetClickableUI( true );
 		}
 	}
@@ -1645,7 +1645,7 @@ public class TutorialManager : MonoBehaviour
 			return false;
 		}
 		// DesignCheckCommonUI always enables the tutorial, whatever the progress or the scene.
-		if( AppManager.EqualsSceneName( "DesignCheckCommonUI" ) ) {
+		if( AppManager.EqualsSceneName( AppConst.SceneNameDesignCheckCommonUI ) ) {
 			return true;
 		}
 		// チュートリアル進行のシーンでないならfalse
@@ -1669,7 +1669,7 @@ public class TutorialManager : MonoBehaviour
 		if( !IsEnable() ) {
 			return false;
 		}
-		if( AppManager.EqualsSceneName( "DesignCheckCommonUI" ) ) {
+		if( AppManager.EqualsSceneName( AppConst.SceneNameDesignCheckCommonUI ) ) {
 			return true;
 		}
 		// チュートリアル進行のシーンでないならfalse
