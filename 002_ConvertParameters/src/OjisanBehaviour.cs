@@ -697,7 +697,7 @@ public class OjisanBehaviour : MonoBehaviour
                 }
 
                 // おじさんタグ以外の物は処理しない
-                if (hitCollider.tag != "Ojisan")
+                if (hitCollider.tag != AppConst.TagOjisan)
                 {
                     continue;
                 }

@@ -1358,13 +1358,13 @@ public class RoomScene : MonoBehaviour
 		}
 		
 		RaycastHit rayHit;
-		if (!Physics.Raycast(ray, out rayHit, laycastDistance) || (rayHit.collider.tag != "Ojisan" && rayHit.collider.tag != "Obasan"))
+		if (!Physics.Raycast(ray, out rayHit, laycastDistance) || (rayHit.collider.tag != AppConst.TagOjisan && rayHit.collider.tag != AppConst.TagObasan))
 		{
 			touchOjisanRootID = 0;
 			return;
 		}
 		
-		if (rayHit.collider.tag == "Ojisan")
+		if (rayHit.collider.tag == AppConst.TagOjisan)
 		{
 			if (touchOjisanRootID == rayHit.collider.transform.parent.gameObject.GetInstanceID())
 			{
@@ -1400,7 +1400,7 @@ public class RoomScene : MonoBehaviour
 			}
 		}
 		
-		if (rayHit.collider.tag == "Obasan")
+		if (rayHit.collider.tag == AppConst.TagObasan)
 		{
 			if (touchOjisanRootID == rayHit.collider.transform.parent.gameObject.GetInstanceID()) 
 			{
