@@ -189,7 +189,7 @@ public class BookSceneGUI : MonoBehaviour
 		
 		/* - Dialog --- */
 		DialogManager.SetReceiver( this.gameObject );
-		DialogManager.SetCallWhenClickYes( "OnClickBtnDialogYes" );
+		DialogManager.SetCallWhenClickYes( AppConst.MethodNameOnClickBtnDialogYes );
 
 		// 初期化
 		Initialize ();

@@ -38,8 +38,8 @@ public class CompleteSceneGUI : MonoBehaviour {
 		{
 			isStart = true;
 			DialogManager.SetReceiver(gameObject);
-			DialogManager.SetCallWhenClickYes("OnClickBtnDialogYes");
-			DialogManager.SetCallWhenClickOK("OnClickBtnDialogOK");
+			DialogManager.SetCallWhenClickYes(AppConst.MethodNameOnClickBtnDialogYes);
+			DialogManager.SetCallWhenClickOK(AppConst.MethodNameOnClickBtnDialogOK);
 		}
 	}
 	

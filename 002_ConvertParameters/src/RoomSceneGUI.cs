@@ -79,7 +79,7 @@ public class RoomSceneGUI : MonoBehaviour
 		{
 			this.isStart = true;
 			DialogManager.SetReceiver(base.gameObject);
-			DialogManager.SetCallWhenClickYes("OnClickBtnDialogYes");
+			DialogManager.SetCallWhenClickYes(AppConst.MethodNameOnClickBtnDialogYes);
 		}
 	}
 
