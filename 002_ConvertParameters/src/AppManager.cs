@@ -88,9 +88,9 @@ public class AppManager : MonoBehaviour
         {
             switch (prefabMarker.name)
             {
-                case "_PrefabMarkerUIPermanent":
-                    prefabPath = "Prefabs/GUI/Common/UIPermanent";
-                    prefabName = "UIPermanent";
+                case ResourcesConst.PrefabMarkerNameUIPermanent:
+                    prefabPath = ResourcesConst.PrefabUIPermanent;
+                    prefabName = ResourcesConst.PrefabNameUIPermanent;
                     break;
 
                 default:
