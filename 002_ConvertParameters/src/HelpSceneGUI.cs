@@ -22,7 +22,7 @@ public class HelpSceneGUI : MonoBehaviour {
 		isChanged = false;
 		
 		labelVersion = GameObject.Find("LabelVersion").GetComponent<UILabel>();
-		labelVersion.text = string.Format("Ver. {0}", "1.0.3");
+		labelVersion.text = string.Format("Ver. {0}", AppConst.AppVersion);
 	}
 	
 	private void Start() {
