@@ -92,7 +92,7 @@ public class TitleSceneGUI : MonoBehaviour {
             return;
         }
         AudioManager.PlaySe(AudioManager.SE.Decide);
-        AppManager.OpenURL("http://m.facebook.com/youseiojisan");
+        AppManager.OpenURL(AppConst.YouseiOjisanSiteURL);
         GoogleAnalytics.TrackPageView("/button/title/fan_title", false);
     }
 }
