@@ -160,7 +160,7 @@ public partial class CompleteScene : MonoBehaviour {
 		{
 			roomIDOffset = 9;
 		}
-		GameObject objAtlas = Resources.Load(string.Format("Atlases/Room/Room/_Room{0}Atlas", ((int)roomID-roomIDOffset).ToString())) as GameObject;
+		GameObject objAtlas = Resources.Load(string.Format(ResourcesConst.PathAtlasRoom, ((int)roomID-roomIDOffset).ToString())) as GameObject;
 		// If no atlas is found, the background keeps whatever atlas it already had.
 		if( objAtlas != null )
 		{

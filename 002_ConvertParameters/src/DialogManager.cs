@@ -416,7 +416,7 @@ public class DialogManager : MonoBehaviour
 				{
 					roomIDOffset = 9;
 				}
-				GameObject objAtlas = Resources.Load(string.Format("Atlases/Room/Room/_Room{0}Atlas", ((int)roomID - roomIDOffset).ToString())) as GameObject;
+				GameObject objAtlas = Resources.Load(string.Format(ResourcesConst.PathAtlasRoom, ((int)roomID - roomIDOffset).ToString())) as GameObject;
 				if (objAtlas != null)
 				{
 					UIAtlas atlas = objAtlas.GetComponent<UIAtlas>();

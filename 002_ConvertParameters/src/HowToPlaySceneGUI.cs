@@ -107,7 +107,7 @@ public class HowToPlaySceneGUI : MonoBehaviour {
 			atlasNum = 1;
 		}
 		
-		GameObject atlasGameobject = Resources.Load(string.Format("Atlases/Help/HowTo/_HowTo{0}Atlas", atlasNum.ToString())) as GameObject;
+		GameObject atlasGameobject = Resources.Load(string.Format(ResourcesConst.PathAtlasHowTo, atlasNum.ToString())) as GameObject;
 		if (atlasGameobject != null) {
 			UIAtlas howToAtlas = atlasGameobject.GetComponent<UIAtlas>();
 			
