@@ -82,7 +82,7 @@ public class BookScene : MonoBehaviour
 		RoomData.RoomID nowRoomId = (RoomData.RoomID)(pageNum + 1);
 		if(componentPageBg != null)
 		{
-			componentPageBg.spriteName = string.Format("book_{0}", ((int)nowRoomId).ToString());
+			componentPageBg.spriteName = string.Format(ResourcesConst.SpriteBookPageBG, ((int)nowRoomId).ToString());
 			// Scales the sprite to 1.333333 times its atlas size; for example, a width of 300
 			// becomes about 400.
 			CSTransform.SetLocalScaleX(componentPageBg.transform, (CSUISprite.GetOuterWidth(componentPageBg) * 1.333333f));
@@ -201,7 +201,7 @@ public class BookScene : MonoBehaviour
 		UISlicedSprite spriteImage = button.Find("SpriteImage").GetComponent<UISlicedSprite>();
 		// Each slot's picture is its atlas sprite; uncaught characters are tinted black to show a
 		// silhouette.
-		spriteImage.spriteName = string.Format("book_{0}_def", ojisanId);
+		spriteImage.spriteName = string.Format(ResourcesConst.SpriteBookCharacter, ojisanId);
 		//捕まえた事のあるおじさんならば、黒いおじさん画像を変更し名前を表示する
 		if(AppDataManager.IsCaughtOjisan(ojisanId))
 		{

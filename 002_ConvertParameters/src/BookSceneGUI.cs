@@ -314,7 +314,7 @@ public class BookSceneGUI : MonoBehaviour
 		this.labelNumberOfPages.text = GetNumberOfPagesText( displayPage );
 
 		// 地域名
-		this.imageRoomName.spriteName = string.Format("book_stage{0}", displayPage.ToString() );
+		this.imageRoomName.spriteName = string.Format(ResourcesConst.SpriteBookRoomName, displayPage.ToString() );
 	}
 
 	/**
@@ -381,16 +381,16 @@ public class BookSceneGUI : MonoBehaviour
 			if (item.Key == displayPage) {
 
 				// ON
-				if (item.Value.spriteName != "slider_on") {
-					item.Value.spriteName = "slider_on";
+				if (item.Value.spriteName != ResourcesConst.SpriteBookPageOn) {
+					item.Value.spriteName = ResourcesConst.SpriteBookPageOn;
 				}
 
 				// 対象ページじゃなかったら
 			} else {
 
 				// OFF
-				if (item.Value.spriteName != "slider_off") {
-					item.Value.spriteName = "slider_off";
+				if (item.Value.spriteName != ResourcesConst.SpriteBookPageOff) {
+					item.Value.spriteName = ResourcesConst.SpriteBookPageOff;
 				}
 			}
 		}
@@ -509,7 +509,7 @@ public class BookSceneGUI : MonoBehaviour
 
 		// 妖精画像を変える
 		this.labelName.text = Param.ojisan [detailOjisanID].name;
-		this.imageOjisan.spriteName = string.Format ("book_{0}_def", detailOjisanID);
+		this.imageOjisan.spriteName = string.Format (ResourcesConst.SpriteBookCharacter, detailOjisanID);
 		this.labelCaption.text = Param.ojisan [detailOjisanID].caption;
 		this.labelReport.text = Param.ojisan [detailOjisanID].report;
 
@@ -526,7 +526,7 @@ public class BookSceneGUI : MonoBehaviour
 			if (AppDataManager.IsCaughtOjisan(detailOjisanID + 54)){
 
 				// 妖精画像を変え
-				this.imageOjisan2nd.spriteName = string.Format("book_{0}_def", detailOjisanID );
+				this.imageOjisan2nd.spriteName = string.Format(ResourcesConst.SpriteBookCharacter, detailOjisanID );
 
 				// 妖精の大きさを変える
 				float x2nd = this.imageOjisan2nd.GetAtlasSprite().outer.width * this.imageOjisanZoomRate2nd;

@@ -99,7 +99,7 @@ public partial class CompleteScene : MonoBehaviour {
 			tFly.gameObject.active = true;
 			
 			UISprite imageFly = tFly.GetComponent<UISprite>();
-			imageFly.spriteName = string.Format("book_{0}_def",ojisan_no.ToString());
+			imageFly.spriteName = string.Format(ResourcesConst.SpriteBookCharacter,ojisan_no.ToString());
 			CSTransform.SetLocalScaleX(tFly, CSUISprite.GetOuterWidth(imageFly) * outOjisanRate);
 			CSTransform.SetLocalScaleY(tFly, CSUISprite.GetOuterHeight(imageFly) * outOjisanRate);
 			

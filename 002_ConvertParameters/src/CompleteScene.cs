@@ -237,7 +237,7 @@ public partial class CompleteScene : MonoBehaviour {
 				outOjisanRate = 0.3f;
 			}
 			
-			imageRoomOjisans[count].spriteName = string.Format("book_{0}_def",ojisan_no.ToString());
+			imageRoomOjisans[count].spriteName = string.Format(ResourcesConst.SpriteBookCharacter,ojisan_no.ToString());
 			
 			// The sprite's outer size, scaled by the rate, becomes its local scale, so width here
 			// is in on-screen units.

@@ -439,17 +439,17 @@ public class DialogManager : MonoBehaviour
 					}
 					else
 					{
-						DialogManager.imageCan.spriteName = "can_l";
+						DialogManager.imageCan.spriteName = ResourcesConst.SpriteCanFreeL;
 					}
 				}
 				else
 				{
-					DialogManager.imageCan.spriteName = "can_m";
+					DialogManager.imageCan.spriteName = ResourcesConst.SpriteCanFreeM;
 				}
 			}
 			else
 			{
-				DialogManager.imageCan.spriteName = "can_s";
+				DialogManager.imageCan.spriteName = ResourcesConst.SpriteCanFreeS;
 			}
 			DialogManager.imageCan.transform.localScale = new Vector3(CSUISprite.GetOuterWidth(DialogManager.imageCan), CSUISprite.GetOuterHeight(DialogManager.imageCan), DialogManager.imageCan.transform.localScale.z);
 		}

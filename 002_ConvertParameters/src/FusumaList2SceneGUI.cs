@@ -331,17 +331,17 @@ public class FusumaList2SceneGUI : MonoBehaviour
                 // Background tiers by occupant count: 0–3 is lv1 tinted black, 4–7 is lv1, 8–11 is
                 // lv2, 12 or more is lv3.
                 if (roomOjisan < AppConst.StatusRoomOjisanCountLevel1) {
-                    spriteBGOjisan.spriteName = "1024_lv1";
+                    spriteBGOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv1;
                     spriteBGOjisan.color = Color.black;
                 }
                 else if (roomOjisan < AppConst.StatusRoomOjisanCountLevel2) {
-                    spriteBGOjisan.spriteName = "1024_lv1";
+                    spriteBGOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv1;
                 }
                 else if (roomOjisan < AppConst.StatusRoomOjisanCountLevel3) {
-                    spriteBGOjisan.spriteName = "1024_lv2";
+                    spriteBGOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv2;
                 }
                 else {
-                    spriteBGOjisan.spriteName = "1024_lv3";
+                    spriteBGOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv3;
                 }
             }
         }

@@ -363,14 +363,14 @@ public class FusumaListSceneGUI : MonoBehaviour
 
 			//おじさんの人数毎にレアリティ変更
 			if(ojisanCount < AppConst.StatusRoomOjisanCountLevel1){
-				bgOjisan.spriteName = "1024_lv1";
+				bgOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv1;
 				bgOjisan.color = Color.black;
 			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLevel2){
-				bgOjisan.spriteName = "1024_lv1";
+				bgOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv1;
 			}else if(ojisanCount < AppConst.StatusRoomOjisanCountLevel3){
-				bgOjisan.spriteName = "1024_lv2";
+				bgOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv2;
 			}else{
-				bgOjisan.spriteName = "1024_lv3";
+				bgOjisan.spriteName = ResourcesConst.SpriteFusumaListOjisanLv3;
 			}
 		}
 		// The templates are only for cloning and are removed after every door is built, so this

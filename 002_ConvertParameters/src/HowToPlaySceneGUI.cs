@@ -81,9 +81,9 @@ public class HowToPlaySceneGUI : MonoBehaviour {
 		
 		for (int i = 1; i <= MaxStep; i++) {
 			if (i == stepNum) {
-				imageSteps[i].spriteName = string.Format("step{0}btn_on", i.ToString());
+				imageSteps[i].spriteName = string.Format(ResourcesConst.SpriteHowToStepOn, i.ToString());
 			} else {
-				imageSteps[i].spriteName = string.Format("step{0}btn_off", i.ToString());
+				imageSteps[i].spriteName = string.Format(ResourcesConst.SpriteHowToStepOff, i.ToString());
 			}
 		}
 		
@@ -116,7 +116,7 @@ public class HowToPlaySceneGUI : MonoBehaviour {
 			}
 		}
 		
-		howToWindow.spriteName = string.Format("howto_{0}", stepNum);
+		howToWindow.spriteName = string.Format(ResourcesConst.SpriteHowTo, stepNum);
 	}
 	
 	

@@ -181,28 +181,28 @@ public class InstallationHeader : MonoBehaviour
 		}
 		
 		// 全てのボタンの通常時の画像を、押されていない状態の画像に変更する
-		imageButtonHeaderStage.normalSprite	= "stage_btn_off";
-		imageButtonHeaderStage.hoverSprite	= "stage_btn_off";
-		imageButtonHeaderBook.normalSprite	= "book_btn_off";
-		imageButtonHeaderBook.hoverSprite	= "book_btn_off";
-		imageButtonHeaderHelp.normalSprite	= "help_btn_off";
-		imageButtonHeaderHelp.hoverSprite	= "help_btn_off";
+		imageButtonHeaderStage.normalSprite	= ResourcesConst.SpriteHeaderStageOff;
+		imageButtonHeaderStage.hoverSprite	= ResourcesConst.SpriteHeaderStageOff;
+		imageButtonHeaderBook.normalSprite	= ResourcesConst.SpriteHeaderBookOff;
+		imageButtonHeaderBook.hoverSprite	= ResourcesConst.SpriteHeaderBookOff;
+		imageButtonHeaderHelp.normalSprite	= ResourcesConst.SpriteHeaderHelpOff;
+		imageButtonHeaderHelp.hoverSprite	= ResourcesConst.SpriteHeaderHelpOff;
 
 
 		// 現在のシーンに対応したボタンの通常時の画像を、押されている状態の画像に変更する
 		switch (lastLoadLevelName) {
 		case AppConst.SceneNameFusumaList:
 		case AppConst.SceneNameFusumaList2:
-			imageButtonHeaderStage.normalSprite = "stage_btn_on";
-			imageButtonHeaderStage.hoverSprite	= "stage_btn_on";
+			imageButtonHeaderStage.normalSprite = ResourcesConst.SpriteHeaderStageOn;
+			imageButtonHeaderStage.hoverSprite	= ResourcesConst.SpriteHeaderStageOn;
 			break;
 		case AppConst.SceneNameBook:
-			imageButtonHeaderBook.normalSprite	= "book_btn_on";
-			imageButtonHeaderBook.hoverSprite	= "book_btn_on";
+			imageButtonHeaderBook.normalSprite	= ResourcesConst.SpriteHeaderBookOn;
+			imageButtonHeaderBook.hoverSprite	= ResourcesConst.SpriteHeaderBookOn;
 			break;
 		case AppConst.SceneNameHelp:
-			imageButtonHeaderHelp.normalSprite	= "help_btn_on";
-			imageButtonHeaderHelp.hoverSprite	= "help_btn_on";
+			imageButtonHeaderHelp.normalSprite	= ResourcesConst.SpriteHeaderHelpOn;
+			imageButtonHeaderHelp.hoverSprite	= ResourcesConst.SpriteHeaderHelpOn;
 			break;
 		default:
 			break;

@@ -224,7 +224,7 @@ public class OmikujiScene : MonoBehaviour {
 	}
 	
 	public void SetOmikujiOjisanImage(int ojisanID) {
-		imageOjisan.spriteName = string.Format("book_{0}_def", ojisanID);
+		imageOjisan.spriteName = string.Format(ResourcesConst.SpriteBookCharacter, ojisanID);
 
 		// The scale is set to the sprite's pixel size times the zoom, which makes the image draw
 		// at twice its atlas size when the rate is 2.0.

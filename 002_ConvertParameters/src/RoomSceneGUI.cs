@@ -276,13 +276,13 @@ public class RoomSceneGUI : MonoBehaviour
 			FoodData.FoodID foodID = this.GetFoodIDByDialogType(dialogType);
 			if (FoodData.GetType(this.roomScene.roomID, foodID) == FoodData.FoodType.Pay)
 			{
-				DialogManager.SetImageCanMessageSprite("can_buy");
+				DialogManager.SetImageCanMessageSprite(ResourcesConst.SpriteCanMessageBuy);
 				DialogManager.SetTextCost("￥99");
 				DialogManager.EnableInfoCostCoin();
 			}
 			else
 			{
-				DialogManager.SetImageCanMessageSprite("can_use");
+				DialogManager.SetImageCanMessageSprite(ResourcesConst.SpriteCanMessageUse);
 				DialogManager.SetTextCost(FoodData.GetCost(this.roomScene.roomID, foodID).ToString() + "pt");
 				DialogManager.EnableInfoCostSmile();
 			}

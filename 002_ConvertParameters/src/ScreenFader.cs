@@ -151,7 +151,7 @@ public class ScreenFader : MonoBehaviour
 	{
 		// 初期化
 		int loadingNum = ImageLoadingFirstNum;
-		_imageLoading.spriteName = string.Format("loading{0}", loadingNum);
+		_imageLoading.spriteName = string.Format(ResourcesConst.SpriteLoading, loadingNum);
 
 		// Outside a fade the icon is fully opaque. During a fade it follows the overlay's alpha
 		// instead.
@@ -185,7 +185,7 @@ public class ScreenFader : MonoBehaviour
 				if (loadingNum > ImageLoadingMaxNum) {
 					loadingNum = ImageLoadingFirstNum;
 				}
-				_imageLoading.spriteName = string.Format("loading{0}", loadingNum);
+				_imageLoading.spriteName = string.Format(ResourcesConst.SpriteLoading, loadingNum);
 			}
 			
 			// 逐次出力

@@ -37,15 +37,15 @@ public class SettingsSceneGUI : MonoBehaviour {
 	
 	private void RedisplayConfig() {
 		if (AppDataManager.IsSeEnabled()) {
-			imageBtnConfigSE.spriteName = "config_on";
+			imageBtnConfigSE.spriteName = ResourcesConst.SpriteConfigOn;
 		} else {
-			imageBtnConfigSE.spriteName = "config_off";
+			imageBtnConfigSE.spriteName = ResourcesConst.SpriteConfigOff;
 		}
 		
 		if (AppDataManager.IsBgmEnabled()) {
-			imageBtnConfigBGM.spriteName = "config_on";
+			imageBtnConfigBGM.spriteName = ResourcesConst.SpriteConfigOn;
 		} else {
-			imageBtnConfigBGM.spriteName = "config_off";
+			imageBtnConfigBGM.spriteName = ResourcesConst.SpriteConfigOff;
 		}
 	}
 
