@@ -214,7 +214,7 @@ public class AppManager : MonoBehaviour
         if (AppDataManager.IsCompleteTutorial() && nextSceneName == AppConst.SceneNameRoom)
         {
             RoomData.RoomID lastRoomID = AppDataManager.GetLastRoomID();
-            if(AppDataManager.GetArea() == 2)
+            if(AppDataManager.GetArea() == AppDataManager.Area.After)
             {
                 if(!AppDataManager.IsFinishedComplete(lastRoomID))
                 {

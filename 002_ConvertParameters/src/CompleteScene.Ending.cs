@@ -77,7 +77,7 @@ public partial class CompleteScene : MonoBehaviour {
 		
 		// The flying characters are drawn at the same size as in the room's row.
 		float outOjisanRate = RoomOjisanRate;
-		if( AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
+		if( AppDataManager.GetArea() == AppDataManager.Area.After )
 		{
 			outOjisanRate = 0.3f;
 		}

@@ -110,7 +110,7 @@ public partial class CompleteScene : MonoBehaviour {
 		
 		// Area 2 checks its own all-complete flag; any other area value falls back to the area 1
 		// flag.
-		if( AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
+		if( AppDataManager.GetArea() == AppDataManager.Area.After )
 		{
 			if(!AppDataManager.IsAllComplete2nd())
 			{
@@ -156,7 +156,7 @@ public partial class CompleteScene : MonoBehaviour {
 		// In area 2 the atlas index is the room ID minus 9, so area 2 rooms load the same room
 		// atlases as area 1.
 		int roomIDOffset = 0;
-		if( AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
+		if( AppDataManager.GetArea() == AppDataManager.Area.After )
 		{
 			roomIDOffset = 9;
 		}
@@ -232,7 +232,7 @@ public partial class CompleteScene : MonoBehaviour {
 			}	
 			
 			// Area 2 characters are drawn at 0.3 of their size instead of 0.75.
-			if( AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
+			if( AppDataManager.GetArea() == AppDataManager.Area.After )
 			{
 				outOjisanRate = 0.3f;
 			}
@@ -250,7 +250,7 @@ public partial class CompleteScene : MonoBehaviour {
 		}
 
 		float margin = MarginOjisan;
-		if(AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd)
+		if(AppDataManager.GetArea() == AppDataManager.Area.After)
 		{
 			margin = MarginOjisan2nd;
 		}

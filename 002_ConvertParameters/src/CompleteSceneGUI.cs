@@ -53,7 +53,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 			case DialogType.ResultCompleteRoom:
 				DialogManager.EnableBtnDialogOK();
 
-					if(AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
+					if(AppDataManager.GetArea() == AppDataManager.Area.After )
 					{
 						DialogManager.SetText(string.Format("\r\n\r\n{0}のふすまの\r\n妖精おじさんミニを\r\nすべて集めました。", RoomData.GetName(completeScene.roomID)));
 					}else{
@@ -87,7 +87,7 @@ public class CompleteSceneGUI : MonoBehaviour {
 	public void OnClickBtnBigHand()
 	{
 
-		if( AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd )
+		if( AppDataManager.GetArea() == AppDataManager.Area.After )
 		{
 			ClickBtnBigHand2nd();
 		}else{

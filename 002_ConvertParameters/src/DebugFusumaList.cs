@@ -45,7 +45,7 @@ public class DebugFusumaList : MonoBehaviour {
 		if (GUI.Button (new Rect (x, y, width, height), "Get Pt"))
 		{
 			// In area 2 the points go to the separate 2nd counters.
-			if(AppDataManager.GetArea() == 2){
+			if(AppDataManager.GetArea() == AppDataManager.Area.After){
 				AppDataManager.AddHappyPoint2nd(25000, true);
 			}else{
 				AppDataManager.AddHappyPoint(25000, true);
@@ -53,7 +53,7 @@ public class DebugFusumaList : MonoBehaviour {
 		}
 		if (GUI.Button (new Rect (x+(baseX+width)*1, y, width, height), "Get Nin"))
 		{
-			if(AppDataManager.GetArea() == 2){
+			if(AppDataManager.GetArea() == AppDataManager.Area.After){
 				AppDataManager.AddCatchPoint2nd(5000, true);
 			}else{
 				AppDataManager.AddCatchPoint(5000, true);

@@ -412,7 +412,7 @@ public class DialogManager : MonoBehaviour
 				// In area 2 the room ID is lowered by 9 before naming the atlas. Example: room 12
 				// loads _Room3Atlas.
 				int roomIDOffset = 0;
-				if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd)
+				if (AppDataManager.GetArea() == AppDataManager.Area.After)
 				{
 					roomIDOffset = 9;
 				}

@@ -963,7 +963,7 @@ public class OjisanBehaviour : MonoBehaviour
         else
         {
             float voicePitch = VoicePitch;
-            if (AppDataManager.GetArea() == 2)
+            if (AppDataManager.GetArea() == AppDataManager.Area.After)
             {
                 voicePitch = VoicePitchCatch2nd;
             }
@@ -1038,7 +1038,7 @@ public class OjisanBehaviour : MonoBehaviour
                 break;
         }
         float voicePitch = VoicePitch;
-        if (AppDataManager.GetArea() == 2)
+        if (AppDataManager.GetArea() == AppDataManager.Area.After)
         {
             voicePitch = VoicePitchCatch2nd;
         }

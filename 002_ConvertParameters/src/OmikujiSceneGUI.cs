@@ -22,7 +22,7 @@ public class OmikujiSceneGUI : MonoBehaviour {
 			AudioManager.PlaySe(AudioManager.SE.Decide);
 			
 			// Area 2 has its own list scene; every other value goes to the default one.
-			if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd) {
+			if (AppDataManager.GetArea() == AppDataManager.Area.After) {
 				AppManager.ChangeScene(AppConst.SceneNameFusumaList2);
 			} else {
 				AppManager.ChangeScene(AppConst.SceneNameFusumaList);

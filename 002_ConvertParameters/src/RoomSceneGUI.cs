@@ -201,7 +201,7 @@ public class RoomSceneGUI : MonoBehaviour
 	public void OpenDialogByFood(RoomSceneGUI.DialogType dialogType)
 	{
 		FoodData.FoodID foodID = this.GetFoodIDByDialogType(dialogType);
-		if (AppDataManager.GetArea() == (int)OjisanData.Area.Area2nd)
+		if (AppDataManager.GetArea() == AppDataManager.Area.After)
 		{
 			if (AppDataManager.GetHappyPoint2nd() < FoodData.GetCost(this.roomScene.roomID, foodID))
 			{

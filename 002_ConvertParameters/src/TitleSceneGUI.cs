@@ -58,7 +58,7 @@ public class TitleSceneGUI : MonoBehaviour {
             this.isStartedTitle = true;
             AudioManager.PlaySe(AudioManager.SE.TouchTitle);
             AudioManager.PlaySe(AudioManager.SE.vc12);
-            if (AppDataManager.GetArea() == 2)
+            if (AppDataManager.GetArea() == AppDataManager.Area.After)
             {
                 AppManager.ChangeScene(AppConst.SceneNameFusumaList2);
             }
